@@ -1,0 +1,139 @@
+namespace CyneTo
+{
+    using Microsoft.VisualC;
+    using System;
+    using System.Runtime.InteropServices;
+
+    public partial class Logger : IDisposable
+    {
+        /// <summary>
+        /// Shared by all instances and the static methods; the debug default lets every message
+        /// through.
+        /// </summary>
+        private static TraceLevel enabledLevel = TraceLevel.DEGUG_LEVEL;
+        private unsafe LoggerNet* log;
+
+        private unsafe void ReleaseLog()
+        {
+           Module1.ns((JalvaTia*) this.log);
+        }
+
+        public unsafe void DisableLog()
+        {
+            Module1.ns((JalvaTia*) this.log);
+        }
+
+        public unsafe void EnableLog()
+        {
+           Module1.nr((JalvaTia*) this.log);
+        }
+
+        public static void Error(string s)
+        {
+            if (enabledLevel <= TraceLevel.ERROR_LEVEL)
+            {
+                SplitLog(s, TraceLevel.ERROR_LEVEL);
+            }
+        }
+
+        public static void Info(string s)
+        {
+            if (enabledLevel <= TraceLevel.INFO_LEVEL)
+            {
+                SplitLog(s, TraceLevel.INFO_LEVEL);
+            }
+        }
+
+        private static void SplitLog(string s, TraceLevel lev)
+        {
+            string str;
+            int num = 0;
+            int end;
+            // Text of up to 256 characters goes out whole.
+            if (s.Length > 0x100)
+            {
+                int length = s.Length;
+                while (num < length)
+                {
+                    if ((length - num) < 0x100)
+                    {
+                        str = s.Substring(num);
+                        end = length;
+                    }
+                    else
+                    {
+                        // The break search starts 206 past num, or 50 before the end if sooner;
+                        // with num 0 and length 600 it starts at 206.
+                        end = s.IndexOf('\n', Math.Min((num + 0x100) - 50, length - 50));
+                        // A newline more than 256 past num gives way to a space, which is used at
+                        // any distance.
+                        if (end < 0 || (end - num) > 0x100)
+                        {
+                            end = s.IndexOf(' ', Math.Min((num + 0x100) - 50, length - 50));
+                        }
+                        // With no break left, the remainder goes out as one piece, however long.
+                        if (end < 0)
+                        {
+                            str = s.Substring(num);
+                            end = length;
+                        }
+                        else
+                        {
+                            str = s.Substring(num, (end - num) - 1);
+                        }
+                    }
+                    Log(str, lev);
+                    // Skips the break character itself.
+                    num = end + 1;
+                }
+            }
+            else
+            {
+                Log(s, lev);
+            }
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                this.ReleaseLog();
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        public static void Debug(string s)
+        {
+            if (enabledLevel <= TraceLevel.DEGUG_LEVEL)
+            {
+                SplitLog(s, TraceLevel.DEGUG_LEVEL);
+            }
+        }
+
+        public static void Warning(string s)
+        {
+            if (enabledLevel <= TraceLevel.WARNING_LEVEL)
+            {
+                SplitLog(s, TraceLevel.WARNING_LEVEL);
+            }
+        }
+
+        public TraceLevel Level
+        {
+            get
+            {
+                return enabledLevel;
+            }
+            // Changes the level for every instance and the static methods.
+            set
+            {
+                enabledLevel = value;
+            }
+        }
+    }
+}

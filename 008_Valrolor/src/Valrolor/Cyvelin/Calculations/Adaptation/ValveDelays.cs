@@ -1,0 +1,146 @@
+using Microsoft.EntityFrameworkCore;
+using Valrolor.Cyvelin.DataLayer.Models.Database;
+
+namespace Valrolor.Cyvelin.Calculations.Adaptation
+{
+    public static class ValveDelays
+    {
+        public static async Task Compute(AppDbContext context, ValrolorCoolingAdaptation? currentDelays, ValrolorCoolingParameter? parameters)
+        {
+            // Local date is used, so window boundaries follow the server's time zone.
+            var today = DateTime.Now.Date.Date;
+            var lastWeek = today.AddDays(-7);
+            // AddMonths clamps to month end, e.g. 31 March minus one month is 28 or 29 February.
+            var lastMonth = today.AddMonths(-1);
+            var lastThreeMonths = today.AddMonths(-3);
+
+            // The query runs before the null check on parameters, so the database is read even
+            // when nothing will be updated.
+            var recentDelays = await context.ValrolorCoolingAdaptations
+                .Where(x => x.LastUpd.Date >= lastThreeMonths)
+                .ToListAsync();
+
+            // Without parameters there are no defaults to fall back to and nowhere to write
+            // results, so nothing is changed.
+            if (parameters is null)
+                return;
+
+            // Step 2: Filter and store delays by timeframe
+            var todayDelays = recentDelays
+                .Where(x => x.LastUpd.Date == today).ToList();
+            // Nullable currentDelays is added even when null, so ProcessGroup will call GetArrays
+            // on it; the in-memory record also counts alongside any rows already stored today.
+            todayDelays.Add(currentDelays);
+            var lastWeekDelays = recentDelays
+                .Where(x => x.LastUpd.Date >= lastWeek && x.LastUpd.Date < today)
+                .ToList();
+            var lastMonthDelays = recentDelays
+                .Where(x => x.LastUpd.Date >= lastMonth && x.LastUpd.Date < lastWeek)
+                .ToList();
+            var lastThreeMonthsDelays = recentDelays
+                .Where(x => x.LastUpd.Date >= lastThreeMonths && x.LastUpd.Date < lastMonth)
+                .ToList();
+
+            // Step 3: Calculate averages from different time periods for each timeframe
+            var (today_val_on1, today_val_on2, today_val_off1, today_val_off2) = ProcessGroup(todayDelays);
+            var (week_val_on1, week_val_on2, week_val_off1, week_val_off2) = ProcessGroup(lastWeekDelays);
+            var (month_val_on1, month_val_on2, month_val_off1, month_val_off2) = ProcessGroup(lastMonthDelays);
+            var (threeMonths_val_on1, threeMonths_val_on2, threeMonths_val_off1, threeMonths_val_off2) = ProcessGroup(lastThreeMonthsDelays);
+
+            var (default_val_on1, default_val_on2, default_val_off1, default_val_off2) = parameters.GetArrays();
+
+            var val_on1 = CalculateWeightedAverage(today_val_on1, week_val_on1, month_val_on1, threeMonths_val_on1, default_val_on1);
+            var val_on2 = CalculateWeightedAverage(today_val_on2, week_val_on2, month_val_on2, threeMonths_val_on2, default_val_on2);
+            var val_off1 = CalculateWeightedAverage(today_val_off1, week_val_off1, month_val_off1, threeMonths_val_off1, default_val_off1);
+            var val_off2 = CalculateWeightedAverage(today_val_off2, week_val_off2, month_val_off2, threeMonths_val_off2, default_val_off2);
+
+            // Step 6: Assign values to the parameters
+            parameters.FromArray(val_on1, val_on2, val_off1, val_off2);
+        }
+
+        /// <summary>
+        /// Blends four period averages per index with weights 0.4, 0.3, 0.2 and 0.1 from newest to
+        /// oldest.
+        /// </summary>
+        private static float[] CalculateWeightedAverage(
+        float?[] today, float?[] lastWeek, float?[] lastMonth, float?[] lastThreeMonths, float[] defaultValues)
+        {
+            // Results are fixed at 19 entries; every input array, including the defaults, must
+            // hold at least 19 elements or indexing throws.
+            float[] result = new float[19];
+
+            for (int i = 0; i < 19; i++)
+            {
+                var todayValue = today[i];
+                var lastWeekValue = lastWeek[i];
+                var lastMonthValue = lastMonth[i];
+                var lastThreeMonthsValue = lastThreeMonths[i];
+
+                float weightedSum = 0;
+                float weightSum = 0;
+
+                if (todayValue.HasValue)
+                {
+                    weightedSum += todayValue.Value * 0.40f; // Weight for today
+                    weightSum += 0.40f;
+                }
+                if (lastWeekValue.HasValue)
+                {
+                    weightedSum += lastWeekValue.Value * 0.30f; // Weight for last week
+                    weightSum += 0.30f;
+                }
+                if (lastMonthValue.HasValue)
+                {
+                    weightedSum += lastMonthValue.Value * 0.20f; // Weight for last month
+                    weightSum += 0.20f;
+                }
+                if (lastThreeMonthsValue.HasValue)
+                {
+                    weightedSum += lastThreeMonthsValue.Value * 0.10f; // Weight for last three months
+                    weightSum += 0.10f;
+                }
+
+                // Calculate the weighted average only for available data
+                if (weightSum > 0)
+                {
+                    // Dividing by the sum of weights present renormalises over the available
+                    // periods; e.g. only today 10 and last month 20 gives (4+4)/0.6 = 13.33.
+                    result[i] = weightedSum / weightSum;
+                }
+                else
+                {
+                    // If all values are null, fall back to the default values
+                    result[i] = defaultValues[i];
+                }
+            }
+
+            return result;
+        }
+
+        private static (float?[], float?[], float?[], float?[]) ProcessGroup(List<ValrolorCoolingAdaptation> group)
+        {
+            float?[] val_on1 = new float?[19]; float?[] val_on2 = new float?[19];
+            float?[] val_off1 = new float?[19]; float?[] val_off2 = new float?[19];
+
+            // Each record's arrays are unpacked once here rather than once per index.
+            var arrays = group.Select(x => x.GetArrays()).ToList();
+
+            for (int i = 0; i < 19; i++)
+            {
+                // A missing array or a null element is skipped, so each index is averaged only
+                // over records that hold a value there; an index with no values stays null and
+                // falls back to the blend or default.
+                var delays = arrays.Select(a => a.val_on1?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                val_on1[i] = delays.Any() ? delays.Average() : (float?)null;
+                delays = arrays.Select(a => a.val_on2?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                val_on2[i] = delays.Any() ? delays.Average() : (float?)null;
+                delays = arrays.Select(a => a.val_off1?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                val_off1[i] = delays.Any() ? delays.Average() : (float?)null;
+                delays = arrays.Select(a => a.val_off2?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                val_off2[i] = delays.Any() ? delays.Average() : (float?)null;
+            }
+            return (val_on1, val_on2, val_off1, val_off2);
+        }
+    }
+
+}
