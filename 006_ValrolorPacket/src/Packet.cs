@@ -78,4 +78,23 @@ public class Packet : IDisposable
         }
         return bytePacket;
     }
+
+    /// <summary>
+    /// The counterpart of GetBytes: reads the marshalled layout of T from data at offset.
+    /// </summary>
+    public static T FromBytes<T>(byte[] data, int offset = 0) where T : struct
+    {
+        var size = Marshal.SizeOf<T>();
+        IntPtr pack = IntPtr.Zero;
+        try
+        {
+            pack = Marshal.AllocHGlobal(size);
+            Marshal.Copy(data, offset, pack, size);
+            return Marshal.PtrToStructure<T>(pack);
+        }
+        finally
+        {
+            Marshal.FreeHGlobal(pack);
+        }
+    }
 }

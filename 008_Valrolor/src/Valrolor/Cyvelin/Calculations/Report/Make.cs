@@ -21,10 +21,10 @@ public static class Make
 
         List<PmPieceHistCooling> report =
         [
-            PmPieceHistCooling.FromArray(pieceId, topFlows, FlowPositions.Top, FlowTypes.Formal),
-            PmPieceHistCooling.FromArray(pieceId, bottomFlows, FlowPositions.Bottom, FlowTypes.Formal),
-            PmPieceHistCooling.FromArray(pieceId, setupTopFlows, FlowPositions.Top, FlowTypes.Estimated),
-            PmPieceHistCooling.FromArray(pieceId, setupBottomFlows, FlowPositions.Bottom, FlowTypes.Estimated),
+            PmPieceHistCooling.FromArray(pieceId, topFlows, FlowPositions.Top, FlowTypes.Measure),
+            PmPieceHistCooling.FromArray(pieceId, bottomFlows, FlowPositions.Bottom, FlowTypes.Measure),
+            PmPieceHistCooling.FromArray(pieceId, setupTopFlows, FlowPositions.Top, FlowTypes.Setup),
+            PmPieceHistCooling.FromArray(pieceId, setupBottomFlows, FlowPositions.Bottom, FlowTypes.Setup),
         ];
 
         // Only top setup flows are counted as open, so a spray open only on the bottom does not
