@@ -13,6 +13,26 @@ namespace CyneTo
         private static TraceLevel enabledLevel = TraceLevel.DEGUG_LEVEL;
         private unsafe LoggerNet* log;
 
+        /// <summary>
+        /// The native logger the last constructor created; the static methods write through it.
+        /// </summary>
+        private static unsafe LoggerNet* current;
+
+        public unsafe Logger()
+        {
+            this.log = (LoggerNet*) Marshal.AllocHGlobal(sizeof(LoggerNet));
+            Module1.nr((JalvaTia*) this.log);
+            current = this.log;
+        }
+
+        private static unsafe void Log(string s, TraceLevel lev)
+        {
+            if (current != null && current->tia.enabled != 0)
+            {
+                Console.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + lev + " " + s);
+            }
+        }
+
         private unsafe void ReleaseLog()
         {
            Module1.ns((JalvaTia*) this.log);
@@ -79,7 +99,7 @@ namespace CyneTo
                         }
                         else
                         {
-                            str = s.Substring(num, (end - num) - 1);
+                            str = s.Substring(num, end - num);
                         }
                     }
                     Log(str, lev);
