@@ -64,7 +64,7 @@ public static class Curve_Creat
             return (true, start_pos, temps);
         }
 
-        if (strategy_choice == CoolingStrategies.EarlyStart)
+        if (strategy_choice == CoolingStrategies.Fast)
         {
             foreach (float start_pos in allowed_start_positions)
             {

@@ -120,7 +120,7 @@ public class FlowOptimizer
         int lowestBound = ComputeFlowBound(b => b.Lower).Min();
         int highestBound = ComputeFlowBound(b => b.Upper).Max();
 
-        bool early = CoolingStrategy == CoolingStrategies.EarlyStart;
+        bool early = CoolingStrategy == CoolingStrategies.Fast;
 
         // Find first active shower and apply the value to deactivated valves
         int first = FirstActiveShower(initialFlows, firstValveIndex, lastValveIndex);
@@ -216,7 +216,7 @@ public class FlowOptimizer
     {
         List<float[]> allCandidates = new();
 
-        bool early = CoolingStrategy == CoolingStrategies.EarlyStart;
+        bool early = CoolingStrategy == CoolingStrategies.Fast;
 
         var first = early ? LastActiveShower(initialFlows) : FirstActiveShower(initialFlows);
 
@@ -248,7 +248,7 @@ public class FlowOptimizer
     public float[] Optimize(float[] initialFlows, float[] targetTemp)
     {
         // Isothermal mode needs the zone split before running.
-        if (QuenchingStrategy == QuenchingStrategies.IsotermalCooling && CurrentThermalValveIndices == null)
+        if (QuenchingStrategy == QuenchingStrategies.Isothermal && CurrentThermalValveIndices == null)
             throw new ArgumentNullException(nameof(CurrentThermalValveIndices));
 
 
@@ -258,13 +258,13 @@ public class FlowOptimizer
         // handling optimization per zone
         float[] finalFlows = new float[NumTotalFlows];
 
-        var totalZoneProcessed = QuenchingStrategy == QuenchingStrategies.IsotermalCooling ? 2 : 1;
+        var totalZoneProcessed = QuenchingStrategy == QuenchingStrategies.Isothermal ? 2 : 1;
 
         for (var zoneProcess = 0; zoneProcess < totalZoneProcessed; zoneProcess++)
         {
             int firstValveIndex, lastValveIndex;
             bool allowValveClose = true;
-            if (QuenchingStrategy == QuenchingStrategies.ContinuousCooling)
+            if (QuenchingStrategy == QuenchingStrategies.Continuous)
             {
                 firstValveIndex = 0;
                 lastValveIndex = NumMainFlows;
@@ -346,7 +346,7 @@ public class FlowOptimizer
             }
 
             // copying the first zone best flows to the final flows
-            if (QuenchingStrategy != QuenchingStrategies.ContinuousCooling && zoneProcess == 0)
+            if (QuenchingStrategy != QuenchingStrategies.Continuous && zoneProcess == 0)
             {
                 // The winning first-zone flows become the starting point for the second zone's
                 // candidates.

@@ -1,4 +1,4 @@
-namespace Models
+namespace Valrolor.Cyvelin.Predictions.Models
 {
     /// <summary>
     /// The lowercase member name is kept as it stands.

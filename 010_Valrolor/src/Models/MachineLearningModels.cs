@@ -1,6 +1,6 @@
 using Microsoft.ML.Data;
 
-namespace Models {
+namespace Valrolor.Cyvelin.Predictions.Models {
     /// <summary>
     /// Each vector length is (n+1)(n+2)/2 for the n in the class name. For example, Eighteen gives
     /// 19*20/2 = 190, and Four gives 5*6/2 = 15. The array must have exactly this length to match

@@ -40,6 +40,12 @@ namespace Valrolor.Cyvelin.DataLayer {
         public float FT { get; set; }
 
         /// <summary>
+        /// The time stamp UnixMiliSecond holds: milliseconds since the Unix epoch (UTC), the clock
+        /// AdaptationData.GetTime reads too.
+        /// </summary>
+        public static ulong GetUnixMiliSecondNow() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        /// <summary>
         /// Dividing by 1000 converts the stored units to metres; for example, 64500 becomes 64.5.
         /// </summary>
         public readonly float DistanceInMeter => Distance / 1000;

@@ -10,7 +10,7 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
     public class AppDbContext : DbContext
     {
         public static string ConnectionString =>
-            Environment.GetEnvironmentVariable("VALROLOR_DB") ?? "Server=127.0.0.1;Port=3306;Database=hsm_cyvelin;User=root;";
+            Environment.GetEnvironmentVariable("VALROLOR_DB") ?? "Server=127.0.0.1;Port=3310;Database=hsm_cyvelin;User=root;";
 
         public DbSet<ValrolorCoolingAdaptation> ValrolorCoolingAdaptations { get; set; }
         public DbSet<ValrolorCoolingParameter> ValrolorCoolingParameters { get; set; }
