@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Threading;
 
 namespace DAGraphNET
 {
@@ -11,6 +12,205 @@ namespace DAGraphNET
     {
         unsafe DAGraph* localGraph;
         bool thStart;
+        WindowGraph window;
+
+        /// <summary>
+        /// An empty module: no signals, empty title. Its native record lies below 2 GiB (Module1.LowAlloc).
+        /// </summary>
+        public unsafe DAGraphNET()
+        {
+            localGraph = (DAGraph*)Module1.LowAlloc(sizeof(DAGraph));
+            Module1.oj(localGraph);
+        }
+
+        /// <summary>
+        /// The chart title GetGraph gives its plotter.
+        /// </summary>
+        public unsafe string Title
+        {
+            get { return Module1.StrGet(Module1.TitleOf(localGraph)); }
+            set { Module1.StrSet(Module1.TitleOf(localGraph), value); }
+        }
+
+        /// <summary>
+        /// The index of a signal; an unknown name raises DAGraphNETException.
+        /// </summary>
+        public unsafe int FindIndex(string signalName)
+        {
+            std.r name;
+            Module1.StrSet(&name, signalName);
+            int index = Module1.ox(localGraph, &name);
+            Module1.StrFree(&name);
+            if (index < 0)
+            {
+                throw new DAGraphNETException("unknown signal " + signalName);
+            }
+            return index;
+        }
+
+        /// <summary>
+        /// The signals' names, in index order.
+        /// </summary>
+        public unsafe List<string> GetSignalsName()
+        {
+            List<string> names = new List<string>();
+            std.bn* v = Module1.oe(localGraph);
+            for (uint i = 0; i < Module1.ql(v); i++)
+            {
+                names.Add(Module1.StrGet(Module1.qm(v, i)));
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// Add a new signal to the module
+        /// </summary>
+        /// <param name="signalName">The name of the new signal</param>
+        /// <param name="xUnit">The x unit of the new signal</param>
+        /// <param name="yUnit">The y unit of the new signal</param>
+        /// <param name="zUnit">The z unit of the new signal</param>
+        public unsafe void AddSignal(string signalName, string xUnit, string yUnit, string zUnit)
+        {
+            Module1.AddSignal(localGraph, signalName, xUnit, yUnit, zUnit);
+        }
+
+        public unsafe void Put(int index, float x, float y)
+        {
+            Module1.oy(localGraph, index, x, y);
+        }
+
+        public unsafe void Put(int index, float x, float y, float z)
+        {
+            Module1.oy(localGraph, index, x, y, z);
+        }
+
+        public unsafe void Put(int index, float[] x, float[] y)
+        {
+            for (int i = 0; i < x.Length; i++)
+            {
+                Module1.oy(localGraph, index, x[i], y[i]);
+            }
+        }
+
+        public unsafe void Put(int index, float[] x, float[] y, float[] z)
+        {
+            for (int i = 0; i < x.Length; i++)
+            {
+                Module1.oy(localGraph, index, x[i], y[i], z[i]);
+            }
+        }
+
+        /// <summary>
+        /// The signal as a table: columns X, Y (and Z for an x-y-z signal) with the units as captions,
+        /// one row per point.
+        /// </summary>
+        public unsafe DataTable GetSignal(int index)
+        {
+            float[] x = null, y = null, z = null;
+            string xUnit = null, yUnit = null, zUnit = null;
+            if (Module1.oz(localGraph, index))
+            {
+                GetSignal(index, ref x, ref xUnit, ref y, ref yUnit, ref z, ref zUnit);
+            }
+            else
+            {
+                GetSignal(index, ref x, ref xUnit, ref y, ref yUnit);
+            }
+            DataTable dt = new DataTable(GetSignalsName()[index]);
+            dt.Columns.Add("X", typeof(float)).Caption = xUnit;
+            dt.Columns.Add("Y", typeof(float)).Caption = yUnit;
+            if (z != null)
+            {
+                dt.Columns.Add("Z", typeof(float)).Caption = zUnit;
+            }
+            for (int i = 0; i < x.Length; i++)
+            {
+                dt.Rows.Add(z == null ? new object[] { x[i], y[i] } : new object[] { x[i], y[i], z[i] });
+            }
+            return dt;
+        }
+
+        public void GetSignal(int index, ref float[] xSignal, ref string xUnit, ref float[] ySignal, ref string yUnit)
+        {
+            GetSignal(index, ref xSignal, ref ySignal);
+            GetSignalUnits(index, ref xUnit, ref yUnit);
+        }
+
+        public unsafe void GetSignal(int index, ref float[] xSignal, ref float[] ySignal, ref float[] zSignal)
+        {
+            std.br x, y, z;
+            Module1.pc(localGraph, index, &x, &y, &z);
+            xSignal = Module1.ToArray(&x);
+            ySignal = Module1.ToArray(&y);
+            zSignal = Module1.ToArray(&z);
+        }
+
+        public unsafe void GetSignal(int index, ref float[] xSignal, ref float[] ySignal)
+        {
+            std.br x, y;
+            Module1.pc(localGraph, index, &x, &y);
+            xSignal = Module1.ToArray(&x);
+            ySignal = Module1.ToArray(&y);
+        }
+
+        public unsafe void GetSignalUnits(int index, ref string xUnit, ref string yUnit, ref string zUnit)
+        {
+            std.r x, y, z;
+            Module1.pd(localGraph, index, &x, &y, &z);
+            xUnit = Module1.StrTake(&x);
+            yUnit = Module1.StrTake(&y);
+            zUnit = Module1.StrTake(&z);
+        }
+
+        /// <summary>
+        /// The x unit and the unit of the signal's last coordinate.
+        /// </summary>
+        public unsafe void GetSignalUnits(int index, ref string xUnit, ref string yUnit)
+        {
+            std.r x, y;
+            Module1.pd(localGraph, index, &x, &y);
+            xUnit = Module1.StrTake(&x);
+            yUnit = Module1.StrTake(&y);
+        }
+
+        /// <summary>
+        /// Shows the chart of the named signals (all for null) in the viewer window, opened on a
+        /// thread of its own by the first call; later calls redraw it.
+        /// </summary>
+        public void DoGraph(string[] validName)
+        {
+            if (!thStart)
+            {
+                thStart = true;
+                ManualResetEvent shown = new ManualResetEvent(false);
+                Thread th = new Thread(delegate ()
+                {
+                    window = new WindowGraph();
+                    window.Shown += delegate { shown.Set(); };
+                    Application.Run(window);
+                    thStart = false;
+                });
+                th.IsBackground = true;
+                th.Start();
+                shown.WaitOne();
+            }
+            window.Invoke((MethodInvoker)delegate
+            {
+                Control graph = GetGraph(validName);
+                graph.Dock = DockStyle.Fill;
+                window.Controls.Clear();
+                window.Controls.Add(graph);
+            });
+        }
+
+        unsafe void amv()
+        {
+            if (localGraph != null)
+            {
+                Module1.FreeGraph(localGraph);
+                localGraph = null;
+            }
+        }
 
         public unsafe int Size
         {

@@ -99,6 +99,36 @@ namespace DAGraphNET
             AddSeries(idx, x, y, null, null, null);
         }
         /// <summary>
+        /// Puts a series in slot idx (replacing the one there, appended past the end), then reloads the
+        /// legend and refits the axes. A null x numbers the points 0, 1, 2...
+        /// </summary>
+        public void AddSeries(int idx, float[] x, float[] y, float[] z, string name, string xUnit, string yUnit, string zUnit)
+        {
+            GraphData gd = new GraphData(name);
+            gd.XUnit = xUnit;
+            gd.YUnit = yUnit;
+            gd.ZUnit = zUnit;
+            for (int i = 0; i < y.Length; i++)
+            {
+                gd.AddValue(new PointF3D(x == null ? i : x[i], y[i], z == null ? 0 : z[i]));
+            }
+            gd.Refresh();
+            if (idx < data.Count)
+            {
+                data[idx] = gd;
+            }
+            else
+            {
+                data.Add(gd);
+            }
+            legend.Load();
+            assi.Redraw();
+        }
+        public void AddSeries(int idx, float[] x, float[] y, string name, string xUnit, string yUnit)
+        {
+            AddSeries(idx, x, y, null, name, xUnit, yUnit, null);
+        }
+        /// <summary>
         /// Searches visible series only. *num receives the winning series' index in data, counting
         /// hidden ones; num may be null. With no visible series the mouse position is returned and
         /// *num is left unchanged. Example: mouse (0,0) and candidate (3,4) give distance 5.
@@ -153,6 +183,18 @@ namespace DAGraphNET
         private void refreshByLegend()//Отображать или нет, которые были выбраны от LegendControl
         {
             assi.Redraw();
+        }
+        /// <summary>
+        /// Shows the point nearest to the cursor, with its series' units, in the coordinate label.
+        /// </summary>
+        private unsafe void panel1_MouseMove(object sender, MouseEventArgs e)
+        {
+            int num = -1;
+            PointF near = NearPoint(ToData(e.Location), &num);
+            if (num >= 0)
+            {
+                pointViewerLabel.Text = "X " + near.X + " " + data[num].XUnit + "\nY " + near.Y + " " + data[num].YUnit;
+            }
         }
         /// <summary>
         /// Keeps the coordinate label, title and axes fonts in step with the control font.

@@ -1,0 +1,7 @@
+namespace Valrolor.Cyvelin.DamsConnection.Models.Messages
+{
+    public enum enSetupType
+    {
+        ADD_NEW_SHEET
+    }
+}
