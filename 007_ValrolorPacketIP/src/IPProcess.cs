@@ -19,14 +19,27 @@ namespace Valrolor.Packet.IP
 
         /// <summary>
         /// Names must match the partner's; this side writes SERVER-TO-CLIENT and reads
-        /// CLIENT-TO-SEVER, spelling included.
+        /// CLIENT-TO-SEVER, spelling included, and the partner's side the other way round.
         /// </summary>
-        private const string SendHandleName = "VALROLOR.CYVELIN.RUN-OUT.SERVER-TO-CLIENT";
-        private const string RecieveHandleName = "VALROLOR.CYVELIN.RUN-OUT.CLIENT-TO-SEVER";
-        private const string IPInterfaceSendLengthName = "VALROLOR.CYVELIN.RUN-OUT.SERVER-TO-CLIENT.LENGTH";
-        private const string IPInterfaceRecieveLengthName = "VALROLOR.CYVELIN.RUN-OUT.CLIENT-TO-SEVER.LENGTH";
-        private const string IPInterfaceSendName = "VALROLOR.CYVELIN.RUN-OUT.SERVER-TO-CLIENT.DATA";
-        private const string IPInterfaceRecieveName = "VALROLOR.CYVELIN.RUN-OUT.CLIENT-TO-SEVER.DATA";
+        private readonly string SendHandleName = "VALROLOR.CYVELIN.RUN-OUT.SERVER-TO-CLIENT";
+        private readonly string RecieveHandleName = "VALROLOR.CYVELIN.RUN-OUT.CLIENT-TO-SEVER";
+        private readonly string IPInterfaceSendLengthName = "VALROLOR.CYVELIN.RUN-OUT.SERVER-TO-CLIENT.LENGTH";
+        private readonly string IPInterfaceRecieveLengthName = "VALROLOR.CYVELIN.RUN-OUT.CLIENT-TO-SEVER.LENGTH";
+        private readonly string IPInterfaceSendName = "VALROLOR.CYVELIN.RUN-OUT.SERVER-TO-CLIENT.DATA";
+        private readonly string IPInterfaceRecieveName = "VALROLOR.CYVELIN.RUN-OUT.CLIENT-TO-SEVER.DATA";
+
+        /// <summary>
+        /// partner: true takes the partner's names, so this side reads what the other writes.
+        /// </summary>
+        public IPProcess(bool partner = false)
+        {
+            if (partner)
+            {
+                (SendHandleName, RecieveHandleName) = (RecieveHandleName, SendHandleName);
+                (IPInterfaceSendLengthName, IPInterfaceRecieveLengthName) = (IPInterfaceRecieveLengthName, IPInterfaceSendLengthName);
+                (IPInterfaceSendName, IPInterfaceRecieveName) = (IPInterfaceRecieveName, IPInterfaceSendName);
+            }
+        }
 
 
         private Thread ReadThread;
