@@ -8,19 +8,15 @@ using System.Threading.Tasks;
 using Calculations;
 
 using Valrolor.Log;
-using Valrolor.Math.LinearEquationSolver;
 using Valrolor.Cyvelin.Calculation;
 using Valrolor.Cyvelin.Calculations;
 using Valrolor.Cyvelin.Calculations.Report;
 using Valrolor.Cyvelin.DataLayer;
 using Valrolor.Cyvelin.DataLayer.Models;
-using Valrolor.Cyvelin.DataLayer.Repositories;
 using Valrolor.Cyvelin.FlowsCorrection;
 using Valrolor.Cyvelin.Packet.Models;
 using Valrolor.Cyvelin.Predictions;
-using Valrolor.Cyvelin.Settings.Configs;
 
-using static Valrolor.Cyvelin.Calculations.Calculate;
 using static Valrolor.Cyvelin.Calculations.CalcLoc;
 using static Valrolor.Cyvelin.Calculations.Make_Temps;
 using static Valrolor.Cyvelin.DataLayer.Models.Constants;
@@ -108,8 +104,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				CoolingRate2 = 80,
 				InIsothermalSeconds = 0.5f,
 				IsothermalTempratureDesired = 750,
-				QuenchingStrategy = QuenchingStrategies.SlowCooling,
-				CoolingStrategy = CoolingStrategies.C2CLate,
+				QuenchingStrategy = QuenchingStrategies.Continuous,
+				CoolingStrategy = CoolingStrategies.Late,
 				CTDesired = calcargs.CT,
 			};
 			calcFlowargs.FillFlowBound(new FlowBounds(50, 85));
@@ -173,7 +169,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
 			float last_astrt = astv2.LastOrDefault(x => x > 0);
 
-			if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.SlowCooling)
+			if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Continuous)
 			{
 				// First curve_create
 
@@ -191,7 +187,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			else
 			{
 				// At most 29 attempts are made. A zero first profile point marks a failed curve.
-				// In SlowCooling trynum stays 1, so the check at the end never returns null there.
+				// In Continuous cooling trynum stays 1, so the check at the end never returns null there.
 				while (trynum < 30)
 				{					
 					float speedChange = speed;
@@ -321,7 +317,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				return (new float[19], null);
 			}
 
-			if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.SlowCooling) 
+			if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Continuous) 
 			{
 				position.Hold_End_Pos = (int)(System.Math.Round(curveCreateValue.Value.CoolingStartPositions) + 1);
 				flowcorrecion_args.FirstC = true;
@@ -329,15 +325,15 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				flowcorrecion_args.SecC = false;
 				flowcorrecion_args.Flag2 = false;
 
-				flowcorrecion_args.FlagC2CFast = (_calcperArgs.CoolingStrategy == CoolingStrategies.C2CFast);
-				flowcorrecion_args.FlagC2CLate = (_calcperArgs.CoolingStrategy == CoolingStrategies.C2CLate);
+				flowcorrecion_args.FlagC2CFast = (_calcperArgs.CoolingStrategy == CoolingStrategies.Fast);
+				flowcorrecion_args.FlagC2CLate = (_calcperArgs.CoolingStrategy == CoolingStrategies.Late);
 
 
 				flowcorrecion_args.FlagC2Iso = false;
 				flowcorrecion_args.Isotermal = false;
 				flowcorrecion_args.IsContinues = true;
 			} 
-			else if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.IntensiveQuenching) 
+			else if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Isothermal) 
 			{
 				position.End_Pos = (int)(System.Math.Round(curveCreateValue.Value.EndPosition) + 1);
 				position.Hold_End_Pos = (int)System.Math.Round(curveCreateValue.Value.HoldEndPosition);
@@ -457,7 +453,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				PrevIT = _calcperArgs.IsothermalTempratureDesired;
 				var (firstFlows, firstCurveCreateValue) = CalcFlowsByMillSetup(plant);			
 				PreviusFlows = firstFlows;
-				if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.IntensiveQuenching)
+				if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Isothermal)
 				{
 					curveCreateValue = firstCurveCreateValue;
 					var zero = FindZeroGap(PreviusFlows);
@@ -491,7 +487,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 					PrevIT = _calcperArgs.IsothermalTempratureDesired + (float)Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation * (shutOffFlowRate / PreviusFlows.Sum()); //IT2                    
 				}
 			}
-			else if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.IntensiveQuenching && reCalcIT == true)
+			else if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Isothermal && reCalcIT == true)
 			{
 				float shutOffFlowRate = 0;
 				for (int i = 0; i < Optimizer.CurrentThermalValveIndices.FirstZoneLastValve; i++)

@@ -445,7 +445,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                 if (Volatile.Read(ref StopCoolingRecieved))
                 {
                     await Extensions.StopTask(cancellationTokenSource, activeTask);
-                    Logger.LogWithSlabId(millSetup.PieceId, "Stop Cooling", Valrolor.Log.LogLevel.INFORMATION);
+                    Logger.LogWithSlabId(millSetup.PieceId, "Stop Cooling", Valrolor.Log.LogLevel.Information);
                     return (true, StopCoolingData);
                 }
                 if ( Volatile.Read(ref CoolingSampleRecieved ) )
@@ -556,10 +556,16 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                         Logger.LogControlData(millSetup.PieceId, temp, ftt, speedFiltered, predictedSpeed, tempMT, CTModel + AdaptationData.CTAdaptation, CT_Transfered, trimmingCT_Transfered, headOffset / 1000f);
                         Logger.LogFlows(millSetup.PieceId, newFlow, FlowLogTypes.Flow, AdaptationData.HasErrorInControl, 0, 0);
 
-                        GlobalSocket.Packet.SendFlowSetup(Models.Flows.Make(
+                        var setup = Flows.Make(
                                                     newFlow.Select(x => (short)x).ToArray(),
                                                     StateMachine.Preliminary.Value
-                                                 ), true);
+                                                 );
+                        // Tail closing may have started while the flows were calculated.
+                        if (!Volatile.Read(ref flgFirstValveIsClosedInStopTracking))
+                        {
+                            GlobalSocket.Packet.SendFlowSetup(setup, true);
+                            AdaptationData.AddSetupFlows(setup.TopFlow, setup.BottomFlow);
+                        }
 
                         for (int i = 0; i < 19; i++)
                         {
@@ -585,7 +591,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                 if(Volatile.Read(ref ReleaseSteelRecieved))
                 {
                     Volatile.Write(ref ReleaseSteelRecieved, false);
-                    Logger.LogWithSlabId(millSetup.PieceId, "Stand 6 Released", Valrolor.Log.LogLevel.INFORMATION);
+                    Logger.LogWithSlabId(millSetup.PieceId, "Stand 6 Released", Valrolor.Log.LogLevel.Information);
                     // A negative start puts the tail 5.5 m before the reference at release. The
                     // tail then advances by speed every 50 ms.
                     initTailOffset = -5.5;
@@ -647,7 +653,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                             var sendFlowsBottom = flowsBottom.Select(x => (short)x).ToArray();
                                             // A packet is sent only on ticks where at least one
                                             // header closed.
-                                            GlobalSocket.Packet.SendFlowSetup(Models.Flows.Make(sendFlows, StateMachine.Preliminary.Value, sendFlowsBottom), true);
+                                            GlobalSocket.Packet.SendFlowSetup(Flows.Make(sendFlows, StateMachine.Preliminary.Value, sendFlowsBottom), true);
+                                            AdaptationData.AddSetupFlows(sendFlows, sendFlowsBottom);
                                             Logger.ShowFlows(FlowLogTypes.NewFlowTemps, flowsTop, millSetup.HeadStatus, "Hot Tail");
                                             Logger.LogFlows(millSetup.PieceId, flowsTop, FlowLogTypes.StandbyModeTemps, false, 0, offset);
                                         }

@@ -4,9 +4,9 @@ using System.Threading.Tasks;
 
 namespace Valrolor.Cyvelin.RunOut.StateMachine
 {
-    public class Extensions
+    public static class Extensions
     {
-		public static float GetDistanceOfValveOpenDelay(float valveDelay, float speed)
+		public static float GetDistanceOfValveOpenDelay(this float valveDelay, float speed)
 		{
 			return MathF.Max(0, valveDelay) * speed;
 		}
@@ -15,7 +15,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 		/// The flow is accepted but is not used; the distance is delay times speed, and negative
 		/// delays count as zero.
 		/// </summary>
-		public static float GetDistanceOfValveCloseDelay(float valveDelay, float speed, float flow)
+		public static float GetDistanceOfValveCloseDelay(this float valveDelay, float speed, float flow)
 		{
 			return MathF.Max(0, valveDelay) * speed;
         }
@@ -23,13 +23,19 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
         /// <summary>
         /// Cancels, then waits for the task so that it has ended before the caller returns. A null
-        /// task is allowed.
+        /// task is allowed, and so is one cancelled before it started.
         /// </summary>
         public static async Task StopTask(CancellationTokenSource cancellationTokenSource, Task task)
         {
             cancellationTokenSource.Cancel();
             if (task is not null)
-                await task;
+            {
+                try
+                {
+                    await task;
+                }
+                catch (OperationCanceledException) { }
+            }
         }
     }
 }

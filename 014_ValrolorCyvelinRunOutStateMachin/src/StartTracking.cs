@@ -102,6 +102,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                     // Flows are truncated to whole numbers for the setup packet.
                     short[] setupTopFlows = currentTopFlows.Select(x => (short)x).ToArray(), setupBottomFlows = currentBottomFlows.Select(x => (short)x).ToArray();
                     GlobalSocket.Packet.SendFlowSetup(Flows.Make(setupTopFlows, StateMachine.Preliminary.Value, setupBottomFlows));
+                    Adaptation.AdaptationData.AddSetupFlows(setupTopFlows, setupBottomFlows);
 
                     // Copies are kept so later changes to the current arrays cannot alter the
                     // comparison baseline.
