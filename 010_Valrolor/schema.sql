@@ -1,4 +1,4 @@
--- The hsm_cyvelin schema of the data layer (010) for MariaDB in Oracle mode (sql_mode=ORACLE,
+-- The hsm_cyvelin schema of the data layer (010) for MariaDB in Oracle mode (sql_mode=ORACLE,STRICT_TRANS_TABLES,
 -- lower_case_table_names=1), as .ci/db loads it. One table per entity AppDbContext maps, columns in
 -- snake_case; PM_PIECE_HIST_COOLING as AddToDatabase (014) inserts into it.
 CREATE DATABASE IF NOT EXISTS hsm_cyvelin CHARACTER SET utf8mb4;
@@ -171,11 +171,23 @@ CREATE TABLE IF NOT EXISTS valrolor_cooling_parameter (
     bottom_valve19_delay_on DECIMAL(8,3) NOT NULL,
     bottom_valve19_delay_off DECIMAL(8,3) NOT NULL,
     field_to_level_one_flow_delay DECIMAL(8,3) NOT NULL,
-    station VARCHAR(64),
-    operator VARCHAR(64),
+    station VARCHAR(64) NOT NULL,
+    operator VARCHAR(64) NOT NULL,
     last_upd DATETIME(6) NOT NULL,
     PRIMARY KEY (id)
 );
+
+-- The one parameter row the Controller reads at each mill setup (its first row: the valve delays and
+-- the field-to-Level-1 flow delay) and adapts after each piece (ValveDelays.Compute): the valve delays
+-- of the Controller's settings (014 Data.json), per valve on then off, top 1..19 then bottom 1..19.
+INSERT INTO valrolor_cooling_parameter
+SELECT NULL,
+    1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0,
+    0.8, 0.6, 0.8, 0.6, 0.8, 0.6,
+    1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8, 1.0, 0.8,
+    0.8, 0.6, 0.8, 0.6, 0.8, 0.6,
+    0, 'schema.sql', 'root', NOW(6) FROM DUAL
+WHERE NOT EXISTS (SELECT 1 FROM valrolor_cooling_parameter);
 
 CREATE TABLE IF NOT EXISTS valrolor_quenching_cr_app (
     piece_id VARCHAR(32) NOT NULL,

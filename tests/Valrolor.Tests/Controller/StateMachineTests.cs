@@ -20,6 +20,9 @@ public class StateMachineTests(ControllerFixture controller)
         var pieceId = NewPieceId();
         controller.Sent.Clear();
         StateMachine.TestDatabase = true;
+        using var db = new AppDbContext();
+        // The parameter row schema.sql ships: the valve delays read at the mill setup, adapted after the piece.
+        var parameter = await db.ValrolorCoolingParameters.AsNoTracking().FirstAsync();
 
         await StateMachine.MillSetupRecieve(ControllerFixture.Setup(pieceId, 3095, 2.0f, 10f));
         var cycle = StateMachine.StartCoolingRecieve(pieceId, 10f);
@@ -40,9 +43,10 @@ public class StateMachineTests(ControllerFixture controller)
         Assert.Equal(new short[19], setups[^1].BottomFlow);
 
         var id = "S-" + pieceId;
-        using var db = new AppDbContext();
         try
         {
+            var adapted = await db.ValrolorCoolingParameters.AsNoTracking().SingleAsync(x => x.Id == parameter.Id);
+            Assert.NotEqual(Delays(parameter), Delays(adapted));
             Assert.Equal(1, await db.CoolingReports.CountAsync(x => x.PieceId == id));
             Assert.True(await db.ValrolorCoolingArchives.CountAsync(x => x.PieceId == id) > 0);
             var adaptation = await db.ValrolorCoolingAdaptations.SingleAsync(x => x.PieceId == id);
@@ -54,7 +58,15 @@ public class StateMachineTests(ControllerFixture controller)
         {
             foreach (var table in new[] { "valrolor_quenching_cr_app", "valrolor_cooling_archive", "valrolor_cooling_adaptation", "PM_PIECE_HIST_COOLING" })
                 await db.Database.ExecuteSqlRawAsync($"DELETE FROM {table} WHERE piece_id = {{0}}", id);
+            db.Update(parameter);
+            await db.SaveChangesAsync();
         }
+    }
+
+    static float[] Delays(ValrolorCoolingParameter parameter)
+    {
+        var (topOn, bottomOn, topOff, bottomOff) = parameter.GetArrays();
+        return [.. topOn, .. bottomOn, .. topOff, .. bottomOff];
     }
 
     [Fact]
