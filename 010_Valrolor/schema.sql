@@ -180,6 +180,7 @@ CREATE TABLE IF NOT EXISTS valrolor_cooling_parameter (
 -- The one parameter row the Controller reads at each mill setup (its first row: the valve delays and
 -- the field-to-Level-1 flow delay) and adapts after each piece (ValveDelays.Compute): the valve delays
 -- of the Controller's settings (014 Data.json), per valve on then off, top 1..19 then bottom 1..19.
+-- Inserted only into an empty table, as .ci/db loads this file at every start.
 INSERT INTO valrolor_cooling_parameter
 SELECT NULL,
     1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0, 1.2, 1.0,
