@@ -62,11 +62,16 @@ public class FilteredPIDController : Ipid
         }
         // Clamping anti-windup: reaching either bound backs out this step's integral contribution,
         // using the error just stored in prevError.
+        // The step is then already undone, so SaturationHappend leaves it alone.
         if ((output <= _min || output >= _max))
         {
             integral -=  prevError*deltaTime;
+            IsComputed = false;
         }
-        IsComputed = true;
+        else
+        {
+            IsComputed = true;
+        }
         return output;
     }
 

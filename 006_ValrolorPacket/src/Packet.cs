@@ -26,8 +26,10 @@ public class Packet : IDisposable
 
     void Socket_PacketReceived(byte[] obj)
     {
-        // The first unwrapped byte is the function code; an empty frame makes pkt[0] throw.
+        // The first unwrapped byte is the function code; a frame with no payload is dropped.
         var pkt = Analizer.Recieved(obj);
+        if (pkt.Count == 0)
+            return;
         byte function = pkt[0];
         pkt.RemoveAt(0);
         PacketReceived?.Invoke(function, pkt);

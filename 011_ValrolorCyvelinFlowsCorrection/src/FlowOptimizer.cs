@@ -146,9 +146,9 @@ public class FlowOptimizer
         last = LastActiveShower(initialFlows, firstValveIndex, lastValveIndex);
         if (first < 0 || last < 0) return null;
 
-        // Snapped to a multiple of FlowStep. For example, 37 with a step of 5 gives 35, and the
-        // sweep then covers 15 to 55 before clamping to the bounds.
-        var baseFlow = MathF.Round((early ? initialFlows[first] : initialFlows[last]) / FlowStep) * FlowStep;
+        // Snapped to a multiple of FlowStep and kept within the bounds. For example, 37 with a step
+        // of 5 gives 35, and the sweep then covers 15 to 55 before clamping to the bounds.
+        var baseFlow = Math.Clamp(MathF.Round((early ? initialFlows[first] : initialFlows[last]) / FlowStep) * FlowStep, lowestBound, highestBound);
 
         var minFlow = MathF.Max(lowestBound, baseFlow - FlowAdjustStep * FlowStep);
         var maxFlow = MathF.Min(highestBound, baseFlow + FlowAdjustStep * FlowStep);
@@ -210,19 +210,20 @@ public class FlowOptimizer
 
     /// <summary>
     /// Sweeps the second active valve past the edge of the stable run, from the flow of the valve
-    /// next to it toward the edge value. Returns null if either valve is missing.
+    /// next to it toward the edge value, within the zone's valves. Returns null if either valve is
+    /// missing.
     /// </summary>
-    List<float[]> GeneratePostCandidates(float[] initialFlows)
+    List<float[]> GeneratePostCandidates(float[] initialFlows, int firstValveIndex, int lastValveIndex)
     {
         List<float[]> allCandidates = new();
 
         bool early = CoolingStrategy == CoolingStrategies.Fast;
 
-        var first = early ? LastActiveShower(initialFlows) : FirstActiveShower(initialFlows);
+        var first = early ? LastActiveShower(initialFlows, firstValveIndex, lastValveIndex) : FirstActiveShower(initialFlows, firstValveIndex, lastValveIndex);
 
         Func<int, int> validValveSelector = early
-            ? idx => GetFirstActiveValveBeforeIndex(idx, 0)
-            : idx => GetFirstActiveValveAfterIndex(idx, NumTotalFlows);
+            ? idx => GetFirstActiveValveBeforeIndex(idx, firstValveIndex)
+            : idx => GetFirstActiveValveAfterIndex(idx, lastValveIndex);
 
         var deviatedIndex = validValveSelector(first);
         if (deviatedIndex < 0) return null;
@@ -284,8 +285,13 @@ public class FlowOptimizer
 
             var candidates = GenerateCandidates(initialFlows, firstValveIndex, lastValveIndex, allowValveClose, finalFlows);
 
+            // With no positive flow in the second zone, the first zone's result is kept.
             if (candidates == null)
-                return initialFlows;
+            {
+                if (zoneProcess == 0)
+                    return initialFlows;
+                break;
+            }
 
             float bestError = float.MaxValue;
             int bestIndex = 0;
@@ -328,9 +334,10 @@ public class FlowOptimizer
             // comparing results
             var intermediateFlowWithZero = candidates[bestIndex];
             // The post pass chooses bestFlows by itself. If GeneratePostCandidates returns null,
-            // bestFlows stays at its previous value, all zeros on the first zone.
+            // bestFlows stays at the main search's winner.
+            bestFlows = intermediateFlowWithZero;
             bestError = float.MaxValue;
-            var allCandidates = GeneratePostCandidates(intermediateFlowWithZero);
+            var allCandidates = GeneratePostCandidates(intermediateFlowWithZero, firstValveIndex, lastValveIndex);
             if (allCandidates != null)
             {
                 foreach (var candidate in allCandidates)

@@ -29,7 +29,7 @@ static class AddToDatabase
         isLeve2Active = isLeve2Active && !Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.HasErrorInControl;
         try
         {
-            var db = new AppDbContext();
+            using var db = new AppDbContext();
             var pieceId = millSetup.PieceId.ToString();
             // Test runs prefix the id, so "123" becomes "S-123" and those records stay apart from
             // production rows.

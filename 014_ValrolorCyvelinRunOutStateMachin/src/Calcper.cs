@@ -193,7 +193,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 					float speedChange = speed;
 					if (PrevCurveCreateValue != null)
 					{
-						float k = _calcperArgs.CoolingRate1 * (last_astrt - PrevCurveCreateValue.Value.HoldEndPosition) / (IT - plant.CT);
+						float k = _calcperArgs.CoolingRate2 * (last_astrt - PrevCurveCreateValue.Value.HoldEndPosition) / (IT - plant.CT);
 						speedChange = System.Math.Min(speed, k*0.95f);
 						if (speedChange != speed)
 						{
@@ -431,7 +431,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			// none.
 			lastZero--;
 
-			if (firstZero != lastZero && lastZero >= 0)
+			if (firstZero < lastZero && lastZero >= 0)
 			{
 				return (flows[firstZero].Item1, flows[lastZero].Item1);
 			}

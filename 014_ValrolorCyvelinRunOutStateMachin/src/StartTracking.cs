@@ -148,8 +148,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             var token = tokenSource.Token;
 
             // Background loop re-evaluating valve openings about every 50 ms with the current
-            // factor and flows; exceptions from one pass are swallowed so the loop keeps running
-            // until cancelled.
+            // factor and flows; an exception from one pass is shown and the loop waits as usual and
+            // keeps running until cancelled.
             var task = Task.Run(async () =>
             {
                 try
@@ -161,8 +161,10 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                             currentTopFlows = SendFlows(calcperArgs, hotHead, millSetup, flowsCoef, flows, ref prevTopFlows, ref prevBottomFlows);
                             await Task.Delay(50, token);
                         }
-                        catch (Exception)
+                        catch (Exception ex) when (ex is not TaskCanceledException)
                         {
+                            Logger.ShowError($"Error sending flows: {ex.Message}");
+                            await Task.Delay(50, token);
                         }
                     }
                 }

@@ -449,6 +449,7 @@ namespace DAGraphNET
                     editor = new Editor(axe, Editor.ButtonType.OK);
                     editor.Text = label;
                     editor.ShowDialog();
+                    editor.Dispose();
 
                     modify = true;
                     Refresh();
@@ -494,6 +495,8 @@ namespace DAGraphNET
 
                 graphics = mainPanel.CreateGraphics();
                 graphics.DrawPath(gridPen, graphicsPath);
+                graphics.Dispose();
+                graphicsPath.Dispose();
             }
         }
 
@@ -563,6 +566,8 @@ namespace DAGraphNET
 
             graphics = xPanel.CreateGraphics();
             graphics.DrawPath(Pens.Black, graphicsPath);
+            graphics.Dispose();
+            graphicsPath.Dispose();
 
             return;
         }
@@ -596,6 +601,8 @@ namespace DAGraphNET
 
                 graphics = mainPanel.CreateGraphics();
                 graphics.DrawPath(gridPen, graphicsPath);
+                graphics.Dispose();
+                graphicsPath.Dispose();
             }
         }
 
@@ -660,6 +667,8 @@ namespace DAGraphNET
 
             graphics = yPanel.CreateGraphics();
             graphics.DrawPath(Pens.Black, graphicsPath);
+            graphics.Dispose();
+            graphicsPath.Dispose();
 
             return;
         }
@@ -690,6 +699,13 @@ namespace DAGraphNET
 
             if (modify == true)
             {
+                // The pens and paths of the last rebuild are released before the lists are cleared.
+                for (i = 0; i < dataPaths.Count; i++)
+                {
+                    dataPaths[i].Dispose();
+                    markerPaths[i].Dispose();
+                    penPaths[i].Dispose();
+                }
                 dataPaths.Clear();
                 markerPaths.Clear();
                 penPaths.Clear();
@@ -742,12 +758,12 @@ namespace DAGraphNET
                                 {
                                     // Both ends are out of view. The segment is kept if the
                                     // distance from the panel centre to its line is less than half
-                                    // the panel diagonal. Equal X values give an infinite or NaN
-                                    // slope.
+                                    // the panel diagonal. Equal X values give a vertical line, whose
+                                    // distance is taken along x.
                                     Double m = (Double)(set2.Y - set1.Y) / (Double)(set2.X - set1.X);
-                                    Double n = set1.X * m - set1.Y;
-                                    Double distance = Math.Abs(panel.Height / 2.0 - m * panel.Width / 2.0 - n) / (Math.Sqrt(1 + m * m));
-                                    if (distance < (Math.Sqrt(Math.Pow(panel.Height / 2.0, 2) + Math.Pow(panel.Width / 2.0, 2))))
+                                    Double n = set1.Y - set1.X * m;
+                                    Double distance = (set2.X == set1.X) ? Math.Abs(panel.Width / 2.0 - set1.X) : Math.Abs(panel.Height / 2.0 - m * panel.Width / 2.0 - n) / (Math.Sqrt(1 + m * m));
+                                    if (data[j].LineWidth > 0 && distance < (Math.Sqrt(Math.Pow(panel.Height / 2.0, 2) + Math.Pow(panel.Width / 2.0, 2))))
                                     {
                                         graphicsPath.AddLine(set2, set1);
                                         graphicsPath.StartFigure();

@@ -79,6 +79,7 @@ namespace DAGraphNET
                 ed = new Editor(data[i], Editor.ButtonType.OK);
                 ed.Text = data[i].Name;
                 ed.ShowDialog();
+                ed.Dispose();
                 data[i].Refresh();
                 // The row text is read back from the series after the dialog closes, since the
                 // name may have been edited.
@@ -121,6 +122,7 @@ namespace DAGraphNET
                         Load();
                         this.Refresh();
                     }
+                    ed.Dispose();
                     // This notification fires even when the dialog was cancelled.
                     if (onVisualizationChange != null && !disableDelegate)
                     {
@@ -220,8 +222,15 @@ namespace DAGraphNET
             GraphData gd = null;
 
             flowPanel.SuspendLayout();
-            // All rows are rebuilt from scratch, so every Tag matches the current list order.
+            // All rows are rebuilt from scratch, so every Tag matches the current list order. The
+            // old rows are disposed once removed.
+            Control[] rows = new Control[flowPanel.Controls.Count];
+            flowPanel.Controls.CopyTo(rows, 0);
             flowPanel.Controls.Clear();
+            foreach (Control row in rows)
+            {
+                row.Dispose();
+            }
 
             foreach (GraphData item in this.data)
             {
@@ -277,7 +286,8 @@ namespace DAGraphNET
         public void InitializeComponent()
         {
             this.flowPanel = new FlowLayoutPanel();
-            this.toolTip = new ToolTip();
+            this.components = new Container();
+            this.toolTip = new ToolTip(this.components);
             this.flowPanel.SuspendLayout();
             this.SuspendLayout();
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -122,6 +123,33 @@ namespace DAGraphNET.Tests
             Assert.Equal(new PointF(7.5f, 75), a.ToData(new Point(400, 0)));
             a.ClearZoom();
             Assert.Equal(new PointF(10, 100), a.ToData(new Point(400, 0)));
+        }
+
+        // Points of the line path DrawSeries builds for (0,0)-(10,100) zoomed to its middle, where
+        // the segment crosses the view with both ends outside.
+        static int ZoomedDiagonalLinePoints(float lineWidth)
+        {
+            List<GraphData> data = Series(0, 0, 10, 100);
+            data[0].LineWidth = lineWidth;
+            Axes a = new Axes(data);
+            a.Size = new Size(460, 360);
+            a.ClearZoom();
+            a.Zoom(new Rectangle(100, 75, 200, 150));
+            using (Bitmap b = new Bitmap(400, 300))
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                typeof(Axes).GetMethod("DrawSeries", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(a, new object[] { a.Controls[0], new PaintEventArgs(g, new Rectangle(0, 0, 400, 300)) });
+            }
+            return ((List<GraphicsPath>)typeof(Axes).GetField("dataPaths", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a))[0].PointCount;
+        }
+
+        [Fact]
+        public void Axes_SegmentWithBothEndsOutOfView()
+        {
+            Assert.Equal(2, ZoomedDiagonalLinePoints(1));
+            // markers only: no line
+            Assert.Equal(0, ZoomedDiagonalLinePoints(0));
         }
 
         static void DoubleClick(Control c, MouseButtons b)

@@ -52,6 +52,35 @@ public class CalcperTests
     }
 
     [Fact]
+    public void CalcFlows_Isothermal_HoldZoneHeadsOff_NoGapInTheFlows_ZonesFromTheCurve()
+    {
+        AdaptationData.CTAdaptation = 0;
+        var args = Get.CoolingStrategy(4436);
+        var setup = ControllerFixture.Setup(2, 3095, 4.0f, 6.0f);
+        foreach (var k in new[] { 4, 5, 6, 7, 11, 12, 13, 14, 15, 16, 17, 18 }) setup.HeadStatus[k] = 0;
+
+        var flows = new Calcper(setup, args).CalcFlows(Plant(args, 6f));
+
+        Assert.All(flows[..4].Concat(flows[8..11]), x => Assert.True(x > 0));
+        Assert.True(ReportInputs.IsothermalFirstZoneLastValve < ReportInputs.IsothermalSecondZoneFirstIndex);
+    }
+
+    [Fact]
+    public void CurveCreate_Isothermal_SecondStageSpeedCapFollowsTheSecondRate()
+    {
+        var args = Get.CoolingStrategy(4436);
+        (args.CoolingRate1, args.CoolingRate2) = (90, 30);
+        var calcper = new Calcper(ControllerFixture.Setup(2, 3095, 4.0f, 6.0f), args);
+
+        var first = calcper.CurveCreate(Plant(args, 6f), args.IsothermalTempratureDesired).Value;
+        // Now after a previous curve: 30 °C/s over the second stage needs a slower strip, so that
+        // stage is steeper and ends sooner.
+        var capped = calcper.CurveCreate(Plant(args, 6f), args.IsothermalTempratureDesired).Value;
+
+        Assert.True(capped.EndPosition < first.EndPosition - 1, $"{capped.EndPosition} >= {first.EndPosition} - 1");
+    }
+
+    [Fact]
     public void CurveCreate_RunsFromFTToCT_WithTheAirRateOfTheStrip()
     {
         var args = Get.CoolingStrategy(3095);

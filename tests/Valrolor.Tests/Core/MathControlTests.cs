@@ -34,6 +34,8 @@ public class MathControlTests
         var clamped = new FilteredPIDController(0.1, 1, 1, 0, 100, max: 5);
         Assert.Equal(11, clamped.Compute(10, 0), 9);
         Assert.Equal(11, clamped.Compute(10, 0), 9);   // integral held back at the max
+        clamped.SaturationHappend();                   // already held back: not undone again
+        Assert.Equal(11, clamped.Compute(10, 0), 9);
         var low = new FilteredPIDController(0.1, 1, 1, 0, 100, min: 0);
         low.Compute(-10, 0);
         Assert.Equal(-11, low.Compute(-10, 0), 9);    // and at the min

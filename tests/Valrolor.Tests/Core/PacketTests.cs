@@ -45,6 +45,10 @@ public class PacketTests
 
         Assert.Equal(7, got.function);
         Assert.Equal([0xFF, 0x10], got.data);
+
+        got = default;
+        packet.SendPacket(new byte[0]); // a frame with no payload is dropped
+        Assert.Null(got.data);
     }
 
     [Fact]

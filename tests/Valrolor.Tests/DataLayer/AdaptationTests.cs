@@ -108,6 +108,7 @@ public class AdaptationTests
                 Delays("DLT-Q", 60, 7, 8), Delays("DLT-O", 120, 100, 100));
             await db.SaveChangesAsync();
 
+            await ValveDelays.Compute(db, null, parameter); // no record of this piece: the stored rows alone
             await ValveDelays.Compute(db, new ValrolorCoolingAdaptation { TopValve1DelayOn = 2 }, parameter);
             await db.SaveChangesAsync();
 

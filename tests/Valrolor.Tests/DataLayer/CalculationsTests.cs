@@ -69,6 +69,7 @@ public class CalculationsTests
         Assert.Equal(new[] { 6f, 7f, 8f, 3f }, Enumerable.Range(0, 4).Select(c => rows[0, c]));
         Assert.Equal(new[] { 44f, 45f, 46f, 3f }, Enumerable.Range(0, 4).Select(c => rows[16, c]));
         Assert.Equal(new[] { 49f, 50f, 51f, 3f }, Enumerable.Range(0, 4).Select(c => rows[18, c]));
+        Assert.Equal(rows, Make_Temps.Make_Temperature(profile[..52], 3f)); // 52 values are enough
     }
 
     [Fact]

@@ -69,12 +69,15 @@ public class ReportTests
     public void IsothermalQuenching_GetReport_SplitsTheRateAtTheHoldZone()
     {
         AdaptationData.StartTrackingExitTime = 0;
-        var report = IsothermalQuenching.GetReport(Strip(2, 12), 5500, 5, 10, 590, 30, 40, 2.4f, 700, "P2", _ => 1);
+        var strip = Strip(2, 12);
+        // the sample 23.5 m behind the first line's: not the one under header 4 (35 m)
+        strip[10] = strip[10] with { Speed = 15 };
+        var report = IsothermalQuenching.GetReport(strip, 5500, 5, 10, 590, 30, 40, 2.4f, 700, "P2", _ => 1);
 
         var line = report.Archives[0];
         Assert.Equal(14, report.Archives.Count);
         Assert.Equal((short)705, line.IsothermalTemp); // 700 + (600 - 590) * 150 / 300
-        Assert.Equal(2.4m, line.IsothermalTime); // (31 - 19) m / 5 m/s
+        Assert.Equal(2.8m, line.IsothermalTime); // (31 - 17) m / 5 m/s, from header 4, the last of the first zone
         Assert.Equal((short)110, line.CoolingRate1); // (837 - 705) / (23.5 - 19.5 + 2) * 5
         Assert.Equal((short)68, line.CoolingRate2); // (705 - 623) / (41.5 - 37.5 + 2) * 5
         Assert.Equal(((short)30, (short?)40, (short?)700, 2.4m), (line.CoolingRate1Target, line.CoolingRate2Target, line.IsothermalTempTarget, line.IsothermalTimeTarget));

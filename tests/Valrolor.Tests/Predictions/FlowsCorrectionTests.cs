@@ -48,9 +48,9 @@ public class FlowsCorrectionTests
         Assert.Equal(ctarget, contFlows);
     }
 
-    static FlowOptimizer Optimizer(QuenchingStrategies quenching) => new(
+    static FlowOptimizer Optimizer(QuenchingStrategies quenching, CoolingStrategies cooling = CoolingStrategies.Fast) => new(
         (flows, target, bag) => Prediction.TemperaturesPrediction(Calculations.Getting_Curve_Inputs.Get_Curve_Inputs(3, flows.Select(f => f / 2).ToArray()), 3095u, bag),
-        Enumerable.Repeat(true, 19).ToArray(), CoolingStrategies.Fast, quenching, Enumerable.Range(0, 19).Select(_ => new FlowBounds(10, 50)).ToArray());
+        Enumerable.Repeat(true, 19).ToArray(), cooling, quenching, Enumerable.Range(0, 19).Select(_ => new FlowBounds(10, 50)).ToArray());
 
     [Fact]
     public void Optimize_ContinuousFindsTheTargetFlowsIsothermalKeepsTheGapClosed()
@@ -68,5 +68,29 @@ public class FlowsCorrectionTests
         Assert.All(zoned[5..8].Concat(zoned[16..]), f => Assert.Equal(0, f));
         var reached = Curve(3, zoned.Select(f => f / 2).ToArray());
         Assert.Equal(target[Constants.DistanceToCT], reached[Constants.DistanceToCT], 10f);
+    }
+
+    [Fact]
+    public void Optimize_KeepsEachZonesResult_WhateverTheInitialFlows()
+    {
+        float[] target = Curve(3, Flows(30, 0, 16));
+        // A first zone of two headers has no post pass of its own, and the second zone's post
+        // pass leaves it alone.
+        foreach (var cooling in new[] { CoolingStrategies.Fast, CoolingStrategies.Late })
+        {
+            var optimizer = Optimizer(QuenchingStrategies.Isothermal, cooling);
+            optimizer.CurrentThermalValveIndices = new IsoThermalValveIndices(2, 5);
+            Assert.All(optimizer.Optimize(Flows(50, 0, 16), target)[..2], f => Assert.InRange(f, 20, 100));
+        }
+        // A second zone of one header: its post pass leaves the hold zone closed.
+        var lastOnly = Optimizer(QuenchingStrategies.Isothermal);
+        lastOnly.CurrentThermalValveIndices = new IsoThermalValveIndices(5, 15);
+        Assert.All(lastOnly.Optimize(Flows(50, 0, 16), target)[5..15], f => Assert.Equal(0, f));
+        // No flow in the second zone: the first zone is still optimised.
+        var firstOnly = Optimizer(QuenchingStrategies.Isothermal);
+        firstOnly.CurrentThermalValveIndices = new IsoThermalValveIndices(5, 8);
+        Assert.NotEqual(Flows(50, 0, 5), firstOnly.Optimize(Flows(50, 0, 5), target));
+        // Initial flows far over the upper bound.
+        Assert.All(Optimizer(QuenchingStrategies.Continuous).Optimize(Flows(500, 0, 16), target), f => Assert.True(f == 0 || f is >= 20 and <= 100, $"{f}"));
     }
 }

@@ -9,7 +9,7 @@ namespace Valrolor.Cyvelin.Calculations
         public static float[,] Make_Temperature(float[] temperature_profiles, float thickness)
         {
             float[] bigTemp = new float[68];
-            for (int i = 0; i < 68; i++)
+            for (int i = 0; i < 52; i++)
             {
                 bigTemp[i] = (float)temperature_profiles[i];
             }

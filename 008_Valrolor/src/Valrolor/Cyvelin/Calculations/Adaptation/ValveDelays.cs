@@ -28,9 +28,10 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
             // Step 2: Filter and store delays by timeframe
             var todayDelays = recentDelays
                 .Where(x => x.LastUpd.Date == today).ToList();
-            // Nullable currentDelays is added even when null, so ProcessGroup will call GetArrays
-            // on it; the in-memory record also counts alongside any rows already stored today.
-            todayDelays.Add(currentDelays);
+            // A null currentDelays is left out; the in-memory record counts alongside any rows
+            // already stored today.
+            if (currentDelays is not null)
+                todayDelays.Add(currentDelays);
             var lastWeekDelays = recentDelays
                 .Where(x => x.LastUpd.Date >= lastWeek && x.LastUpd.Date < today)
                 .ToList();

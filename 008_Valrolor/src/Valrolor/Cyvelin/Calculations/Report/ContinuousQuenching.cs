@@ -95,10 +95,9 @@ public class ContinuousQuenching
                 line.CoolingRate1Target = (short)coolingRateTarget;
 
                 reports.Add(line);
-                // Speed comes from the FT sample while ft comes from the current sample, so the
-                // two lists are not taken from the same index.
+                // Speed and ft both come from the FT sample of this line.
                 speed.Add((decimal)ftSpeed);
-                ft.Add((decimal)measureFlows[i].FT);
+                ft.Add((decimal)ftTemp);
             }
         }
 

@@ -58,7 +58,7 @@ public class IsothermalQuenching
                 var dcSpeed = measureFlows[i].Speed;
                 // Uses the sample taken when this point was under the last shower of the first
                 // zone, whose speed becomes the second-zone speed.
-                var firstZoneLastShowerDistance = currentDistance - ReportInputs.ShowerPosition(firstZoneLastShowerIndex - 1);
+                var firstZoneLastShowerDistance = currentDistance - ReportInputs.CTtoShowerDistance(firstZoneLastShowerIndex - 1);
                 var firstZoneLastShowerIndexValue = ReportInputs.ClosestIndex(measureFlows, firstZoneLastShowerDistance);
                 var topShower = measureFlows[i].Top;
                 // Shifts the target by the CT deviation weighted by the first zone's share of
@@ -71,7 +71,7 @@ public class IsothermalQuenching
                 // Time spent between the two zones at the current CT speed; a zero speed gives
                 // infinity.
                 var isothermalTime = (Constants.PositionShower[secondZoneFirstShowerIndex] -
-                                      Constants.PositionShower[firstZoneLastShowerIndex]) / dcSpeed;
+                                      Constants.PositionShower[firstZoneLastShowerIndex - 1]) / dcSpeed;
 
                 var ftDistance = currentDistance - ReportInputs.FTtoCTDisatance;
                 var ftIndex = ReportInputs.ClosestIndex(measureFlows, ftDistance);
@@ -133,7 +133,7 @@ public class IsothermalQuenching
 
                 report.Add(line);
                 speed.Add((decimal)ftSpeed);
-                ft.Add((decimal)measureFlows[i].FT);
+                ft.Add((decimal)ftTemp);
             }
         }
 
