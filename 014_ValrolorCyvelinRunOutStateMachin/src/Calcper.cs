@@ -453,7 +453,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				PrevIT = _calcperArgs.IsothermalTempratureDesired;
 				var (firstFlows, firstCurveCreateValue) = CalcFlowsByMillSetup(plant);			
 				PreviusFlows = firstFlows;
-				if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Isothermal)
+				// A failed first curve leaves no hold zone to split the valves at.
+				if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Isothermal && firstCurveCreateValue != null)
 				{
 					curveCreateValue = firstCurveCreateValue;
 					var zero = FindZeroGap(PreviusFlows);

@@ -52,7 +52,7 @@ public class CalcperTests
     }
 
     [Fact]
-    public void CalcFlows_Isothermal_HoldZoneHeadsOff_NoGapInTheFlows_ZonesFromTheCurve()
+    public void CalcFlows_Isothermal_NoGapInTheFlows_ZonesFromTheCurve_OrNoneWithoutACurve()
     {
         AdaptationData.CTAdaptation = 0;
         var args = Get.CoolingStrategy(4436);
@@ -63,6 +63,11 @@ public class CalcperTests
 
         Assert.All(flows[..4].Concat(flows[8..11]), x => Assert.True(x > 0));
         Assert.True(ReportInputs.IsothermalFirstZoneLastValve < ReportInputs.IsothermalSecondZoneFirstIndex);
+
+        // A hold too long for the run-out: no curve, so no flows and no zones to split at.
+        var longHold = Get.CoolingStrategy(4436);
+        longHold.InIsothermalSeconds = 6;
+        Assert.All(new Calcper(ControllerFixture.Setup(2, 3095, 4.0f, 6.0f), longHold).CalcFlows(Plant(longHold, 6f)), x => Assert.Equal(0, x));
     }
 
     [Fact]
