@@ -1,5 +1,5 @@
 // Stand-in for a named System.Threading.EventWaitHandle (a Windows named event; .NET on Linux throws
-// PlatformNotSupportedException for named events), with only the members 007 IPProcess and
+// PlatformNotSupportedException for named events), with only the members Valrolor.Packet.IP IPProcess and
 // ProcessThread call. It is in the global namespace, so their code binds to it before the
 // System.Threading import. An event is the FIFO /dev/shm/<name>.event (the directory set by
 // VALROLOR_SHM_DIR if given), which any process can open: Set writes a byte, WaitOne waits for one

@@ -1,5 +1,5 @@
 // Stand-in for SharedArray<T> of the SharedMemory NuGet package (not served), with only the members
-// 007 IPProcess and ProcessThread call. The array lives in a memory-mapped file /dev/shm/<name>
+// Valrolor.Packet.IP IPProcess and ProcessThread call. The array lives in a memory-mapped file /dev/shm/<name>
 // (the directory set by VALROLOR_SHM_DIR if given), so any process opening the same name sees the
 // same elements; the read and write locks are one named Mutex per buffer, held across processes.
 using System.IO.MemoryMappedFiles;

@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-"""Writes the grade 3095 ONNX models of 013 beside this file (python3, standard library only).
+"""Writes the grade 3095 ONNX models of Valrolor.Cyvelin.Predictions beside this file (python3, standard library only).
 
 Each model is a linear layer over the degree-2 features of Prediction.GeneratePolynomialFeatures:
 float_input [1,k] -> MatMul W [k,1] -> Add B [1] -> variable [1,1]. Only the bias, thickness and

@@ -1,7 +1,7 @@
 namespace Valrolor.Math
 {
     /// <summary>
-    /// Float helpers of the controller. Kept in 014 so that Valrolor.Math is seen only where
+    /// Float helpers of the controller. Kept in the Controller so that Valrolor.Math is seen only where
     /// System.Math is written out.
     /// </summary>
     public static class FloatExtensions

@@ -1,7 +1,7 @@
 using Valrolor.Cyvelin.Settings;
 
 // Encrypts a settings JSON into Data.enc (AesUtil.EncryptFile, Get.Password) and reads it back
-// with Get. Usage: dotnet run --project 016_ValrolorCyvelinSettings/example -- <Data.json> [<Data.enc>]
+// with Get. Usage: dotnet run --project Valrolor.Cyvelin.Settings/example -- <Data.json> [<Data.enc>]
 AesUtil.EncryptFile(args[0], Get.JsonEncryptedFileName, Get.Password);
 Get.GetSettings();
 foreach (var grade in new uint[] { 3095, 4436 })

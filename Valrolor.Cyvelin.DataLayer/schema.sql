@@ -1,6 +1,6 @@
--- The hsm_cyvelin schema of the data layer (010) for MariaDB in Oracle mode (sql_mode=ORACLE,STRICT_TRANS_TABLES,
+-- The hsm_cyvelin schema of the data layer for MariaDB in Oracle mode (sql_mode=ORACLE,STRICT_TRANS_TABLES,
 -- lower_case_table_names=1), as .ci/db loads it. One table per entity AppDbContext maps, columns in
--- snake_case; PM_PIECE_HIST_COOLING as AddToDatabase (014) inserts into it.
+-- snake_case; PM_PIECE_HIST_COOLING as the Controller's AddToDatabase inserts into it.
 CREATE DATABASE IF NOT EXISTS hsm_cyvelin CHARACTER SET utf8mb4;
 USE hsm_cyvelin;
 
@@ -179,7 +179,7 @@ CREATE TABLE IF NOT EXISTS valrolor_cooling_parameter (
 
 -- The one parameter row the Controller reads at each mill setup (its first row: the valve delays and
 -- the field-to-Level-1 flow delay) and adapts after each piece (ValveDelays.Compute): the valve delays
--- of the Controller's settings (014 Data.json), per valve on then off, top 1..19 then bottom 1..19.
+-- of the Controller's settings (Controller/Data.json), per valve on then off, top 1..19 then bottom 1..19.
 -- Inserted only into an empty table, as .ci/db loads this file at every start.
 INSERT INTO valrolor_cooling_parameter
 SELECT NULL,
