@@ -17,9 +17,8 @@ public class ButterworthFilter : IFilter
     public double Filter(double input)
     {
         // Retrieve filter coefficients
-        var S= _butterworthCoefs;
-        double[] A = S.A;
-        double[] B = S.B;
+        double[] A = _butterworthCoefs.A;
+        double[] B = _butterworthCoefs.B;
 
         // Implementing the filter logic
         double output = B[0] * input + z[0];
