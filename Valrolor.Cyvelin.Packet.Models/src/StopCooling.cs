@@ -51,7 +51,7 @@ namespace Valrolor.Cyvelin.Packet.Models
             stopCooling.CTSelectedPyro = data[offset];
             offset += 1;
             // Any nonzero byte means active, not just 1.
-            stopCooling.IsCoolingLevel2IsActive = data[offset] == 0 ? false : true;
+            stopCooling.IsCoolingLevel2IsActive = data[offset] != 0;
 
             return stopCooling;
         }
