@@ -34,23 +34,23 @@ namespace Interface
             GlobalSocket.Packet.Packet.PacketReceived += Packet_PacketReceived;
         }
 
-        static void Packet_PacketReceived(byte arg1, List<byte> arg2)
+        static void Packet_PacketReceived(byte function, List<byte> data)
         {
             // Function codes not listed are dropped silently.
-            switch ((Functions)arg1)
+            switch ((Functions)function)
             {
                 case Functions.ReceiveCoolingPreliminary:
-                    SendPreliminary(arg2);
+                    SendPreliminary(data);
                     break;
                 case Functions.ReceiveCoolingFinal:
-                    SendFlow(arg2);
+                    SendFlow(data);
                     break;
                 // The watchdog payload is ignored. Only a fresh counter value is sent.
                 case Functions.ReceiveWatchdog:
                     SendWatchDog();
                     break;
                 case Functions.ReceiveCoolingNewSetup:
-                    SendNewSetup(arg2);
+                    SendNewSetup(data);
                     break;
             }
         }
