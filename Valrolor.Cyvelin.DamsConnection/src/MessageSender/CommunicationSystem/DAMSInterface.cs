@@ -79,9 +79,9 @@ namespace Valrolor.Cyvelin.DamsConnection.MessageSender.CommunicationSystem
         {
             dams.Activate(id, messageName);
         }
-        public void UnSubscribe(string id, string mess)
+        public void UnSubscribe(string id, string messageName)
         {
-            dams.UnSubscribe(id, mess);
+            dams.UnSubscribe(id, messageName);
         }
     }
 }
