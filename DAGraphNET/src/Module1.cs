@@ -1013,21 +1013,21 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// oo runs before the name vector at +36 is handed out, so the caller sees its state after that
+	/// FitSignalVectors runs before the name vector at +36 is handed out, so the caller sees its state after that
 	/// call.
 	/// </summary>
-	internal unsafe static std.bn* oe(DAGraph* thiz)
+	internal unsafe static std.bn* SignalNames(DAGraph* thiz)
 	{
-		oo(thiz);
+		FitSignalVectors(thiz);
 		std.bn* result = (std.bn*)((nint)thiz + 36);
 		return result;
 	}
 
 	/// <summary>
-	/// Zeroes all six fields of a 24-byte statistic. A count of 0 is what makes pn seed min and max
+	/// Zeroes all six fields of a 24-byte statistic. A count of 0 is what makes AddSample seed min and max
 	/// from the next sample.
 	/// </summary>
-	internal unsafe static DAGraph.Statistic* og(DAGraph.Statistic* p0)
+	internal unsafe static DAGraph.Statistic* InitStatistic(DAGraph.Statistic* p0)
 	{
 		*(int*)p0 = 0;
 		*(float*)((nint)p0 + 4) = 0f;
@@ -1044,7 +1044,7 @@ internal partial class Module1
 	/// vector at +84/+108, +132/+156 and +180/+204. The last fields are the scalars at +232 to
 	/// +248.
 	/// </summary>
-	internal unsafe static DAGraph* oi(DAGraph* p0, DAGraph* p1)
+	internal unsafe static DAGraph* AssignGraph(DAGraph* p0, DAGraph* p1)
 	{
 		ale((std.r*)((nint)p0 + 8), (std.r*)((nint)p1 + 8));
 		qh((std.bn*)((nint)p0 + 36), (std.bn*)((nint)p1 + 36));
@@ -1064,11 +1064,11 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Forwards to oh with 100 and false.
+	/// Forwards to InitGraph with 100 and false.
 	/// </summary>
-	internal unsafe static void oj(DAGraph* thiz)
+	internal unsafe static void InitGraph(DAGraph* thiz)
 	{
-		oh(thiz, 100, false);
+		InitGraph(thiz, 100, false);
 	}
 
 	/// <summary>
@@ -1099,76 +1099,76 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The name-based overloads from here to pd all resolve the name to an index with ox, then
-	/// forward to the index-based overload. Their behaviour for an unknown name is whatever ox
-	/// returns.
+	/// The name-based overloads from here to GetSignalUnits all resolve the name to an index with
+	/// FindIndex, then forward to the index-based overload. Their behaviour for an unknown name is
+	/// whatever FindIndex returns.
 	/// </summary>
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, float x, float y)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, float x, float y)
 	{
-		oy(thiz, ox(thiz, signalName), x, y);
+		Put(thiz, FindIndex(thiz, signalName), x, y);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, float x, float y, float z)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, float x, float y, float z)
 	{
-		oy(thiz, ox(thiz, signalName), x, y, z);
+		Put(thiz, FindIndex(thiz, signalName), x, y, z);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, std.br* x, std.br* y, std.br* z)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, std.br* x, std.br* y, std.br* z)
 	{
-		oy(thiz, ox(thiz, signalName), x, y, z);
+		Put(thiz, FindIndex(thiz, signalName), x, y, z);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, std.bs* x, std.bs* y, std.bs* z)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, std.bs* x, std.bs* y, std.bs* z)
 	{
-		oy(thiz, ox(thiz, signalName), x, y, z);
+		Put(thiz, FindIndex(thiz, signalName), x, y, z);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, std.br* x, std.br* y)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, std.br* x, std.br* y)
 	{
-		oy(thiz, ox(thiz, signalName), x, y);
+		Put(thiz, FindIndex(thiz, signalName), x, y);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool oz(DAGraph* thiz, std.r* signalName)
+	internal unsafe static bool HasZ(DAGraph* thiz, std.r* signalName)
 	{
-		bool result = oz(thiz, ox(thiz, signalName));
+		bool result = HasZ(thiz, FindIndex(thiz, signalName));
 		return result;
 	}
 
-	internal unsafe static void pc(DAGraph* p0, std.r* signalName, std.br* xSignal, std.br* ySignal)
+	internal unsafe static void GetSignal(DAGraph* p0, std.r* signalName, std.br* xSignal, std.br* ySignal)
 	{
-		pc(p0, ox(p0, signalName), xSignal, ySignal);
+		GetSignal(p0, FindIndex(p0, signalName), xSignal, ySignal);
 	}
 
-	internal unsafe static void pc(DAGraph* p0, std.r* signalName, std.br* xSignal, std.br* ySignal, std.br* zSignal)
+	internal unsafe static void GetSignal(DAGraph* p0, std.r* signalName, std.br* xSignal, std.br* ySignal, std.br* zSignal)
 	{
-		pc(p0, ox(p0, signalName), xSignal, ySignal, zSignal);
+		GetSignal(p0, FindIndex(p0, signalName), xSignal, ySignal, zSignal);
 	}
 
-	internal unsafe static void pc(DAGraph* p0, std.r* signalName, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit)
+	internal unsafe static void GetSignal(DAGraph* p0, std.r* signalName, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit)
 	{
-		pc(p0, ox(p0, signalName), xSignal, xUnit, ySignal, yUnit);
+		GetSignal(p0, FindIndex(p0, signalName), xSignal, xUnit, ySignal, yUnit);
 	}
 
-	internal unsafe static void pc(DAGraph* p0, std.r* signalName, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit, std.br* zSignal, std.r* zUnit)
+	internal unsafe static void GetSignal(DAGraph* p0, std.r* signalName, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit, std.br* zSignal, std.r* zUnit)
 	{
-		pc(p0, ox(p0, signalName), xSignal, xUnit, ySignal, yUnit, zSignal, zUnit);
+		GetSignal(p0, FindIndex(p0, signalName), xSignal, xUnit, ySignal, yUnit, zSignal, zUnit);
 	}
 
-	internal unsafe static void pd(DAGraph* p0, std.r* signalName, std.r* xUnit, std.r* yUnit)
+	internal unsafe static void GetSignalUnits(DAGraph* p0, std.r* signalName, std.r* xUnit, std.r* yUnit)
 	{
-		pd(p0, ox(p0, signalName), xUnit, yUnit);
+		GetSignalUnits(p0, FindIndex(p0, signalName), xUnit, yUnit);
 	}
 
-	internal unsafe static void pd(DAGraph* p0, std.r* signalName, std.r* xUnit, std.r* yUnit, std.r* zUnit)
+	internal unsafe static void GetSignalUnits(DAGraph* p0, std.r* signalName, std.r* xUnit, std.r* yUnit, std.r* zUnit)
 	{
-		pd(p0, ox(p0, signalName), xUnit, yUnit, zUnit);
+		GetSignalUnits(p0, FindIndex(p0, signalName), xUnit, yUnit, zUnit);
 	}
 
 	/// <summary>
 	/// Signal count, taken from the number of names at +36.
 	/// </summary>
-	internal unsafe static int pe(DAGraph* thiz)
+	internal unsafe static int SignalCount(DAGraph* thiz)
 	{
 		int result = (int)ql((std.bn*)((nint)thiz + 36));
 		return result;
@@ -1188,9 +1188,9 @@ internal partial class Module1
 	/// Returns true when there are no sample vectors at +84, or when every one of them is empty.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool pi(DAGraph* p0)
+	internal unsafe static bool IsEmpty(DAGraph* p0)
 	{
-		oo(p0);
+		FitSignalVectors(p0);
 		int result;
 		if (rd((std.bw*)((nint)p0 + 84)) == 0)
 		{
@@ -1230,10 +1230,10 @@ internal partial class Module1
 	/// After 4, the mean is 2·1/2 + 4/2 = 3, the mean of squares is 4·1/2 + 16/2 = 10, and the
 	/// deviation is √(10 − 9) = 1.
 	/// </summary>
-	internal unsafe static void pn(DAGraph.Statistic* p0, float x)
+	internal unsafe static void AddSample(DAGraph.Statistic* p0, float x)
 	{
 		// On the first sample, max and min are both seeded with it. Otherwise they would keep the
-		// zeros from og, and a series of all-positive samples would report a minimum of 0.
+		// zeros from InitStatistic, and a series of all-positive samples would report a minimum of 0.
 		if (*(int*)p0 == 0)
 		{
 			*(float*)((nint)p0 + 16) = x;
@@ -1270,46 +1270,46 @@ internal partial class Module1
 	/// The two-axis form files y into the statistics at +108 and x into those at +156. The order is
 	/// y before x, so a caller must not assume the first statistics vector holds x.
 	/// </summary>
-	internal unsafe static void po(DAGraph* p0, int index, float x, float y)
+	internal unsafe static void AddStatistics(DAGraph* p0, int index, float x, float y)
 	{
-		pn(rm((std.bz*)((nint)p0 + 108), (uint)index), y);
-		pn(rm((std.bz*)((nint)p0 + 156), (uint)index), x);
+		AddSample(rm((std.bz*)((nint)p0 + 108), (uint)index), y);
+		AddSample(rm((std.bz*)((nint)p0 + 156), (uint)index), x);
 	}
 
 	/// <summary>
 	/// In the three-axis form, z goes to +108, x to +156 and y to +204. The vector at +108
 	/// therefore holds the last coordinate, whether that is y or z.
 	/// </summary>
-	internal unsafe static void po(DAGraph* p0, int index, float x, float y, float z)
+	internal unsafe static void AddStatistics(DAGraph* p0, int index, float x, float y, float z)
 	{
-		pn(rm((std.bz*)((nint)p0 + 108), (uint)index), z);
-		pn(rm((std.bz*)((nint)p0 + 156), (uint)index), x);
-		pn(rm((std.bz*)((nint)p0 + 204), (uint)index), y);
+		AddSample(rm((std.bz*)((nint)p0 + 108), (uint)index), z);
+		AddSample(rm((std.bz*)((nint)p0 + 156), (uint)index), x);
+		AddSample(rm((std.bz*)((nint)p0 + 204), (uint)index), y);
 	}
 
 	/// <summary>
 	/// Rebuilds statistics from the stored samples. Sample vectors at +84, +132 and +180 feed
-	/// statistics at +108, +156 and +204, one element per signal. pn only accumulates, so anything
+	/// statistics at +108, +156 and +204, one element per signal. AddSample only accumulates, so anything
 	/// already counted in a statistic stays in it.
 	/// </summary>
-	internal unsafe static void pp(DAGraph* p0)
+	internal unsafe static void RebuildStatistics(DAGraph* p0)
 	{
-		oo(p0);
+		FitSignalVectors(p0);
 		// Uses the number of signal names at +36 as the signal count. Each per-signal vector must
 		// have at least that many elements, or re and rm reach the invalid-parameter handler.
 		for (int i = 0; i < (int)ql((std.bn*)((nint)p0 + 36)); i++)
 		{
 			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 84), (uint)i)); j++)
 			{
-				pn(rm((std.bz*)((nint)p0 + 108), (uint)i), *anj(re((std.bw*)((nint)p0 + 84), (uint)i), (uint)j));
+				AddSample(rm((std.bz*)((nint)p0 + 108), (uint)i), *anj(re((std.bw*)((nint)p0 + 84), (uint)i), (uint)j));
 			}
 			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 132), (uint)i)); j++)
 			{
-				pn(rm((std.bz*)((nint)p0 + 156), (uint)i), *anj(re((std.bw*)((nint)p0 + 132), (uint)i), (uint)j));
+				AddSample(rm((std.bz*)((nint)p0 + 156), (uint)i), *anj(re((std.bw*)((nint)p0 + 132), (uint)i), (uint)j));
 			}
 			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 180), (uint)i)); j++)
 			{
-				pn(rm((std.bz*)((nint)p0 + 204), (uint)i), *anj(re((std.bw*)((nint)p0 + 180), (uint)i), (uint)j));
+				AddSample(rm((std.bz*)((nint)p0 + 204), (uint)i), *anj(re((std.bw*)((nint)p0 + 180), (uint)i), (uint)j));
 			}
 		}
 	}
@@ -1317,83 +1317,83 @@ internal partial class Module1
 	/// <summary>
 	/// Gives the number of samples stored for one signal in the vector at +84.
 	/// </summary>
-	internal unsafe static int pq(DAGraph* p0, int singnalIndex)
+	internal unsafe static int SampleCount(DAGraph* p0, int singnalIndex)
 	{
 		int result = (int)ry(re((std.bw*)((nint)p0 + 84), (uint)singnalIndex));
 		return result;
 	}
 
 	/// <summary>
-	/// pr, ps, pt and pu read mean, maximum, minimum and standard deviation from the statistics at
-	/// +108. pv to py do the same for +156, and pz to qc for +204.
+	/// Mean, Maximum, Minimum and StdDev read the mean, maximum, minimum and standard deviation
+	/// from the statistics at +108. XMean to XStdDev do the same for +156, and YMean to YStdDev for +204.
 	/// </summary>
-	internal unsafe static float pr(DAGraph* p0, int singnalIndex)
+	internal unsafe static float Mean(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 8);
 		return result;
 	}
 
-	internal unsafe static float ps(DAGraph* p0, int singnalIndex)
+	internal unsafe static float Maximum(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 12);
 		return result;
 	}
 
-	internal unsafe static float pt(DAGraph* p0, int singnalIndex)
+	internal unsafe static float Minimum(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 16);
 		return result;
 	}
 
-	internal unsafe static float pu(DAGraph* p0, int singnalIndex)
+	internal unsafe static float StdDev(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 20);
 		return result;
 	}
 
-	internal unsafe static float pv(DAGraph* p0, int singnalIndex)
+	internal unsafe static float XMean(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 8);
 		return result;
 	}
 
-	internal unsafe static float pw(DAGraph* p0, int singnalIndex)
+	internal unsafe static float XMaximum(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 12);
 		return result;
 	}
 
-	internal unsafe static float px(DAGraph* p0, int singnalIndex)
+	internal unsafe static float XMinimum(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 16);
 		return result;
 	}
 
-	internal unsafe static float py(DAGraph* p0, int singnalIndex)
+	internal unsafe static float XStdDev(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 20);
 		return result;
 	}
 
-	internal unsafe static float pz(DAGraph* p0, int singnalIndex)
+	internal unsafe static float YMean(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 8);
 		return result;
 	}
 
-	internal unsafe static float qa(DAGraph* p0, int singnalIndex)
+	internal unsafe static float YMaximum(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 12);
 		return result;
 	}
 
-	internal unsafe static float qb(DAGraph* p0, int singnalIndex)
+	internal unsafe static float YMinimum(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 16);
 		return result;
 	}
 
-	internal unsafe static float qc(DAGraph* p0, int singnalIndex)
+	internal unsafe static float YStdDev(DAGraph* p0, int singnalIndex)
 	{
 		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 20);
 		return result;

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 256)]
 internal struct DAGraph
 {
-	// count, mean of squares, mean, maximum, minimum, standard deviation (see Module1.pn)
+	// count, mean of squares, mean, maximum, minimum, standard deviation (see Module1.AddSample)
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	internal struct Statistic { }
 

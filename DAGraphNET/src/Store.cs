@@ -2,12 +2,12 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 
-// The native store's half that the managed DAGraphNET reaches: the DAGraph record (see Module1.oi for
+// The native store's half that the managed DAGraphNET reaches: the DAGraph record (see Module1.AssignGraph for
 // its layout) is built, filled and read here with Module1's own readers.
 internal partial class Module1
 {
 	// Size of the plot panel last drawn (Axes.DrawSeries), shared by all charts.
-	internal static int ja, jd;
+	internal static int lastPlotWidth, lastPlotHeight;
 
 	// The records keep pointers in 32-bit ints (ql, re, rm...), so every block of the store comes from
 	// memory mapped below 2 GiB: chunks asked for at a low address hint, handed out in power-of-two
@@ -207,7 +207,7 @@ internal partial class Module1
 	/// DAGraph(int, bool) on a zeroed record: no signals, empty title; the int goes to +244 and the
 	/// flag to +248 (pg, ph).
 	/// </summary>
-	internal unsafe static void oh(DAGraph* thiz, int p1, bool p2)
+	internal unsafe static void InitGraph(DAGraph* thiz, int p1, bool p2)
 	{
 		*(int*)((nint)thiz + 244) = p1;
 		*(byte*)((nint)thiz + 248) = (byte)(p2 ? 1 : 0);
@@ -217,7 +217,7 @@ internal partial class Module1
 	/// Brings the per-signal vectors up to one element per name: units at +60, and the six 24-byte
 	/// element vectors from +84 to +204 (samples and statistics), new ones empty.
 	/// </summary>
-	internal unsafe static void oo(DAGraph* thiz)
+	internal unsafe static void FitSignalVectors(DAGraph* thiz)
 	{
 		int n = (int)ql((std.bn*)((nint)thiz + 36));
 		std.bu* units = (std.bu*)((nint)thiz + 60);
@@ -238,7 +238,7 @@ internal partial class Module1
 	/// <summary>
 	/// Index of the signal with that name, -1 when there is none.
 	/// </summary>
-	internal unsafe static int ox(DAGraph* thiz, std.r* signalName)
+	internal unsafe static int FindIndex(DAGraph* thiz, std.r* signalName)
 	{
 		string name = StrGet(signalName);
 		std.bn* names = (std.bn*)((nint)thiz + 36);
@@ -256,7 +256,7 @@ internal partial class Module1
 	{
 		std.bn* names = (std.bn*)((nint)thiz + 36);
 		StrSet((std.r*)VecAppend(names, 28, 1), name);
-		oo(thiz);
+		FitSignalVectors(thiz);
 		DAGraph.Units* u = qv((std.bu*)((nint)thiz + 60), ql(names) - 1);
 		StrSet((std.r*)u, xUnit);
 		StrSet((std.r*)((nint)u + 28), yUnit);
@@ -269,94 +269,94 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Adds points to a signal, filed as po files their statistics: x at +132, the last coordinate
+	/// Adds points to a signal, filed as AddStatistics files their statistics: x at +132, the last coordinate
 	/// (y, or z for three) at +84, y of three at +180.
 	/// </summary>
-	internal unsafe static void oy(DAGraph* thiz, int index, float x, float y)
+	internal unsafe static void Put(DAGraph* thiz, int index, float x, float y)
 	{
 		Append(thiz, 132, index, x);
 		Append(thiz, 84, index, y);
-		po(thiz, index, x, y);
+		AddStatistics(thiz, index, x, y);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, int index, float x, float y, float z)
+	internal unsafe static void Put(DAGraph* thiz, int index, float x, float y, float z)
 	{
 		Append(thiz, 132, index, x);
 		Append(thiz, 180, index, y);
 		Append(thiz, 84, index, z);
-		po(thiz, index, x, y, z);
+		AddStatistics(thiz, index, x, y, z);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, int index, std.br* x, std.br* y)
+	internal unsafe static void Put(DAGraph* thiz, int index, std.br* x, std.br* y)
 	{
 		for (uint i = 0; i < ry(x); i++)
 		{
-			oy(thiz, index, *anj(x, i), *anj(y, i));
+			Put(thiz, index, *anj(x, i), *anj(y, i));
 		}
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, int index, std.br* x, std.br* y, std.br* z)
+	internal unsafe static void Put(DAGraph* thiz, int index, std.br* x, std.br* y, std.br* z)
 	{
 		for (uint i = 0; i < ry(x); i++)
 		{
-			oy(thiz, index, *anj(x, i), *anj(y, i), *anj(z, i));
+			Put(thiz, index, *anj(x, i), *anj(y, i), *anj(z, i));
 		}
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, int index, std.bs* x, std.bs* y, std.bs* z)
+	internal unsafe static void Put(DAGraph* thiz, int index, std.bs* x, std.bs* y, std.bs* z)
 	{
 		for (uint i = 0; i < sg(x); i++)
 		{
-			oy(thiz, index, (float)*sh(x, i), (float)*sh(y, i), (float)*sh(z, i));
+			Put(thiz, index, (float)*sh(x, i), (float)*sh(y, i), (float)*sh(z, i));
 		}
 	}
 
 	/// <summary>
 	/// True for an x-y-z signal: one with samples of y at +180.
 	/// </summary>
-	internal unsafe static bool oz(DAGraph* thiz, int index)
+	internal unsafe static bool HasZ(DAGraph* thiz, int index)
 	{
 		return ry(re((std.bw*)((nint)thiz + 180), (uint)index)) != 0;
 	}
 
-	internal unsafe static void pc(DAGraph* p0, int index, std.br* xSignal, std.br* ySignal)
+	internal unsafe static void GetSignal(DAGraph* thiz, int index, std.br* xSignal, std.br* ySignal)
 	{
-		VecCopy(xSignal, re((std.bw*)((nint)p0 + 132), (uint)index));
-		VecCopy(ySignal, re((std.bw*)((nint)p0 + 84), (uint)index));
+		VecCopy(xSignal, re((std.bw*)((nint)thiz + 132), (uint)index));
+		VecCopy(ySignal, re((std.bw*)((nint)thiz + 84), (uint)index));
 	}
 
-	internal unsafe static void pc(DAGraph* p0, int index, std.br* xSignal, std.br* ySignal, std.br* zSignal)
+	internal unsafe static void GetSignal(DAGraph* thiz, int index, std.br* xSignal, std.br* ySignal, std.br* zSignal)
 	{
-		VecCopy(xSignal, re((std.bw*)((nint)p0 + 132), (uint)index));
-		VecCopy(ySignal, re((std.bw*)((nint)p0 + 180), (uint)index));
-		VecCopy(zSignal, re((std.bw*)((nint)p0 + 84), (uint)index));
+		VecCopy(xSignal, re((std.bw*)((nint)thiz + 132), (uint)index));
+		VecCopy(ySignal, re((std.bw*)((nint)thiz + 180), (uint)index));
+		VecCopy(zSignal, re((std.bw*)((nint)thiz + 84), (uint)index));
 	}
 
-	internal unsafe static void pc(DAGraph* p0, int index, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit)
+	internal unsafe static void GetSignal(DAGraph* thiz, int index, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit)
 	{
-		pc(p0, index, xSignal, ySignal);
-		pd(p0, index, xUnit, yUnit);
+		GetSignal(thiz, index, xSignal, ySignal);
+		GetSignalUnits(thiz, index, xUnit, yUnit);
 	}
 
-	internal unsafe static void pc(DAGraph* p0, int index, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit, std.br* zSignal, std.r* zUnit)
+	internal unsafe static void GetSignal(DAGraph* thiz, int index, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit, std.br* zSignal, std.r* zUnit)
 	{
-		pc(p0, index, xSignal, ySignal, zSignal);
-		pd(p0, index, xUnit, yUnit, zUnit);
+		GetSignal(thiz, index, xSignal, ySignal, zSignal);
+		GetSignalUnits(thiz, index, xUnit, yUnit, zUnit);
 	}
 
 	/// <summary>
 	/// Units of an x-y signal: x and the last slot, where AddSignal(name, xUnit, yUnit) puts y's.
 	/// </summary>
-	internal unsafe static void pd(DAGraph* p0, int index, std.r* xUnit, std.r* yUnit)
+	internal unsafe static void GetSignalUnits(DAGraph* thiz, int index, std.r* xUnit, std.r* yUnit)
 	{
-		DAGraph.Units* u = qv((std.bu*)((nint)p0 + 60), (uint)index);
+		DAGraph.Units* u = qv((std.bu*)((nint)thiz + 60), (uint)index);
 		StrSet(xUnit, StrGet((std.r*)u));
 		StrSet(yUnit, StrGet((std.r*)((nint)u + 56)));
 	}
 
-	internal unsafe static void pd(DAGraph* p0, int index, std.r* xUnit, std.r* yUnit, std.r* zUnit)
+	internal unsafe static void GetSignalUnits(DAGraph* thiz, int index, std.r* xUnit, std.r* yUnit, std.r* zUnit)
 	{
-		DAGraph.Units* u = qv((std.bu*)((nint)p0 + 60), (uint)index);
+		DAGraph.Units* u = qv((std.bu*)((nint)thiz + 60), (uint)index);
 		StrSet(xUnit, StrGet((std.r*)u));
 		StrSet(yUnit, StrGet((std.r*)((nint)u + 28)));
 		StrSet(zUnit, StrGet((std.r*)((nint)u + 56)));

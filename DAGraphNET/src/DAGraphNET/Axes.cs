@@ -690,10 +690,10 @@ namespace DAGraphNET
 
             // The last painted size is kept in Module1 fields shared across instances, so one
             // chart's resize can force another chart to rebuild too.
-            if (Module1.ja != panel.Width || Module1.jd != panel.Height)
+            if (Module1.lastPlotWidth != panel.Width || Module1.lastPlotHeight != panel.Height)
             {
-                Module1.ja = panel.Width;
-                Module1.jd = panel.Height;
+                Module1.lastPlotWidth = panel.Width;
+                Module1.lastPlotHeight = panel.Height;
                 modify = true;
             }
 

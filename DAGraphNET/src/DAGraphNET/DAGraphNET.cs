@@ -20,7 +20,7 @@ namespace DAGraphNET
         public unsafe DAGraphNET()
         {
             localGraph = (DAGraph*)Module1.LowAlloc(sizeof(DAGraph));
-            Module1.oj(localGraph);
+            Module1.InitGraph(localGraph);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace DAGraphNET
         {
             std.r name;
             Module1.StrSet(&name, signalName);
-            int index = Module1.ox(localGraph, &name);
+            int index = Module1.FindIndex(localGraph, &name);
             Module1.StrFree(&name);
             if (index < 0)
             {
@@ -54,7 +54,7 @@ namespace DAGraphNET
         public unsafe List<string> GetSignalsName()
         {
             List<string> names = new List<string>();
-            std.bn* v = Module1.oe(localGraph);
+            std.bn* v = Module1.SignalNames(localGraph);
             for (uint i = 0; i < Module1.ql(v); i++)
             {
                 names.Add(Module1.StrGet(Module1.qm(v, i)));
@@ -76,19 +76,19 @@ namespace DAGraphNET
 
         public unsafe void Put(int index, float x, float y)
         {
-            Module1.oy(localGraph, index, x, y);
+            Module1.Put(localGraph, index, x, y);
         }
 
         public unsafe void Put(int index, float x, float y, float z)
         {
-            Module1.oy(localGraph, index, x, y, z);
+            Module1.Put(localGraph, index, x, y, z);
         }
 
         public unsafe void Put(int index, float[] x, float[] y)
         {
             for (int i = 0; i < x.Length; i++)
             {
-                Module1.oy(localGraph, index, x[i], y[i]);
+                Module1.Put(localGraph, index, x[i], y[i]);
             }
         }
 
@@ -96,7 +96,7 @@ namespace DAGraphNET
         {
             for (int i = 0; i < x.Length; i++)
             {
-                Module1.oy(localGraph, index, x[i], y[i], z[i]);
+                Module1.Put(localGraph, index, x[i], y[i], z[i]);
             }
         }
 
@@ -108,7 +108,7 @@ namespace DAGraphNET
         {
             float[] x = null, y = null, z = null;
             string xUnit = null, yUnit = null, zUnit = null;
-            if (Module1.oz(localGraph, index))
+            if (Module1.HasZ(localGraph, index))
             {
                 GetSignal(index, ref x, ref xUnit, ref y, ref yUnit, ref z, ref zUnit);
             }
@@ -139,7 +139,7 @@ namespace DAGraphNET
         public unsafe void GetSignal(int index, ref float[] xSignal, ref float[] ySignal, ref float[] zSignal)
         {
             std.br x, y, z;
-            Module1.pc(localGraph, index, &x, &y, &z);
+            Module1.GetSignal(localGraph, index, &x, &y, &z);
             xSignal = Module1.ToArray(&x);
             ySignal = Module1.ToArray(&y);
             zSignal = Module1.ToArray(&z);
@@ -148,7 +148,7 @@ namespace DAGraphNET
         public unsafe void GetSignal(int index, ref float[] xSignal, ref float[] ySignal)
         {
             std.br x, y;
-            Module1.pc(localGraph, index, &x, &y);
+            Module1.GetSignal(localGraph, index, &x, &y);
             xSignal = Module1.ToArray(&x);
             ySignal = Module1.ToArray(&y);
         }
@@ -156,7 +156,7 @@ namespace DAGraphNET
         public unsafe void GetSignalUnits(int index, ref string xUnit, ref string yUnit, ref string zUnit)
         {
             std.r x, y, z;
-            Module1.pd(localGraph, index, &x, &y, &z);
+            Module1.GetSignalUnits(localGraph, index, &x, &y, &z);
             xUnit = Module1.StrTake(&x);
             yUnit = Module1.StrTake(&y);
             zUnit = Module1.StrTake(&z);
@@ -168,7 +168,7 @@ namespace DAGraphNET
         public unsafe void GetSignalUnits(int index, ref string xUnit, ref string yUnit)
         {
             std.r x, y;
-            Module1.pd(localGraph, index, &x, &y);
+            Module1.GetSignalUnits(localGraph, index, &x, &y);
             xUnit = Module1.StrTake(&x);
             yUnit = Module1.StrTake(&y);
         }
@@ -203,7 +203,7 @@ namespace DAGraphNET
             });
         }
 
-        unsafe void amv()
+        unsafe void ReleaseGraph()
         {
             if (localGraph != null)
             {
@@ -218,7 +218,7 @@ namespace DAGraphNET
             {
                 // Signal count as reported by the native graph. Indexes from 0 to Size - 1 are the
                 // ones GetGraph walks.
-                return Module1.pe(localGraph);
+                return Module1.SignalCount(localGraph);
             }
         }
 
@@ -233,10 +233,10 @@ namespace DAGraphNET
             // check is made here, so the index must already name an existing signal.
             SignalStatistic Retour = null;
             Retour = new SignalStatistic();
-            Retour.average = Module1.pr(localGraph, index);
-            Retour.maximum = Module1.ps(localGraph, index);
-            Retour.minimum = Module1.pt(localGraph, index);
-            Retour.stdDev = Module1.pu(localGraph, index);
+            Retour.average = Module1.Mean(localGraph, index);
+            Retour.maximum = Module1.Maximum(localGraph, index);
+            Retour.minimum = Module1.Minimum(localGraph, index);
+            Retour.stdDev = Module1.StdDev(localGraph, index);
             return Retour;
         }
 
@@ -250,10 +250,10 @@ namespace DAGraphNET
             // Same four statistics as SignalsInfo, taken from the x series only.
             SignalStatistic Retour = null;
             Retour = new SignalStatistic();
-            Retour.average = Module1.pv(localGraph, index);
-            Retour.maximum = Module1.pw(localGraph, index);
-            Retour.minimum = Module1.px(localGraph, index);
-            Retour.stdDev = Module1.py(localGraph, index);
+            Retour.average = Module1.XMean(localGraph, index);
+            Retour.maximum = Module1.XMaximum(localGraph, index);
+            Retour.minimum = Module1.XMinimum(localGraph, index);
+            Retour.stdDev = Module1.XStdDev(localGraph, index);
             return Retour;
         }
 
@@ -267,10 +267,10 @@ namespace DAGraphNET
             // Same four statistics as SignalsInfo, taken from the y series only.
             SignalStatistic Retour = null;
             Retour = new SignalStatistic();
-            Retour.average = Module1.pz(localGraph, index);
-            Retour.maximum = Module1.qa(localGraph, index);
-            Retour.minimum = Module1.qb(localGraph, index);
-            Retour.stdDev = Module1.qc(localGraph, index);
+            Retour.average = Module1.YMean(localGraph, index);
+            Retour.maximum = Module1.YMaximum(localGraph, index);
+            Retour.minimum = Module1.YMinimum(localGraph, index);
+            Retour.stdDev = Module1.YStdDev(localGraph, index);
             return Retour;
         }
 
@@ -515,7 +515,7 @@ namespace DAGraphNET
                 string zUnit = null;
                 // When this check on index i is true, the signal is fetched and plotted with its z
                 // series and z unit. Otherwise only x and y are fetched and plotted.
-                if (Module1.oz(localGraph, i)) // X-Y serie
+                if (Module1.HasZ(localGraph, i)) // X-Y serie
                 {
                     GetSignal(i, ref X, ref xUnit, ref Y, ref yUnit, ref Z, ref zUnit);
                     // The plotter slot is n, not i, and the name always comes from sigsName[i].
@@ -563,7 +563,7 @@ namespace DAGraphNET
             // does nothing.
             if (disposing)
             {
-                amv();
+                ReleaseGraph();
             }
         }
 
@@ -571,7 +571,7 @@ namespace DAGraphNET
         {
             Dispose(true);
             // Suppressing finalization makes sure no later pass runs disposal a second time after
-            // amv has already been called.
+            // ReleaseGraph has already been called.
             GC.SuppressFinalize(this);
         }
     }
