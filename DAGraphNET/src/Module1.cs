@@ -66,27 +66,27 @@ internal partial class Module1
 	[DllImport("msvcm90.dll", EntryPoint = "?ThrowModuleLoadException@<CrtImplementationDetails>@@$$FYMXP$AAVString@System@@P$AAVException@3@@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void akl(string p0, Exception p1);
+	public extern static void ThrowModuleLoadException(string p0, Exception p1);
 
 	[DllImport("msvcm90.dll", EntryPoint = "?ThrowModuleLoadException@<CrtImplementationDetails>@@$$FYMXP$AAVString@System@@@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void akl(string p0);
+	public extern static void ThrowModuleLoadException(string p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "abort", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void akm();
+	public extern static void abort();
 
 	[DllImport("msvcm90.dll", EntryPoint = "?ThrowNestedModuleLoadException@<CrtImplementationDetails>@@$$FYMXP$AAVException@System@@0@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void akn(Exception p0, Exception p1);
+	public extern static void ThrowNestedModuleLoadException(Exception p0, Exception p1);
 
 	[DllImport("msvcm90.dll", EntryPoint = "?RegisterModuleUninitializer@<CrtImplementationDetails>@@$$FYMXP$AAVEventHandler@System@@@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void ako(EventHandler p0);
+	public extern static void RegisterModuleUninitializer(EventHandler p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "_cexit", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -101,17 +101,17 @@ internal partial class Module1
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* akq(std.r* p0, std.r* p1);
+	public extern static unsafe std.r* string_ctor(std.r* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??1?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void akr(std.r* p0);
+	public extern static unsafe void string_dtor(std.r* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte* aks(std.r* p0);
+	public extern static unsafe sbyte* string_c_str(std.r* p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??2@YAPAXI@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -126,17 +126,17 @@ internal partial class Module1
 	[DllImport("msvcr90.dll", EntryPoint = "??_V@YAXPAX@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void akt(void* p0);
+	public extern static unsafe void delete_array(void* p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??0exception@std@@QAE@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.exception* aku(std.exception* p0, std.exception* p1);
+	public extern static unsafe std.exception* exception_ctor(std.exception* p0, std.exception* p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??1exception@std@@UAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void akv(std.exception* p0);
+	public extern static unsafe void exception_dtor(std.exception* p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "_encode_pointer", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -162,209 +162,209 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public extern static unsafe bool akw(int* p0, int* p1);
+	public extern static unsafe bool _initterm_e(int* p0, int* p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "_is_c_termination_complete", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static int akx();
+	public extern static int _is_c_termination_complete();
 
 	[DllImport("msvcp90.dll", EntryPoint = "?good@ios_base@std@@QBE_NXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public extern static unsafe bool aky(std.ios_base* p0);
+	public extern static unsafe bool ios_base_good(std.ios_base* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?fail@ios_base@std@@QBE_NXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public extern static unsafe bool akz(std.ios_base* p0);
+	public extern static unsafe bool ios_base_fail(std.ios_base* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?flags@ios_base@std@@QBEHXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int ala(std.ios_base* p0);
+	public extern static unsafe int ios_base_flags(std.ios_base* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?width@ios_base@std@@QBEHXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int alb(std.ios_base* p0);
+	public extern static unsafe int ios_base_width(std.ios_base* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?width@ios_base@std@@QAEHH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int alb(std.ios_base* p0, int p1);
+	public extern static unsafe int ios_base_width(std.ios_base* p0, int p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??_D?$basic_ofstream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alc(std.bp* p0);
+	public extern static unsafe void ofstream_vbase_dtor(std.bp* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??_D?$basic_ifstream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void ald(std.bq* p0);
+	public extern static unsafe void ifstream_vbase_dtor(std.bq* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* akq(std.r* p0);
+	public extern static unsafe std.r* string_ctor(std.r* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBDI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* akq(std.r* p0, sbyte* p1, uint p2);
+	public extern static unsafe std.r* string_ctor(std.r* p0, sbyte* p1, uint p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* akq(std.r* p0, sbyte* p1);
+	public extern static unsafe std.r* string_ctor(std.r* p0, sbyte* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??4?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAAV01@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* ale(std.r* p0, std.r* p1);
+	public extern static unsafe std.r* string_assign(std.r* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??4?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAAV01@PBD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* ale(std.r* p0, sbyte* p1);
+	public extern static unsafe std.r* string_assign(std.r* p0, sbyte* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??Y?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAAV01@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* alf(std.r* p0, std.r* p1);
+	public extern static unsafe std.r* string_append(std.r* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??Y?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAAV01@PBD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* alf(std.r* p0, sbyte* p1);
+	public extern static unsafe std.r* string_append(std.r* p0, sbyte* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??A?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAADI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte* alg(std.r* p0, uint p1);
+	public extern static unsafe sbyte* string_at(std.r* p0, uint p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?size@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEIXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe uint alh(std.r* p0);
+	public extern static unsafe uint string_size(std.r* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?resize@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEXI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void ali(std.r* p0, uint p1);
+	public extern static unsafe void string_resize(std.r* p0, uint p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?find@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEIPBDI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe uint alj(std.r* p0, sbyte* p1, uint p2);
+	public extern static unsafe uint string_find(std.r* p0, sbyte* p1, uint p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?substr@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBE?AV12@II@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* alk(std.r* p0, std.r* p1, uint p2, uint p3);
+	public extern static unsafe std.r* string_substr(std.r* p0, std.r* p1, uint p2, uint p3);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?compare@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEHABV12@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int all(std.r* p0, std.r* p1);
+	public extern static unsafe int string_compare(std.r* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?setstate@?$basic_ios@DU?$char_traits@D@std@@@std@@QAEXH_N@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alm(std.aa* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
+	public extern static unsafe void ios_setstate(std.aa* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?rdbuf@?$basic_ios@DU?$char_traits@D@std@@@std@@QBEPAV?$basic_streambuf@DU?$char_traits@D@std@@2@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.ab* aln(std.aa* p0);
+	public extern static unsafe std.ab* ios_rdbuf(std.aa* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?flush@?$basic_ostream@DU?$char_traits@D@std@@@std@@QAEAAV12@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.w* alo(std.w* p0);
+	public extern static unsafe std.w* ostream_flush(std.w* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?read@?$basic_istream@DU?$char_traits@D@std@@@std@@QAEAAV12@PADH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.u* alp(std.u* p0, sbyte* p1, int p2);
+	public extern static unsafe std.u* istream_read(std.u* p0, sbyte* p1, int p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_ifstream@DU?$char_traits@D@std@@@std@@QAE@PBDHH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.bq* alq(std.bq* p0, sbyte* p1, int p2, int p3, int p4);
+	public extern static unsafe std.bq* ifstream_ctor(std.bq* p0, sbyte* p1, int p2, int p3, int p4);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?close@?$basic_ifstream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alr(std.bq* p0);
+	public extern static unsafe void ifstream_close(std.bq* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_ofstream@DU?$char_traits@D@std@@@std@@QAE@PBDHH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.bp* als(std.bp* p0, sbyte* p1, int p2, int p3, int p4);
+	public extern static unsafe std.bp* ofstream_ctor(std.bp* p0, sbyte* p1, int p2, int p3, int p4);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?close@?$basic_ofstream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alt(std.bp* p0);
+	public extern static unsafe void ofstream_close(std.bp* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$allocator@D@std@@QAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.ac* mw(std.ac* p0);
+	public extern static unsafe std.ac* allocator_ctor(std.ac* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?sputc@?$basic_streambuf@DU?$char_traits@D@std@@@std@@QAEHD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int alu(std.ab* p0, sbyte p1);
+	public extern static unsafe int streambuf_sputc(std.ab* p0, sbyte p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?_Lock@?$basic_streambuf@DU?$char_traits@D@std@@@std@@UAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alv(std.ab* p0);
+	public extern static unsafe void streambuf_Lock(std.ab* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?deallocate@?$allocator@D@std@@QAEXPADI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alw(std.ac* p0, sbyte* p1, uint p2);
+	public extern static unsafe void allocator_deallocate(std.ac* p0, sbyte* p1, uint p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?allocate@?$allocator@D@std@@QAEPADI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte* alx(std.ac* p0, uint p1);
+	public extern static unsafe sbyte* allocator_allocate(std.ac* p0, uint p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?_Unlock@?$basic_streambuf@DU?$char_traits@D@std@@@std@@UAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void aly(std.ab* p0);
+	public extern static unsafe void streambuf_Unlock(std.ab* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?tie@?$basic_ios@DU?$char_traits@D@std@@@std@@QBEPAV?$basic_ostream@DU?$char_traits@D@std@@2@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.w* alz(std.aa* p0);
+	public extern static unsafe std.w* ios_tie(std.aa* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?_Osfx@?$basic_ostream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void ama(std.w* p0);
+	public extern static unsafe void ostream_Osfx(std.w* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?max_size@?$allocator@D@std@@QBEIXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe uint amb(std.ac* p0);
+	public extern static unsafe uint allocator_max_size(std.ac* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?fill@?$basic_ios@DU?$char_traits@D@std@@@std@@QBEDXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte amc(std.aa* p0);
+	public extern static unsafe sbyte ios_fill(std.aa* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?swap@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEXAAV12@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void amd(std.r* p0, std.r* p1);
+	public extern static unsafe void string_swap(std.r* p0, std.r* p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "__CxxQueryExceptionSize", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -440,27 +440,27 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public extern static bool ame();
+	public extern static bool uncaught_exception();
 
 	[DllImport("msvcr90.dll", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.exception* aku(std.exception* p0, sbyte** p1);
+	public extern static unsafe std.exception* exception_ctor(std.exception* p0, sbyte** p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??0exception@std@@QAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.exception* aku(std.exception* p0);
+	public extern static unsafe std.exception* exception_ctor(std.exception* p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??4exception@std@@QAEAAV01@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.exception* amf(std.exception* p0, std.exception* p1);
+	public extern static unsafe std.exception* exception_assign(std.exception* p0, std.exception* p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "?what@exception@std@@UBEPBDXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte* amg(std.exception* p0);
+	public extern static unsafe sbyte* exception_what(std.exception* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -479,32 +479,32 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcr90.dll", EntryPoint = "strlen", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public extern static unsafe uint amh(sbyte* p0);
+	public extern static unsafe uint strlen(sbyte* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcp90.dll", EntryPoint = "??_D?$basic_ostringstream@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	public extern static unsafe void ami(std.ei* p0);
+	public extern static unsafe void ostringstream_vbase_dtor(std.ei* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcp90.dll", EntryPoint = "??6?$basic_ostream@DU?$char_traits@D@std@@@std@@QAEAAV01@H@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	public extern static unsafe std.w* amj(std.w* p0, int p1);
+	public extern static unsafe std.w* ostream_insert(std.w* p0, int p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_ostringstream@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@H@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.ei* amk(std.ei* p0, int p1, int p2);
+	public extern static unsafe std.ei* ostringstream_ctor(std.ei* p0, int p1, int p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?str@?$basic_ostringstream@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBE?AV?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@2@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* aml(std.ei* p0, std.r* p1);
+	public extern static unsafe std.r* ostringstream_str(std.ei* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?sputn@?$basic_streambuf@DU?$char_traits@D@std@@@std@@QAEHPBDH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int amm(std.ab* p0, sbyte* p1, int p2);
+	public extern static unsafe int streambuf_sputn(std.ab* p0, sbyte* p1, int p2);
 
 	/// <summary>
 	/// True when the load reason is unknown. It is also true when the vcclrit reason is set, or
@@ -599,7 +599,7 @@ internal partial class Module1
 	internal static unsafe void mb(c.LanguageSupport* thiz)
 	{
 		mn((f*)thiz, "The C++ module failed to load during registration for the unload events.\n");
-		ako(mg);
+		RegisterModuleUninitializer(mg);
 	}
 
 	internal static void md()
@@ -661,11 +661,11 @@ internal partial class Module1
 		}
 		catch (Exception inner)
 		{
-			akn(innerException, inner);
+			ThrowNestedModuleLoadException(innerException, inner);
 		}
 		catch
 		{
-			akn(innerException, null);
+			ThrowNestedModuleLoadException(innerException, null);
 		}
 	}
 
@@ -701,7 +701,7 @@ internal partial class Module1
 			{
 				mh(thiz, ex);
 			}
-			akl(mo((f*)thiz), ex);
+			ThrowModuleLoadException(mo((f*)thiz), ex);
 		}
 		catch
 		{
@@ -709,7 +709,7 @@ internal partial class Module1
 			{
 				mh(thiz, null);
 			}
-			akl(mo((f*)thiz), null);
+			ThrowModuleLoadException(mo((f*)thiz), null);
 		}
 	}
 
@@ -769,12 +769,12 @@ internal partial class Module1
 
 	internal static unsafe sbyte* mt(std.logic_error* thiz)
 	{
-		sbyte* result = aks((std.r*)((nint)thiz + 12));
+		sbyte* result = string_c_str((std.r*)((nint)thiz + 12));
 		return result;
 	}
 
 	[SpecialName]
-	internal static unsafe std.ac* mw(std.ac* p0, std.ac* p1)
+	internal static unsafe std.ac* allocator_ctor(std.ac* p0, std.ac* p1)
 	{
 		return p0;
 	}
@@ -974,7 +974,7 @@ internal partial class Module1
 
 	internal unsafe static void ny(DAException* thiz)
 	{
-		akv((std.exception*)thiz);
+		exception_dtor((std.exception*)thiz);
 	}
 
 	internal unsafe static void oa(DAGraphException* thiz)
@@ -1002,7 +1002,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static DAException* od(DAException* p0, DAException* p1)
 	{
-		amf((std.exception*)p0, (std.exception*)p1);
+		exception_assign((std.exception*)p0, (std.exception*)p1);
 		*(int*)((nint)p0 + 12) = *(int*)((nint)p1 + 12);
 		for (uint num = 0u; num < 256; num++)
 		{
@@ -1046,7 +1046,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static DAGraph* AssignGraph(DAGraph* p0, DAGraph* p1)
 	{
-		ale((std.r*)((nint)p0 + 8), (std.r*)((nint)p1 + 8));
+		string_assign((std.r*)((nint)p0 + 8), (std.r*)((nint)p1 + 8));
 		qh((std.bn*)((nint)p0 + 36), (std.bn*)((nint)p1 + 36));
 		qq((std.bu*)((nint)p0 + 60), (std.bu*)((nint)p1 + 60));
 		qz((std.bw*)((nint)p0 + 84), (std.bw*)((nint)p1 + 84));
@@ -2641,7 +2641,7 @@ internal partial class Module1
 			}
 			else
 			{
-				*(int*)((nint)p0 + 12) = (int)alx((std.ac*)((nint)p0 + 8), _Capacity);
+				*(int*)((nint)p0 + 12) = (int)allocator_allocate((std.ac*)((nint)p0 + 8), _Capacity);
 				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12);
 				*(int*)((nint)p0 + 20) = *(int*)((nint)p0 + 12) + (int)_Capacity;
 			}
@@ -2655,7 +2655,7 @@ internal partial class Module1
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
 			yn(p0, (sbyte*)(*(int*)((nint)p0 + 12)), (sbyte*)(*(int*)((nint)p0 + 16)));
-			alw((std.ac*)((nint)p0 + 8), (sbyte*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)));
+			allocator_deallocate((std.ac*)((nint)p0 + 8), (sbyte*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)));
 		}
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -2992,7 +2992,7 @@ internal partial class Module1
 
 	internal unsafe static uint ym(std.bo* p0)
 	{
-		uint result = amb((std.ac*)((nint)p0 + 8));
+		uint result = allocator_max_size((std.ac*)((nint)p0 + 8));
 		return result;
 	}
 
@@ -3891,7 +3891,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			ale(_First, _Val);
+			string_assign(_First, _Val);
 			_First = (std.r*)((nint)_First + 28);
 		}
 	}
@@ -3977,9 +3977,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static DAGraph.Units* agg(DAGraph.Units* p0, DAGraph.Units* p1)
 	{
-		ale((std.r*)p0, (std.r*)p1);
-		ale((std.r*)((nint)p0 + 28), (std.r*)((nint)p1 + 28));
-		ale((std.r*)((nint)p0 + 56), (std.r*)((nint)p1 + 56));
+		string_assign((std.r*)p0, (std.r*)p1);
+		string_assign((std.r*)((nint)p0 + 28), (std.r*)((nint)p1 + 28));
+		string_assign((std.r*)((nint)p0 + 56), (std.r*)((nint)p1 + 56));
 		DAGraph.Units* result = p0;
 		return result;
 	}
@@ -4104,7 +4104,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			ale(_Dest, _First);
+			string_assign(_Dest, _First);
 			_Dest = (std.r*)((nint)_Dest + 28);
 			_First = (std.r*)((nint)_First + 28);
 		}
@@ -4369,7 +4369,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void* aiz(std.r* _Ptr, uint _Theap)
 	{
-		akr(_Ptr);
+		string_dtor(_Ptr);
 		if ((_Theap & 1) != 0)
 		{
 			delete(_Ptr);
@@ -4458,7 +4458,7 @@ internal partial class Module1
 
 	internal unsafe static void ajv(std.r* _Left, std.r* _Right)
 	{
-		amd(_Left, _Right);
+		string_swap(_Left, _Right);
 	}
 
 	internal unsafe static void ajx(std.br* _Left, std.br* _Right)
