@@ -314,8 +314,7 @@ namespace DAGraphNET
 
         protected void mainPanel_MouseDown(Object sender, MouseEventArgs e)
         {
-            Point point = new Point(e.X, e.Y);
-            mainPanelMouseDownPosition = point;
+            mainPanelMouseDownPosition = new Point(e.X, e.Y);
         }
 
         /// <summary>

@@ -360,8 +360,7 @@ namespace DAGraphNET
         /// <returns>DataTable that contains the series of the signal</returns>
         public DataTable GetSignal(string signalName)
         {
-            DataTable dt = GetSignal(FindIndex(signalName));
-            return dt;
+            return GetSignal(FindIndex(signalName));
         }
 
         /// <summary>

@@ -49,16 +49,14 @@ namespace DAGraphNET
                 if (data[i].Visible)// Deja invisible la serie del editor y voltea el color
                 {
                     data[i].Visible = false;
-                    Color color = Pens.Gray.Color;
                     // Controls[0] is the row's label: gray marks a hidden series, white a visible
                     // one.
-                    flowPanel.Controls[i].Controls[0].BackColor = color;
+                    flowPanel.Controls[i].Controls[0].BackColor = Pens.Gray.Color;
                 }
                 else //Deja visible la serie del editor y voltea el color
                 {
                     data[i].Visible = true;
-                    Color color = Pens.White.Color;
-                    flowPanel.Controls[i].Controls[0].BackColor = color;
+                    flowPanel.Controls[i].Controls[0].BackColor = Pens.White.Color;
                 }
                 if (onVisualizationChange != null && !disableDelegate)
                 {
@@ -239,15 +237,12 @@ namespace DAGraphNET
                 label = new Label();
                 label.SuspendLayout();
                 panel.SuspendLayout();
-                Color color = Color.White;
-                label.BackColor = color;
+                label.BackColor = Color.White;
                 label.BorderStyle = BorderStyle.None;
-                Point point = new Point(20, 0);
-                label.Location = point;
+                label.Location = new Point(20, 0);
                 // The label spans the row minus the 20-pixel swatch; its height of 15 matches the
                 // panel.
-                Size size = new Size(flowPanel.Width - 20, 15);
-                label.Size = size;
+                label.Size = new Size(flowPanel.Width - 20, 15);
                 label.Anchor = AnchorStyles.Left | AnchorStyles.Right;
                 label.AutoSize = false;
                 label.Name = gd.Name;
@@ -260,14 +255,11 @@ namespace DAGraphNET
                 this.toolTip.SetToolTip(label, label.Text);
                 // Pens are reused in a cycle: with 3 pens, series 4 gets pens[1]. An empty pen
                 // list throws DivideByZeroException here.
-                Color color1 = pens[i % pens.Count].Color;
-                panel.BackColor = color1;
+                panel.BackColor = pens[i % pens.Count].Color;
                 panel.BorderStyle = BorderStyle.None;
                 panel.Controls.Add(label);
-                Point location = new Point(0, 0);
-                panel.Location = location;
-                Size size1 = new Size(flowPanel.Width, 15);
-                panel.Size = size1;
+                panel.Location = new Point(0, 0);
+                panel.Size = new Size(flowPanel.Width, 15);
                 panel.Tag = i;
                 panel.MouseDoubleClick += new MouseEventHandler(panelLabel_MouseDoubleClick);
                 panel.MouseClick += new MouseEventHandler(panelLabel_MouseClick);
@@ -292,15 +284,11 @@ namespace DAGraphNET
             this.SuspendLayout();
 
             //  FlowPanel
-            Color color = Color.White;
-            this.flowPanel.BackColor = color;
+            this.flowPanel.BackColor = Color.White;
             this.flowPanel.BorderStyle = BorderStyle.None;
-            Point location = new Point(0, 0);
-            this.flowPanel.Location = location;
-            Size size = this.Size;
-            this.flowPanel.Size = size;
-            Size size1 = this.Size;
-            oldSize = size1;
+            this.flowPanel.Location = new Point(0, 0);
+            this.flowPanel.Size = this.Size;
+            oldSize = this.Size;
             this.flowPanel.FlowDirection = FlowDirection.TopDown;
             this.flowPanel.WrapContents = false;
             this.flowPanel.Dock = DockStyle.Fill;

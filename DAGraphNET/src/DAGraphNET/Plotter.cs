@@ -74,8 +74,7 @@ namespace DAGraphNET
             }
             get
             {
-                string titulo = titleLabel.Text;
-                return titulo;
+                return titleLabel.Text;
             }
         }
 
@@ -139,7 +138,6 @@ namespace DAGraphNET
             GraphData selected = null;
             float dist = 0;
             PointF near = new PointF(mouse.X, mouse.Y);
-            PointF searched;
             float min = float.MaxValue;
 
             PointF3D p;
@@ -153,8 +151,7 @@ namespace DAGraphNET
                     if (dist < min)
                     {
                         min = dist;
-                        searched = new PointF(p.X, p.Y);
-                        near = searched;
+                        near = new PointF(p.X, p.Y);
                         if (num != null)
                         {
                             *num = counter;
@@ -223,23 +220,19 @@ namespace DAGraphNET
             legendSplit.SuspendLayout();
             this.SuspendLayout();
             // Plotter1
-            Size size = new Size(1000, 1000);
-            this.Size = size;
+            this.Size = new Size(1000, 1000);
             //Partition
-            Size size01 = new Size(1000, 1000);
-            titleSplit.Size = size01;
+            titleSplit.Size = new Size(1000, 1000);
             titleSplit.Dock = DockStyle.Fill;
             titleSplit.Orientation = Orientation.Horizontal;
             titleSplit.SplitterDistance = maxTitleSize;
             titleSplit.Panel1MinSize = 0;
-            Size size02 = new Size(1000, 1000 - maxTitleSize);
-            graphSplit.Size = size02;
+            graphSplit.Size = new Size(1000, 1000 - maxTitleSize);
             graphSplit.Dock = DockStyle.Fill;
             graphSplit.Orientation = Orientation.Vertical;
             graphSplit.SplitterDistance = 850;
             graphSplit.Panel1MinSize = 0;
-            Size size03 = new Size(200, 1000 - maxTitleSize);
-            legendSplit.Size = size03;
+            legendSplit.Size = new Size(200, 1000 - maxTitleSize);
             legendSplit.Dock = DockStyle.Fill;
             legendSplit.Orientation = Orientation.Horizontal;
             legendSplit.SplitterDistance = 900 - maxTitleSize;
@@ -250,29 +243,23 @@ namespace DAGraphNET
             // Panel en el que se hace todo el dibujo, incluso los ejes.
             this.assi.Cursor = Cursors.Cross;
             this.assi.BorderStyle = BorderStyle.Fixed3D;
-            Color color = Color.White;
-            this.assi.BackColor = color;
+            this.assi.BackColor = Color.White;
             this.assi.Dock = DockStyle.Fill;
-            Point location = new Point(0, 0);
-            this.assi.Location = location;
+            this.assi.Location = new Point(0, 0);
             this.assi.Name = "Axes";
-            Size size1 = new Size(100, 100);
-            this.assi.Size = size1;
+            this.assi.Size = new Size(100, 100);
             this.assi.TabIndex = 0;
             this.assi.MainAreaMouseMove += new MouseEventHandler(this.panel1_MouseMove);
             this.assi.Font = this.Font;
 
             // Label donde se mostrará la coordenada al mover el cursor del mouse en el Panel
-            Color color1 = Color.Orange;
-            this.pointViewerLabel.BackColor = color1;
+            this.pointViewerLabel.BackColor = Color.Orange;
             this.pointViewerLabel.BorderStyle = BorderStyle.Fixed3D;
             this.pointViewerLabel.Dock = DockStyle.Fill;
-            Point point = new Point(0, 0);
-            this.pointViewerLabel.Location = point;
+            this.pointViewerLabel.Location = new Point(0, 0);
             this.pointViewerLabel.Font = this.Font;
             this.pointViewerLabel.Name = "pointViewerLabel";
-            Size size2 = new Size(100, 100);
-            this.pointViewerLabel.Size = size2;
+            this.pointViewerLabel.Size = new Size(100, 100);
             this.pointViewerLabel.TabIndex = 0;
             this.pointViewerLabel.Text = "X -\nY -";
             this.pointViewerLabel.TextAlign = ContentAlignment.MiddleCenter;
@@ -283,28 +270,22 @@ namespace DAGraphNET
             legendSplit.Panel1.Controls.Add(this.Legend);
             legendSplit.Panel2.Controls.Add(this.pointViewerLabel);
             this.titleSplit.BorderStyle = BorderStyle.Fixed3D;
-            Color color2 = Color.White;
-            this.titleSplit.Panel1.BackColor = color2;
+            this.titleSplit.Panel1.BackColor = Color.White;
             this.titleSplit.Panel1.Controls.Add(this.titleLabel);
             this.titleLabel.Dock = DockStyle.Fill;
-            Color color3 = Color.White;
-            this.titleLabel.BackColor = color3;
+            this.titleLabel.BackColor = Color.White;
             this.titleLabel.Font = new Font("Microsoft Sans Serif", 10F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
-            Point point1 = new Point(0, 0);
-            this.titleLabel.Location = point1;
+            this.titleLabel.Location = new Point(0, 0);
             this.titleLabel.Name = "titleLabel";
             this.titleLabel.Font = this.Font;
-            Size size3 = new Size(100, 100);
-            this.titleLabel.Size = size3;
+            this.titleLabel.Size = new Size(100, 100);
             this.titleLabel.TabIndex = 0;
             this.titleLabel.Text = "Title";
             this.titleLabel.TextAlign = ContentAlignment.MiddleCenter;
-            SizeF sizeF = new SizeF(6F, 13F);
-            this.AutoScaleDimensions = sizeF;
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.FontChanged += new EventHandler(this.OnFontChanged);
-            Size size4 = new Size(1000, 1000);
-            this.ClientSize = size4;
+            this.ClientSize = new Size(1000, 1000);
             graphSplit.Panel1.Controls.Add(this.assi);
             this.Controls.Add(this.titleSplit);
             this.Name = "Plotter1";

@@ -39,14 +39,11 @@ namespace DAGraphNET
         {
             this.graph = new Plotter();
             this.graph.Dock = DockStyle.Fill;
-            Point point = new Point(0, 0);
-            this.graph.Location = point;
+            this.graph.Location = new Point(0, 0);
 
-            SizeF sizeF = new SizeF(6F, 13F);
-            this.AutoScaleDimensions = sizeF;
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            Size size = new Size(600, 600);
-            this.ClientSize = size;
+            this.ClientSize = new Size(600, 600);
             this.Controls.Add(this.graph);
             this.Name = "DAGraphViewer";
             this.Text = "DAGraphViewer";
