@@ -589,17 +589,17 @@ internal partial class Module1
 		en = c.Progress.State.InitialUnknown;
 	}
 
-	internal static unsafe void lx(c.LanguageSupport* thiz)
+	internal static unsafe void InitializeDefaultAppDomain(c.LanguageSupport* thiz)
 	{
-		mn((f*)thiz, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		gcroot_assign((gcroot*)thiz, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		lo();
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void mb(c.LanguageSupport* thiz)
+	internal static unsafe void RegisterUnloadEvents(c.LanguageSupport* thiz)
 	{
-		mn((f*)thiz, "The C++ module failed to load during registration for the unload events.\n");
-		RegisterModuleUninitializer(mg);
+		gcroot_assign((gcroot*)thiz, "The C++ module failed to load during registration for the unload events.\n");
+		RegisterModuleUninitializer(DomainUnload);
 	}
 
 	internal static void md()
@@ -611,7 +611,7 @@ internal partial class Module1
 	/// Clears the startup flags after the exit callbacks. _cexit runs only if fi was set, and that
 	/// resets the native startup state.
 	/// </summary>
-	internal static unsafe int me(void* cookie)
+	internal static unsafe int UninitializeDefaultDomain(void* cookie)
 	{
 		_exit_callback();
 		fc = false;
@@ -631,7 +631,7 @@ internal partial class Module1
 	/// </summary>
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[PrePrepareMethod]
-	internal static void mg(object source, EventArgs arguments)
+	internal static void DomainUnload(object source, EventArgs arguments)
 	{
 		if (eu != 0 && Interlocked.Exchange(ref ek, 1) == 0)
 		{
@@ -646,10 +646,10 @@ internal partial class Module1
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void mh(c.LanguageSupport* thiz, Exception innerException)
+	internal static unsafe void Cleanup(c.LanguageSupport* thiz, Exception innerException)
 	{
-		// mh undoes the increment from mi. Failures during cleanup are reported together with the
-		// original exception.
+		// Cleanup undoes the increment from Initialize. Failures during cleanup are reported together
+		// with the original exception.
 		try
 		{
 			bool condition = Interlocked.Decrement(ref ff) == 0;
@@ -675,13 +675,13 @@ internal partial class Module1
 	/// </summary>
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void mi(c.LanguageSupport* thiz)
+	internal static unsafe void Initialize(c.LanguageSupport* thiz)
 	{
 		bool flag = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			mn((f*)thiz, "The C++ module failed to load.\n");
+			gcroot_assign((gcroot*)thiz, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
@@ -695,33 +695,33 @@ internal partial class Module1
 		}
 		catch (Exception ex)
 		{
-			// The count is undone through mh only if it was actually incremented. The stored
+			// The count is undone through Cleanup only if it was actually incremented. The stored
 			// message is then reported with the exception.
 			if (flag)
 			{
-				mh(thiz, ex);
+				Cleanup(thiz, ex);
 			}
-			ThrowModuleLoadException(mo((f*)thiz), ex);
+			ThrowModuleLoadException(gcroot_get((gcroot*)thiz), ex);
 		}
 		catch
 		{
 			if (flag)
 			{
-				mh(thiz, null);
+				Cleanup(thiz, null);
 			}
-			ThrowModuleLoadException(mo((f*)thiz), null);
+			ThrowModuleLoadException(gcroot_get((gcroot*)thiz), null);
 		}
 	}
 
-	internal static unsafe c.LanguageSupport* mj(c.LanguageSupport* thiz)
+	internal static unsafe c.LanguageSupport* LanguageSupport_ctor(c.LanguageSupport* thiz)
 	{
-		ml((f*)thiz);
+		gcroot_ctor((gcroot*)thiz);
 		return thiz;
 	}
 
-	internal static unsafe void mk(c.LanguageSupport* thiz)
+	internal static unsafe void LanguageSupport_dtor(c.LanguageSupport* thiz)
 	{
-		mm((f*)thiz);
+		gcroot_dtor((gcroot*)thiz);
 	}
 
 	/// <summary>
@@ -729,7 +729,7 @@ internal partial class Module1
 	/// int, so this layout assumes 32-bit pointers.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal static unsafe f* ml(f* thiz)
+	internal static unsafe gcroot* gcroot_ctor(gcroot* thiz)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(int*)thiz = (int)intPtr;
@@ -737,10 +737,11 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Frees the handle and zeroes the slot. Calling mn or mo afterwards would read a zero handle.
+	/// Frees the handle and zeroes the slot. Calling gcroot_assign or gcroot_get afterwards would read
+	/// a zero handle.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal static unsafe void mm(f* thiz)
+	internal static unsafe void gcroot_dtor(gcroot* thiz)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)thiz);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -749,10 +750,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Records the message that mo returns if a later step fails.
+	/// Records the message that gcroot_get returns if a later step fails.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal static unsafe f* mn(f* thiz, string t)
+	internal static unsafe gcroot* gcroot_assign(gcroot* thiz, string t)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)thiz);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -760,14 +761,14 @@ internal partial class Module1
 		return thiz;
 	}
 
-	internal static unsafe string mo(f* thiz)
+	internal static unsafe string gcroot_get(gcroot* thiz)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)thiz);
 		GCHandle gCHandle = (GCHandle)intPtr;
 		return (string)gCHandle.Target;
 	}
 
-	internal static unsafe sbyte* mt(std.logic_error* thiz)
+	internal static unsafe sbyte* logic_error_what(std.logic_error* thiz)
 	{
 		sbyte* result = string_c_str((std.r*)((nint)thiz + 12));
 		return result;
@@ -871,15 +872,15 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static ModuleHandle ng()
+	internal static ModuleHandle ThisModuleHandle()
 	{
 		return typeof(c.ThisModule).Module.ModuleHandle;
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static delegate*<void*> nh(delegate*<void*> methodToken)
+	internal unsafe static delegate*<void*> ResolveMethod(delegate*<void*> methodToken)
 	{
-		IntPtr functionPointer = ng().ResolveMethodHandle((int)(void*)methodToken).GetFunctionPointer();
+		IntPtr functionPointer = ThisModuleHandle().ResolveMethodHandle((int)(void*)methodToken).GetFunctionPointer();
 		return (delegate*<void*>)functionPointer.ToPointer();
 	}
 
@@ -964,30 +965,30 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Returns the message buffer at +16 that od copies.
+	/// Returns the message buffer at +16 that DAException_copy copies.
 	/// </summary>
-	internal unsafe static sbyte* nw(DAException* thiz)
+	internal unsafe static sbyte* DAException_what(DAException* thiz)
 	{
 		sbyte* result = (sbyte*)((nint)thiz + 16);
 		return result;
 	}
 
-	internal unsafe static void ny(DAException* thiz)
+	internal unsafe static void DAException_dtor(DAException* thiz)
 	{
 		exception_dtor((std.exception*)thiz);
 	}
 
-	internal unsafe static void oa(DAGraphException* thiz)
+	internal unsafe static void DAGraphException_dtor(DAGraphException* thiz)
 	{
-		ny((DAException*)thiz);
+		DAException_dtor((DAException*)thiz);
 	}
 
 	/// <summary>
 	/// A graph exception copies the base fields first, then its own 256-byte buffer at +272.
 	/// </summary>
-	internal unsafe static DAGraphException* ob(DAGraphException* p0, DAGraphException* p1)
+	internal unsafe static DAGraphException* DAGraphException_copy(DAGraphException* p0, DAGraphException* p1)
 	{
-		od((DAException*)p0, (DAException*)p1);
+		DAException_copy((DAException*)p0, (DAException*)p1);
 		for (uint num = 0u; num < 256; num++)
 		{
 			*(sbyte*)((nint)p0 + 272 + (int)num) = *(sbyte*)((nint)p1 + 272 + (int)num);
@@ -1000,7 +1001,7 @@ internal partial class Module1
 	/// Copies the base exception, the int at +12 and the 256-byte message buffer at +16, one byte
 	/// at a time.
 	/// </summary>
-	internal unsafe static DAException* od(DAException* p0, DAException* p1)
+	internal unsafe static DAException* DAException_copy(DAException* p0, DAException* p1)
 	{
 		exception_assign((std.exception*)p0, (std.exception*)p1);
 		*(int*)((nint)p0 + 12) = *(int*)((nint)p1 + 12);

@@ -25,7 +25,7 @@ internal struct DAException { }
 internal struct DAGraphException { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct f { }
+internal struct gcroot { }
 
 [StructLayout(LayoutKind.Sequential, Size = 56)]
 internal struct z_stream_s { }

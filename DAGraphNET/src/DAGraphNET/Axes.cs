@@ -723,7 +723,7 @@ namespace DAGraphNET
                         // Reading point 0 before the loop means each visible series needs at least
                         // one point.
                         set2 = ToPanel(singleData.Point2D(0));                        
-                        Boolean bol = false;
+                        Boolean inView = false;
                         // set2 is the previous point. A segment is added when its end is in view,
                         // or when it leaves the view, so lines run to the edge.
                         for (i = 0; i < singleData.Count; i++)
@@ -739,13 +739,13 @@ namespace DAGraphNET
                                 }
 
                                 marker.AddPath(singleData.CreateMarker(set1), false);
-                                bol = true;
+                                inView = true;
                             }
                             else
                             {
                                 // This point is out of view but the previous one was in, so the
                                 // segment that leaves the view is drawn and the figure is closed.
-                                if (bol == true)
+                                if (inView == true)
                                 {
                                     if (data[j].LineWidth > 0)
                                     {
@@ -770,7 +770,7 @@ namespace DAGraphNET
                                 }
                                 // Reset so the next visible point does not join to an out-of-view
                                 // run through the first branch.
-                                bol = false;
+                                inView = false;
 
                             }
 

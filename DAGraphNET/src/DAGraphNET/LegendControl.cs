@@ -307,9 +307,9 @@ namespace DAGraphNET
             this.ResumeLayout(false);
         }
 
-        protected override void Dispose(bool m)
+        protected override void Dispose(bool disposing)
         {
-            if (m)
+            if (disposing)
             {
                 try
                 {

@@ -295,9 +295,9 @@ namespace DAGraphNET
             assi.ResumeLayout(false);
             this.ResumeLayout(false);
         }
-        protected override void Dispose(bool m)
+        protected override void Dispose(bool disposing)
         {
-            if (m)
+            if (disposing)
             {
                 try
                 {
