@@ -1171,7 +1171,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int SignalCount(DAGraph* thiz)
 	{
-		int result = (int)ql((std.bn*)((nint)thiz + 36));
+		int result = (int)Size((std.bn*)((nint)thiz + 36));
 		return result;
 	}
 
@@ -1193,7 +1193,7 @@ internal partial class Module1
 	{
 		FitSignalVectors(p0);
 		int result;
-		if (rd((std.bw*)((nint)p0 + 84)) == 0)
+		if (Size((std.bw*)((nint)p0 + 84)) == 0)
 		{
 			result = 1;
 		}
@@ -1201,14 +1201,14 @@ internal partial class Module1
 		{
 			bool flag = true;
 			int i = 0;
-			for (; i < (int)rd((std.bw*)((nint)p0 + 84)); i++)
+			for (; i < (int)Size((std.bw*)((nint)p0 + 84)); i++)
 			{
 				// After the first non-empty vector clears flag, the rest of the loop still runs
 				// but changes nothing. The result is false once any signal has samples.
 				if (flag)
 				{
 					int num;
-					if (ry(re((std.bw*)((nint)p0 + 84), (uint)i)) == 0)
+					if (Size(At((std.bw*)((nint)p0 + 84), (uint)i)) == 0)
 					{
 						num = 1;
 					}
@@ -1273,8 +1273,8 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void AddStatistics(DAGraph* p0, int index, float x, float y)
 	{
-		AddSample(rm((std.bz*)((nint)p0 + 108), (uint)index), y);
-		AddSample(rm((std.bz*)((nint)p0 + 156), (uint)index), x);
+		AddSample(At((std.bz*)((nint)p0 + 108), (uint)index), y);
+		AddSample(At((std.bz*)((nint)p0 + 156), (uint)index), x);
 	}
 
 	/// <summary>
@@ -1283,9 +1283,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void AddStatistics(DAGraph* p0, int index, float x, float y, float z)
 	{
-		AddSample(rm((std.bz*)((nint)p0 + 108), (uint)index), z);
-		AddSample(rm((std.bz*)((nint)p0 + 156), (uint)index), x);
-		AddSample(rm((std.bz*)((nint)p0 + 204), (uint)index), y);
+		AddSample(At((std.bz*)((nint)p0 + 108), (uint)index), z);
+		AddSample(At((std.bz*)((nint)p0 + 156), (uint)index), x);
+		AddSample(At((std.bz*)((nint)p0 + 204), (uint)index), y);
 	}
 
 	/// <summary>
@@ -1297,20 +1297,20 @@ internal partial class Module1
 	{
 		FitSignalVectors(p0);
 		// Uses the number of signal names at +36 as the signal count. Each per-signal vector must
-		// have at least that many elements, or re and rm reach the invalid-parameter handler.
-		for (int i = 0; i < (int)ql((std.bn*)((nint)p0 + 36)); i++)
+		// have at least that many elements, or At reaches the invalid-parameter handler.
+		for (int i = 0; i < (int)Size((std.bn*)((nint)p0 + 36)); i++)
 		{
-			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 84), (uint)i)); j++)
+			for (int j = 0; j < (int)Size(At((std.bw*)((nint)p0 + 84), (uint)i)); j++)
 			{
-				AddSample(rm((std.bz*)((nint)p0 + 108), (uint)i), *anj(re((std.bw*)((nint)p0 + 84), (uint)i), (uint)j));
+				AddSample(At((std.bz*)((nint)p0 + 108), (uint)i), *At(At((std.bw*)((nint)p0 + 84), (uint)i), (uint)j));
 			}
-			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 132), (uint)i)); j++)
+			for (int j = 0; j < (int)Size(At((std.bw*)((nint)p0 + 132), (uint)i)); j++)
 			{
-				AddSample(rm((std.bz*)((nint)p0 + 156), (uint)i), *anj(re((std.bw*)((nint)p0 + 132), (uint)i), (uint)j));
+				AddSample(At((std.bz*)((nint)p0 + 156), (uint)i), *At(At((std.bw*)((nint)p0 + 132), (uint)i), (uint)j));
 			}
-			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 180), (uint)i)); j++)
+			for (int j = 0; j < (int)Size(At((std.bw*)((nint)p0 + 180), (uint)i)); j++)
 			{
-				AddSample(rm((std.bz*)((nint)p0 + 204), (uint)i), *anj(re((std.bw*)((nint)p0 + 180), (uint)i), (uint)j));
+				AddSample(At((std.bz*)((nint)p0 + 204), (uint)i), *At(At((std.bw*)((nint)p0 + 180), (uint)i), (uint)j));
 			}
 		}
 	}
@@ -1320,7 +1320,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int SampleCount(DAGraph* p0, int singnalIndex)
 	{
-		int result = (int)ry(re((std.bw*)((nint)p0 + 84), (uint)singnalIndex));
+		int result = (int)Size(At((std.bw*)((nint)p0 + 84), (uint)singnalIndex));
 		return result;
 	}
 
@@ -1330,73 +1330,73 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static float Mean(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 8);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 8);
 		return result;
 	}
 
 	internal unsafe static float Maximum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 12);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 12);
 		return result;
 	}
 
 	internal unsafe static float Minimum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 16);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 16);
 		return result;
 	}
 
 	internal unsafe static float StdDev(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 20);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 20);
 		return result;
 	}
 
 	internal unsafe static float XMean(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 8);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 8);
 		return result;
 	}
 
 	internal unsafe static float XMaximum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 12);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 12);
 		return result;
 	}
 
 	internal unsafe static float XMinimum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 16);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 16);
 		return result;
 	}
 
 	internal unsafe static float XStdDev(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 20);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 20);
 		return result;
 	}
 
 	internal unsafe static float YMean(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 8);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 8);
 		return result;
 	}
 
 	internal unsafe static float YMaximum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 12);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 12);
 		return result;
 	}
 
 	internal unsafe static float YMinimum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 16);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 16);
 		return result;
 	}
 
 	internal unsafe static float YStdDev(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 20);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 20);
 		return result;
 	}
 
@@ -1412,24 +1412,24 @@ internal partial class Module1
 		std.bn* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (ql(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				te(p0);
 			}
-			else if (ql(_Right) <= ql(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				// Copies over the existing elements. It then destroys the tail, from the end of
 				// the copy to the old end, before moving the end mark.
 				std.r* ptr = aay((std.r*)(*(int*)((nint)_Right + 12)), (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 12)));
 				tg(p0, ptr, (std.r*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)ql(_Right) * 28;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 28;
 			}
-			else if (ql(_Right) <= tc(p0))
+			else if (Size(_Right) <= tc(p0))
 			{
 				// ptr marks where the source passes the target's current size. Elements before it
 				// are assigned, and elements from it onward are constructed in uninitialised
 				// storage.
-				std.r* ptr = (std.r*)(*(int*)((nint)_Right + 12) + (int)(ql(p0) * 28));
+				std.r* ptr = (std.r*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 28));
 				aay((std.r*)(*(int*)((nint)_Right + 12)), ptr, (std.r*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)aaz(p0, ptr, (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1444,7 +1444,7 @@ internal partial class Module1
 				}
 				// tf returns false only for a zero count. That cannot happen here, because an
 				// empty source was handled above.
-				if (tf(p0, ql(_Right)))
+				if (tf(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)aaz(p0, (std.r*)(*(int*)((nint)_Right + 12)), (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1487,7 +1487,7 @@ internal partial class Module1
 	/// storage at +20. The size is (end − first) divided by the element size, which is 28 bytes per
 	/// string here. For example, a span of 84 bytes gives 3.
 	/// </summary>
-	internal unsafe static uint ql(std.bn* thiz)
+	internal unsafe static uint Size(std.bn* thiz)
 	{
 		uint result = (uint)((*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12)) / 28);
 		return result;
@@ -1497,9 +1497,9 @@ internal partial class Module1
 	/// An out-of-range position goes to the invalid-parameter handler. If that handler returns, the
 	/// computed pointer is still returned.
 	/// </summary>
-	internal unsafe static std.r* qm(std.bn* p0, uint _Pos)
+	internal unsafe static std.r* At(std.bn* p0, uint _Pos)
 	{
-		if (_Pos >= ql(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1509,7 +1509,7 @@ internal partial class Module1
 
 	internal unsafe static std.r* ani(std.bn* p0, uint _Pos)
 	{
-		if (_Pos >= ql(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1525,19 +1525,19 @@ internal partial class Module1
 		std.bu* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (qu(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				tp(p0);
 			}
-			else if (qu(_Right) <= qu(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				DAGraph.Units* ptr = abb((DAGraph.Units*)(*(int*)((nint)_Right + 12)), (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
 				tr(p0, ptr, (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)qu(_Right) * 84;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 84;
 			}
-			else if (qu(_Right) <= tn(p0))
+			else if (Size(_Right) <= tn(p0))
 			{
-				DAGraph.Units* ptr = (DAGraph.Units*)(*(int*)((nint)_Right + 12) + (int)(qu(p0) * 84));
+				DAGraph.Units* ptr = (DAGraph.Units*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 84));
 				abb((DAGraph.Units*)(*(int*)((nint)_Right + 12)), ptr, (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)abc(p0, ptr, (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1548,7 +1548,7 @@ internal partial class Module1
 					tr(p0, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
 					tx((std.ci*)((nint)p0 + 8), (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 84));
 				}
-				if (tq(p0, qu(_Right)))
+				if (tq(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)abc(p0, (DAGraph.Units*)(*(int*)((nint)_Right + 12)), (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1579,15 +1579,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint qu(std.bu* thiz)
+	internal unsafe static uint Size(std.bu* thiz)
 	{
 		uint result = (uint)((*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12)) / 84);
 		return result;
 	}
 
-	internal unsafe static DAGraph.Units* qv(std.bu* p0, uint _Pos)
+	internal unsafe static DAGraph.Units* At(std.bu* p0, uint _Pos)
 	{
-		if (_Pos >= qu(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1603,19 +1603,19 @@ internal partial class Module1
 		std.bw* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (rd(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				ua(p0);
 			}
-			else if (rd(_Right) <= rd(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				std.br* ptr = abe((std.br*)(*(int*)((nint)_Right + 12)), (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 12)));
 				uc(p0, ptr, (std.br*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)rd(_Right) * 24;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 24;
 			}
-			else if (rd(_Right) <= ty(p0))
+			else if (Size(_Right) <= ty(p0))
 			{
-				std.br* ptr = (std.br*)(*(int*)((nint)_Right + 12) + (int)(rd(p0) * 24));
+				std.br* ptr = (std.br*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 24));
 				abe((std.br*)(*(int*)((nint)_Right + 12)), ptr, (std.br*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)abf(p0, ptr, (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1626,7 +1626,7 @@ internal partial class Module1
 					uc(p0, (std.br*)(*(int*)((nint)p0 + 12)), (std.br*)(*(int*)((nint)p0 + 16)));
 					ui((std.cm*)((nint)p0 + 8), (std.br*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 24));
 				}
-				if (ub(p0, rd(_Right)))
+				if (ub(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)abf(p0, (std.br*)(*(int*)((nint)_Right + 12)), (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1664,15 +1664,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint rd(std.bw* thiz)
+	internal unsafe static uint Size(std.bw* thiz)
 	{
 		uint result = (uint)((*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12)) / 24);
 		return result;
 	}
 
-	internal unsafe static std.br* re(std.bw* p0, uint _Pos)
+	internal unsafe static std.br* At(std.bw* p0, uint _Pos)
 	{
-		if (_Pos >= rd(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1688,19 +1688,19 @@ internal partial class Module1
 		std.bz* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (uk(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				rn(p0);
 			}
-			else if (uk(_Right) <= uk(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				DAGraph.Statistic* ptr = abh((DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
 				un(p0, ptr, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)uk(_Right) * 24;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 24;
 			}
-			else if (uk(_Right) <= uj(p0))
+			else if (Size(_Right) <= uj(p0))
 			{
-				DAGraph.Statistic* ptr = (DAGraph.Statistic*)(*(int*)((nint)_Right + 12) + (int)(uk(p0) * 24));
+				DAGraph.Statistic* ptr = (DAGraph.Statistic*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 24));
 				abh((DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), ptr, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)abi(p0, ptr, (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1711,7 +1711,7 @@ internal partial class Module1
 					un(p0, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
 					us((std.cq*)((nint)p0 + 8), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 24));
 				}
-				if (um(p0, uk(_Right)))
+				if (um(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)abi(p0, (DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1742,9 +1742,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static DAGraph.Statistic* rm(std.bz* p0, uint _Pos)
+	internal unsafe static DAGraph.Statistic* At(std.bz* p0, uint _Pos)
 	{
-		if (_Pos >= uk(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1795,19 +1795,19 @@ internal partial class Module1
 		std.br* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (ry(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				sc(p0);
 			}
-			else if (ry(_Right) <= ry(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				float* ptr = abj((float*)(*(int*)((nint)_Right + 12)), (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 12)));
 				vd(p0, ptr, (float*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)ry(_Right) * 4;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 4;
 			}
-			else if (ry(_Right) <= uz(p0))
+			else if (Size(_Right) <= uz(p0))
 			{
-				float* ptr = (float*)(*(int*)((nint)_Right + 12) + (int)(ry(p0) * 4));
+				float* ptr = (float*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 4));
 				abj((float*)(*(int*)((nint)_Right + 12)), ptr, (float*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)abk(p0, ptr, (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1818,7 +1818,7 @@ internal partial class Module1
 					vd(p0, (float*)(*(int*)((nint)p0 + 12)), (float*)(*(int*)((nint)p0 + 16)));
 					vj((std.cu*)((nint)p0 + 8), (float*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12) >> 2));
 				}
-				if (vc(p0, ry(_Right)))
+				if (vc(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)abk(p0, (float*)(*(int*)((nint)_Right + 12)), (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1847,7 +1847,7 @@ internal partial class Module1
 		rx(p0, _Newsize, 0f);
 	}
 
-	internal unsafe static uint ry(std.br* thiz)
+	internal unsafe static uint Size(std.br* thiz)
 	{
 		uint result = (uint)(*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12) >> 2);
 		return result;
@@ -1855,7 +1855,7 @@ internal partial class Module1
 
 	internal unsafe static float* rz(std.br* p0, uint _Pos)
 	{
-		if (_Pos >= ry(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1863,9 +1863,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static float* anj(std.br* p0, uint _Pos)
+	internal unsafe static float* At(std.br* p0, uint _Pos)
 	{
-		if (_Pos >= ry(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1893,15 +1893,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint sg(std.bs* thiz)
+	internal unsafe static uint Size(std.bs* thiz)
 	{
 		uint result = (uint)(*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12) >> 3);
 		return result;
 	}
 
-	internal unsafe static double* sh(std.bs* p0, uint _Pos)
+	internal unsafe static double* At(std.bs* p0, uint _Pos)
 	{
-		if (_Pos >= sg(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1909,15 +1909,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint sl(std.bo* thiz)
+	internal unsafe static uint Size(std.bo* thiz)
 	{
 		uint result = (uint)(*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12));
 		return result;
 	}
 
-	internal unsafe static sbyte* sm(std.bo* p0, uint _Pos)
+	internal unsafe static sbyte* At(std.bo* p0, uint _Pos)
 	{
-		if (_Pos >= sl(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1925,9 +1925,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static byte* sq(std.cc* p0, uint _Pos)
+	internal unsafe static byte* At(std.cc* p0, uint _Pos)
 	{
-		if (_Pos >= wb(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -2295,7 +2295,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint uk(std.bz* thiz)
+	internal unsafe static uint Size(std.bz* thiz)
 	{
 		uint result = (uint)((*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12)) / 24);
 		return result;
@@ -2670,7 +2670,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint wb(std.cc* thiz)
+	internal unsafe static uint Size(std.cc* thiz)
 	{
 		uint result = (uint)(*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12));
 		return result;

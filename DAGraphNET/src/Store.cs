@@ -9,7 +9,7 @@ internal partial class Module1
 	// Size of the plot panel last drawn (Axes.DrawSeries), shared by all charts.
 	internal static int lastPlotWidth, lastPlotHeight;
 
-	// The records keep pointers in 32-bit ints (ql, re, rm...), so every block of the store comes from
+	// The records keep pointers in 32-bit ints (Size, At...), so every block of the store comes from
 	// memory mapped below 2 GiB: chunks asked for at a low address hint, handed out in power-of-two
 	// blocks (class in the 8 bytes before the block) that go back to a free list per class.
 	const int Chunk = 64 << 20;
@@ -135,10 +135,10 @@ internal partial class Module1
 	static unsafe void VecCopy(std.br* dest, std.br* src)
 	{
 		*(int*)((nint)dest + 16) = *(int*)((nint)dest + 12);
-		float* d = (float*)VecAppend(dest, 4, (int)ry(src));
-		for (uint i = 0; i < ry(src); i++)
+		float* d = (float*)VecAppend(dest, 4, (int)Size(src));
+		for (uint i = 0; i < Size(src); i++)
 		{
-			d[i] = *anj(src, i);
+			d[i] = *At(src, i);
 		}
 	}
 
@@ -147,10 +147,10 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static float[] ToArray(std.br* v)
 	{
-		float[] a = new float[ry(v)];
+		float[] a = new float[Size(v)];
 		for (uint i = 0; i < a.Length; i++)
 		{
-			a[i] = *anj(v, i);
+			a[i] = *At(v, i);
 		}
 		VecFree(v);
 		return a;
@@ -219,18 +219,18 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void FitSignalVectors(DAGraph* thiz)
 	{
-		int n = (int)ql((std.bn*)((nint)thiz + 36));
+		int n = (int)Size((std.bn*)((nint)thiz + 36));
 		std.bu* units = (std.bu*)((nint)thiz + 60);
-		if (qu(units) < n)
+		if (Size(units) < n)
 		{
-			VecAppend(units, 84, n - (int)qu(units));
+			VecAppend(units, 84, n - (int)Size(units));
 		}
 		for (int o = 84; o <= 204; o += 24)
 		{
 			std.bw* v = (std.bw*)((nint)thiz + o);
-			if (rd(v) < n)
+			if (Size(v) < n)
 			{
-				VecAppend(v, 24, n - (int)rd(v));
+				VecAppend(v, 24, n - (int)Size(v));
 			}
 		}
 	}
@@ -242,9 +242,9 @@ internal partial class Module1
 	{
 		string name = StrGet(signalName);
 		std.bn* names = (std.bn*)((nint)thiz + 36);
-		for (uint i = 0; i < ql(names); i++)
+		for (uint i = 0; i < Size(names); i++)
 		{
-			if (StrGet(qm(names, i)) == name)
+			if (StrGet(At(names, i)) == name)
 			{
 				return (int)i;
 			}
@@ -257,7 +257,7 @@ internal partial class Module1
 		std.bn* names = (std.bn*)((nint)thiz + 36);
 		StrSet((std.r*)VecAppend(names, 28, 1), name);
 		FitSignalVectors(thiz);
-		DAGraph.Units* u = qv((std.bu*)((nint)thiz + 60), ql(names) - 1);
+		DAGraph.Units* u = At((std.bu*)((nint)thiz + 60), Size(names) - 1);
 		StrSet((std.r*)u, xUnit);
 		StrSet((std.r*)((nint)u + 28), yUnit);
 		StrSet((std.r*)((nint)u + 56), zUnit);
@@ -265,7 +265,7 @@ internal partial class Module1
 
 	static unsafe void Append(DAGraph* thiz, int offset, int index, float value)
 	{
-		*(float*)VecAppend(re((std.bw*)((nint)thiz + offset), (uint)index), 4, 1) = value;
+		*(float*)VecAppend(At((std.bw*)((nint)thiz + offset), (uint)index), 4, 1) = value;
 	}
 
 	/// <summary>
@@ -289,25 +289,25 @@ internal partial class Module1
 
 	internal unsafe static void Put(DAGraph* thiz, int index, std.br* x, std.br* y)
 	{
-		for (uint i = 0; i < ry(x); i++)
+		for (uint i = 0; i < Size(x); i++)
 		{
-			Put(thiz, index, *anj(x, i), *anj(y, i));
+			Put(thiz, index, *At(x, i), *At(y, i));
 		}
 	}
 
 	internal unsafe static void Put(DAGraph* thiz, int index, std.br* x, std.br* y, std.br* z)
 	{
-		for (uint i = 0; i < ry(x); i++)
+		for (uint i = 0; i < Size(x); i++)
 		{
-			Put(thiz, index, *anj(x, i), *anj(y, i), *anj(z, i));
+			Put(thiz, index, *At(x, i), *At(y, i), *At(z, i));
 		}
 	}
 
 	internal unsafe static void Put(DAGraph* thiz, int index, std.bs* x, std.bs* y, std.bs* z)
 	{
-		for (uint i = 0; i < sg(x); i++)
+		for (uint i = 0; i < Size(x); i++)
 		{
-			Put(thiz, index, (float)*sh(x, i), (float)*sh(y, i), (float)*sh(z, i));
+			Put(thiz, index, (float)*At(x, i), (float)*At(y, i), (float)*At(z, i));
 		}
 	}
 
@@ -316,20 +316,20 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static bool HasZ(DAGraph* thiz, int index)
 	{
-		return ry(re((std.bw*)((nint)thiz + 180), (uint)index)) != 0;
+		return Size(At((std.bw*)((nint)thiz + 180), (uint)index)) != 0;
 	}
 
 	internal unsafe static void GetSignal(DAGraph* thiz, int index, std.br* xSignal, std.br* ySignal)
 	{
-		VecCopy(xSignal, re((std.bw*)((nint)thiz + 132), (uint)index));
-		VecCopy(ySignal, re((std.bw*)((nint)thiz + 84), (uint)index));
+		VecCopy(xSignal, At((std.bw*)((nint)thiz + 132), (uint)index));
+		VecCopy(ySignal, At((std.bw*)((nint)thiz + 84), (uint)index));
 	}
 
 	internal unsafe static void GetSignal(DAGraph* thiz, int index, std.br* xSignal, std.br* ySignal, std.br* zSignal)
 	{
-		VecCopy(xSignal, re((std.bw*)((nint)thiz + 132), (uint)index));
-		VecCopy(ySignal, re((std.bw*)((nint)thiz + 180), (uint)index));
-		VecCopy(zSignal, re((std.bw*)((nint)thiz + 84), (uint)index));
+		VecCopy(xSignal, At((std.bw*)((nint)thiz + 132), (uint)index));
+		VecCopy(ySignal, At((std.bw*)((nint)thiz + 180), (uint)index));
+		VecCopy(zSignal, At((std.bw*)((nint)thiz + 84), (uint)index));
 	}
 
 	internal unsafe static void GetSignal(DAGraph* thiz, int index, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit)
@@ -349,14 +349,14 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void GetSignalUnits(DAGraph* thiz, int index, std.r* xUnit, std.r* yUnit)
 	{
-		DAGraph.Units* u = qv((std.bu*)((nint)thiz + 60), (uint)index);
+		DAGraph.Units* u = At((std.bu*)((nint)thiz + 60), (uint)index);
 		StrSet(xUnit, StrGet((std.r*)u));
 		StrSet(yUnit, StrGet((std.r*)((nint)u + 56)));
 	}
 
 	internal unsafe static void GetSignalUnits(DAGraph* thiz, int index, std.r* xUnit, std.r* yUnit, std.r* zUnit)
 	{
-		DAGraph.Units* u = qv((std.bu*)((nint)thiz + 60), (uint)index);
+		DAGraph.Units* u = At((std.bu*)((nint)thiz + 60), (uint)index);
 		StrSet(xUnit, StrGet((std.r*)u));
 		StrSet(yUnit, StrGet((std.r*)((nint)u + 28)));
 		StrSet(zUnit, StrGet((std.r*)((nint)u + 56)));
@@ -374,24 +374,24 @@ internal partial class Module1
 	{
 		StrFree(TitleOf(thiz));
 		std.bn* names = (std.bn*)((nint)thiz + 36);
-		for (uint i = 0; i < ql(names); i++)
+		for (uint i = 0; i < Size(names); i++)
 		{
-			StrFree(qm(names, i));
+			StrFree(At(names, i));
 		}
 		std.bu* units = (std.bu*)((nint)thiz + 60);
-		for (uint i = 0; i < qu(units); i++)
+		for (uint i = 0; i < Size(units); i++)
 		{
 			for (int o = 0; o <= 56; o += 28)
 			{
-				StrFree((std.r*)((nint)qv(units, i) + o));
+				StrFree((std.r*)((nint)At(units, i) + o));
 			}
 		}
 		for (int o = 84; o <= 180; o += 48)
 		{
 			std.bw* v = (std.bw*)((nint)thiz + o);
-			for (uint i = 0; i < rd(v); i++)
+			for (uint i = 0; i < Size(v); i++)
 			{
-				VecFree(re(v, i));
+				VecFree(At(v, i));
 			}
 		}
 		for (int o = 36; o <= 204; o += 24)

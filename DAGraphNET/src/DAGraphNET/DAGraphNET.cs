@@ -55,9 +55,9 @@ namespace DAGraphNET
         {
             List<string> names = new List<string>();
             std.bn* v = Module1.SignalNames(localGraph);
-            for (uint i = 0; i < Module1.ql(v); i++)
+            for (uint i = 0; i < Module1.Size(v); i++)
             {
-                names.Add(Module1.StrGet(Module1.qm(v, i)));
+                names.Add(Module1.StrGet(Module1.At(v, i)));
             }
             return names;
         }
