@@ -14,7 +14,7 @@ internal partial class Module1
 	public extern static unsafe void* _getFiberPtrId();
 
 	[FixedAddressValueType]
-	internal static int ek;
+	internal static int domainUnloaded;
 
 	[FixedAddressValueType]
 	internal static c.Progress.State en;
@@ -561,7 +561,7 @@ internal partial class Module1
 
 	internal static void lq()
 	{
-		ek = 0;
+		domainUnloaded = 0;
 	}
 
 	internal static void lr()
@@ -626,14 +626,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The exchange on ek makes this run at most once. It runs only after eu is set. The last
+	/// The exchange on domainUnloaded makes this run at most once. It runs only after eu is set. The last
 	/// decrement of ff reaching zero also calls mf.
 	/// </summary>
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[PrePrepareMethod]
 	internal static void DomainUnload(object source, EventArgs arguments)
 	{
-		if (eu != 0 && Interlocked.Exchange(ref ek, 1) == 0)
+		if (eu != 0 && Interlocked.Exchange(ref domainUnloaded, 1) == 0)
 		{
 			bool condition = Interlocked.Decrement(ref ff) == 0;
 			_app_exit_callback();
@@ -850,9 +850,9 @@ internal partial class Module1
 		if (ne() == flag)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			gg = (delegate*<void>*)_encode_pointer((void*)intPtr);
-			gh = gg;
-			gf = 32u;
+			__onexitbegin_m = (delegate*<void>*)_encode_pointer((void*)intPtr);
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size_m = 32u;
 			result = 1;
 		}
 		return result;

@@ -44,8 +44,8 @@ internal partial class Module1
 
 	internal static bool fc, fe, fi;
 	internal static int ff;
-	internal static uint gf;
-	internal unsafe static delegate*<void>* gg, gh;
+	internal static uint __exit_list_size_m;
+	internal unsafe static delegate*<void>* __onexitbegin_m, __onexitend_m;
 	internal static uint __native_dllmain_reason = uint.MaxValue, __native_vcclrit_reason = uint.MaxValue;
 	internal static __enative_startup_state __native_startup_state;
 
