@@ -14,7 +14,7 @@ internal partial class Module1
 	public extern static unsafe void* _getFiberPtrId();
 
 	[FixedAddressValueType]
-	internal static int ek;
+	internal static int domainUnloaded;
 
 	[FixedAddressValueType]
 	internal static c.Progress.State en;
@@ -66,27 +66,27 @@ internal partial class Module1
 	[DllImport("msvcm90.dll", EntryPoint = "?ThrowModuleLoadException@<CrtImplementationDetails>@@$$FYMXP$AAVString@System@@P$AAVException@3@@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void akl(string p0, Exception p1);
+	public extern static void ThrowModuleLoadException(string p0, Exception p1);
 
 	[DllImport("msvcm90.dll", EntryPoint = "?ThrowModuleLoadException@<CrtImplementationDetails>@@$$FYMXP$AAVString@System@@@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void akl(string p0);
+	public extern static void ThrowModuleLoadException(string p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "abort", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void akm();
+	public extern static void abort();
 
 	[DllImport("msvcm90.dll", EntryPoint = "?ThrowNestedModuleLoadException@<CrtImplementationDetails>@@$$FYMXP$AAVException@System@@0@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void akn(Exception p0, Exception p1);
+	public extern static void ThrowNestedModuleLoadException(Exception p0, Exception p1);
 
 	[DllImport("msvcm90.dll", EntryPoint = "?RegisterModuleUninitializer@<CrtImplementationDetails>@@$$FYMXP$AAVEventHandler@System@@@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static void ako(EventHandler p0);
+	public extern static void RegisterModuleUninitializer(EventHandler p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "_cexit", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -101,17 +101,17 @@ internal partial class Module1
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* akq(std.r* p0, std.r* p1);
+	public extern static unsafe std.r* string_ctor(std.r* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??1?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void akr(std.r* p0);
+	public extern static unsafe void string_dtor(std.r* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte* aks(std.r* p0);
+	public extern static unsafe sbyte* string_c_str(std.r* p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??2@YAPAXI@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -126,17 +126,17 @@ internal partial class Module1
 	[DllImport("msvcr90.dll", EntryPoint = "??_V@YAXPAX@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void akt(void* p0);
+	public extern static unsafe void delete_array(void* p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??0exception@std@@QAE@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.exception* aku(std.exception* p0, std.exception* p1);
+	public extern static unsafe std.exception* exception_ctor(std.exception* p0, std.exception* p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??1exception@std@@UAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void akv(std.exception* p0);
+	public extern static unsafe void exception_dtor(std.exception* p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "_encode_pointer", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -162,209 +162,209 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public extern static unsafe bool akw(int* p0, int* p1);
+	public extern static unsafe bool _initterm_e(int* p0, int* p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "_is_c_termination_complete", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static int akx();
+	public extern static int _is_c_termination_complete();
 
 	[DllImport("msvcp90.dll", EntryPoint = "?good@ios_base@std@@QBE_NXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public extern static unsafe bool aky(std.ios_base* p0);
+	public extern static unsafe bool ios_base_good(std.ios_base* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?fail@ios_base@std@@QBE_NXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public extern static unsafe bool akz(std.ios_base* p0);
+	public extern static unsafe bool ios_base_fail(std.ios_base* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?flags@ios_base@std@@QBEHXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int ala(std.ios_base* p0);
+	public extern static unsafe int ios_base_flags(std.ios_base* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?width@ios_base@std@@QBEHXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int alb(std.ios_base* p0);
+	public extern static unsafe int ios_base_width(std.ios_base* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?width@ios_base@std@@QAEHH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int alb(std.ios_base* p0, int p1);
+	public extern static unsafe int ios_base_width(std.ios_base* p0, int p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??_D?$basic_ofstream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alc(std.bp* p0);
+	public extern static unsafe void ofstream_vbase_dtor(std.bp* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??_D?$basic_ifstream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void ald(std.bq* p0);
+	public extern static unsafe void ifstream_vbase_dtor(std.bq* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* akq(std.r* p0);
+	public extern static unsafe std.r* string_ctor(std.r* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBDI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* akq(std.r* p0, sbyte* p1, uint p2);
+	public extern static unsafe std.r* string_ctor(std.r* p0, sbyte* p1, uint p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* akq(std.r* p0, sbyte* p1);
+	public extern static unsafe std.r* string_ctor(std.r* p0, sbyte* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??4?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAAV01@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* ale(std.r* p0, std.r* p1);
+	public extern static unsafe std.r* string_assign(std.r* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??4?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAAV01@PBD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* ale(std.r* p0, sbyte* p1);
+	public extern static unsafe std.r* string_assign(std.r* p0, sbyte* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??Y?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAAV01@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* alf(std.r* p0, std.r* p1);
+	public extern static unsafe std.r* string_append(std.r* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??Y?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAAV01@PBD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* alf(std.r* p0, sbyte* p1);
+	public extern static unsafe std.r* string_append(std.r* p0, sbyte* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??A?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEAADI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte* alg(std.r* p0, uint p1);
+	public extern static unsafe sbyte* string_at(std.r* p0, uint p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?size@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEIXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe uint alh(std.r* p0);
+	public extern static unsafe uint string_size(std.r* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?resize@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEXI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void ali(std.r* p0, uint p1);
+	public extern static unsafe void string_resize(std.r* p0, uint p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?find@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEIPBDI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe uint alj(std.r* p0, sbyte* p1, uint p2);
+	public extern static unsafe uint string_find(std.r* p0, sbyte* p1, uint p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?substr@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBE?AV12@II@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* alk(std.r* p0, std.r* p1, uint p2, uint p3);
+	public extern static unsafe std.r* string_substr(std.r* p0, std.r* p1, uint p2, uint p3);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?compare@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEHABV12@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int all(std.r* p0, std.r* p1);
+	public extern static unsafe int string_compare(std.r* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?setstate@?$basic_ios@DU?$char_traits@D@std@@@std@@QAEXH_N@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alm(std.aa* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
+	public extern static unsafe void ios_setstate(std.aa* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?rdbuf@?$basic_ios@DU?$char_traits@D@std@@@std@@QBEPAV?$basic_streambuf@DU?$char_traits@D@std@@2@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.ab* aln(std.aa* p0);
+	public extern static unsafe std.ab* ios_rdbuf(std.aa* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?flush@?$basic_ostream@DU?$char_traits@D@std@@@std@@QAEAAV12@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.w* alo(std.w* p0);
+	public extern static unsafe std.w* ostream_flush(std.w* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?read@?$basic_istream@DU?$char_traits@D@std@@@std@@QAEAAV12@PADH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.u* alp(std.u* p0, sbyte* p1, int p2);
+	public extern static unsafe std.u* istream_read(std.u* p0, sbyte* p1, int p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_ifstream@DU?$char_traits@D@std@@@std@@QAE@PBDHH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.bq* alq(std.bq* p0, sbyte* p1, int p2, int p3, int p4);
+	public extern static unsafe std.bq* ifstream_ctor(std.bq* p0, sbyte* p1, int p2, int p3, int p4);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?close@?$basic_ifstream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alr(std.bq* p0);
+	public extern static unsafe void ifstream_close(std.bq* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_ofstream@DU?$char_traits@D@std@@@std@@QAE@PBDHH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.bp* als(std.bp* p0, sbyte* p1, int p2, int p3, int p4);
+	public extern static unsafe std.bp* ofstream_ctor(std.bp* p0, sbyte* p1, int p2, int p3, int p4);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?close@?$basic_ofstream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alt(std.bp* p0);
+	public extern static unsafe void ofstream_close(std.bp* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$allocator@D@std@@QAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.ac* mw(std.ac* p0);
+	public extern static unsafe std.ac* allocator_ctor(std.ac* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?sputc@?$basic_streambuf@DU?$char_traits@D@std@@@std@@QAEHD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int alu(std.ab* p0, sbyte p1);
+	public extern static unsafe int streambuf_sputc(std.ab* p0, sbyte p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?_Lock@?$basic_streambuf@DU?$char_traits@D@std@@@std@@UAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alv(std.ab* p0);
+	public extern static unsafe void streambuf_Lock(std.ab* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?deallocate@?$allocator@D@std@@QAEXPADI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void alw(std.ac* p0, sbyte* p1, uint p2);
+	public extern static unsafe void allocator_deallocate(std.ac* p0, sbyte* p1, uint p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?allocate@?$allocator@D@std@@QAEPADI@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte* alx(std.ac* p0, uint p1);
+	public extern static unsafe sbyte* allocator_allocate(std.ac* p0, uint p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?_Unlock@?$basic_streambuf@DU?$char_traits@D@std@@@std@@UAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void aly(std.ab* p0);
+	public extern static unsafe void streambuf_Unlock(std.ab* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?tie@?$basic_ios@DU?$char_traits@D@std@@@std@@QBEPAV?$basic_ostream@DU?$char_traits@D@std@@2@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.w* alz(std.aa* p0);
+	public extern static unsafe std.w* ios_tie(std.aa* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?_Osfx@?$basic_ostream@DU?$char_traits@D@std@@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void ama(std.w* p0);
+	public extern static unsafe void ostream_Osfx(std.w* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?max_size@?$allocator@D@std@@QBEIXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe uint amb(std.ac* p0);
+	public extern static unsafe uint allocator_max_size(std.ac* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?fill@?$basic_ios@DU?$char_traits@D@std@@@std@@QBEDXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte amc(std.aa* p0);
+	public extern static unsafe sbyte ios_fill(std.aa* p0);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?swap@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEXAAV12@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe void amd(std.r* p0, std.r* p1);
+	public extern static unsafe void string_swap(std.r* p0, std.r* p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "__CxxQueryExceptionSize", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -440,27 +440,27 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public extern static bool ame();
+	public extern static bool uncaught_exception();
 
 	[DllImport("msvcr90.dll", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.exception* aku(std.exception* p0, sbyte** p1);
+	public extern static unsafe std.exception* exception_ctor(std.exception* p0, sbyte** p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??0exception@std@@QAE@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.exception* aku(std.exception* p0);
+	public extern static unsafe std.exception* exception_ctor(std.exception* p0);
 
 	[DllImport("msvcr90.dll", EntryPoint = "??4exception@std@@QAEAAV01@ABV01@@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.exception* amf(std.exception* p0, std.exception* p1);
+	public extern static unsafe std.exception* exception_assign(std.exception* p0, std.exception* p1);
 
 	[DllImport("msvcr90.dll", EntryPoint = "?what@exception@std@@UBEPBDXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe sbyte* amg(std.exception* p0);
+	public extern static unsafe sbyte* exception_what(std.exception* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -479,32 +479,32 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcr90.dll", EntryPoint = "strlen", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public extern static unsafe uint amh(sbyte* p0);
+	public extern static unsafe uint strlen(sbyte* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcp90.dll", EntryPoint = "??_D?$basic_ostringstream@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEXXZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	public extern static unsafe void ami(std.ei* p0);
+	public extern static unsafe void ostringstream_vbase_dtor(std.ei* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcp90.dll", EntryPoint = "??6?$basic_ostream@DU?$char_traits@D@std@@@std@@QAEAAV01@H@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	public extern static unsafe std.w* amj(std.w* p0, int p1);
+	public extern static unsafe std.w* ostream_insert(std.w* p0, int p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "??0?$basic_ostringstream@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@H@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.ei* amk(std.ei* p0, int p1, int p2);
+	public extern static unsafe std.ei* ostringstream_ctor(std.ei* p0, int p1, int p2);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?str@?$basic_ostringstream@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBE?AV?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@2@XZ", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe std.r* aml(std.ei* p0, std.r* p1);
+	public extern static unsafe std.r* ostringstream_str(std.ei* p0, std.r* p1);
 
 	[DllImport("msvcp90.dll", EntryPoint = "?sputn@?$basic_streambuf@DU?$char_traits@D@std@@@std@@QAEHPBDH@Z", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public extern static unsafe int amm(std.ab* p0, sbyte* p1, int p2);
+	public extern static unsafe int streambuf_sputn(std.ab* p0, sbyte* p1, int p2);
 
 	/// <summary>
 	/// True when the load reason is unknown. It is also true when the vcclrit reason is set, or
@@ -561,7 +561,7 @@ internal partial class Module1
 
 	internal static void lq()
 	{
-		ek = 0;
+		domainUnloaded = 0;
 	}
 
 	internal static void lr()
@@ -589,17 +589,17 @@ internal partial class Module1
 		en = c.Progress.State.InitialUnknown;
 	}
 
-	internal static unsafe void lx(c.LanguageSupport* thiz)
+	internal static unsafe void InitializeDefaultAppDomain(c.LanguageSupport* thiz)
 	{
-		mn((f*)thiz, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		gcroot_assign((gcroot*)thiz, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		lo();
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void mb(c.LanguageSupport* thiz)
+	internal static unsafe void RegisterUnloadEvents(c.LanguageSupport* thiz)
 	{
-		mn((f*)thiz, "The C++ module failed to load during registration for the unload events.\n");
-		ako(mg);
+		gcroot_assign((gcroot*)thiz, "The C++ module failed to load during registration for the unload events.\n");
+		RegisterModuleUninitializer(DomainUnload);
 	}
 
 	internal static void md()
@@ -611,7 +611,7 @@ internal partial class Module1
 	/// Clears the startup flags after the exit callbacks. _cexit runs only if fi was set, and that
 	/// resets the native startup state.
 	/// </summary>
-	internal static unsafe int me(void* cookie)
+	internal static unsafe int UninitializeDefaultDomain(void* cookie)
 	{
 		_exit_callback();
 		fc = false;
@@ -626,14 +626,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The exchange on ek makes this run at most once. It runs only after eu is set. The last
+	/// The exchange on domainUnloaded makes this run at most once. It runs only after eu is set. The last
 	/// decrement of ff reaching zero also calls mf.
 	/// </summary>
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[PrePrepareMethod]
-	internal static void mg(object source, EventArgs arguments)
+	internal static void DomainUnload(object source, EventArgs arguments)
 	{
-		if (eu != 0 && Interlocked.Exchange(ref ek, 1) == 0)
+		if (eu != 0 && Interlocked.Exchange(ref domainUnloaded, 1) == 0)
 		{
 			bool condition = Interlocked.Decrement(ref ff) == 0;
 			_app_exit_callback();
@@ -646,10 +646,10 @@ internal partial class Module1
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void mh(c.LanguageSupport* thiz, Exception innerException)
+	internal static unsafe void Cleanup(c.LanguageSupport* thiz, Exception innerException)
 	{
-		// mh undoes the increment from mi. Failures during cleanup are reported together with the
-		// original exception.
+		// Cleanup undoes the increment from Initialize. Failures during cleanup are reported together
+		// with the original exception.
 		try
 		{
 			bool condition = Interlocked.Decrement(ref ff) == 0;
@@ -661,11 +661,11 @@ internal partial class Module1
 		}
 		catch (Exception inner)
 		{
-			akn(innerException, inner);
+			ThrowNestedModuleLoadException(innerException, inner);
 		}
 		catch
 		{
-			akn(innerException, null);
+			ThrowNestedModuleLoadException(innerException, null);
 		}
 	}
 
@@ -675,13 +675,13 @@ internal partial class Module1
 	/// </summary>
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void mi(c.LanguageSupport* thiz)
+	internal static unsafe void Initialize(c.LanguageSupport* thiz)
 	{
 		bool flag = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			mn((f*)thiz, "The C++ module failed to load.\n");
+			gcroot_assign((gcroot*)thiz, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
@@ -695,33 +695,33 @@ internal partial class Module1
 		}
 		catch (Exception ex)
 		{
-			// The count is undone through mh only if it was actually incremented. The stored
+			// The count is undone through Cleanup only if it was actually incremented. The stored
 			// message is then reported with the exception.
 			if (flag)
 			{
-				mh(thiz, ex);
+				Cleanup(thiz, ex);
 			}
-			akl(mo((f*)thiz), ex);
+			ThrowModuleLoadException(gcroot_get((gcroot*)thiz), ex);
 		}
 		catch
 		{
 			if (flag)
 			{
-				mh(thiz, null);
+				Cleanup(thiz, null);
 			}
-			akl(mo((f*)thiz), null);
+			ThrowModuleLoadException(gcroot_get((gcroot*)thiz), null);
 		}
 	}
 
-	internal static unsafe c.LanguageSupport* mj(c.LanguageSupport* thiz)
+	internal static unsafe c.LanguageSupport* LanguageSupport_ctor(c.LanguageSupport* thiz)
 	{
-		ml((f*)thiz);
+		gcroot_ctor((gcroot*)thiz);
 		return thiz;
 	}
 
-	internal static unsafe void mk(c.LanguageSupport* thiz)
+	internal static unsafe void LanguageSupport_dtor(c.LanguageSupport* thiz)
 	{
-		mm((f*)thiz);
+		gcroot_dtor((gcroot*)thiz);
 	}
 
 	/// <summary>
@@ -729,7 +729,7 @@ internal partial class Module1
 	/// int, so this layout assumes 32-bit pointers.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal static unsafe f* ml(f* thiz)
+	internal static unsafe gcroot* gcroot_ctor(gcroot* thiz)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(int*)thiz = (int)intPtr;
@@ -737,10 +737,11 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Frees the handle and zeroes the slot. Calling mn or mo afterwards would read a zero handle.
+	/// Frees the handle and zeroes the slot. Calling gcroot_assign or gcroot_get afterwards would read
+	/// a zero handle.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal static unsafe void mm(f* thiz)
+	internal static unsafe void gcroot_dtor(gcroot* thiz)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)thiz);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -749,10 +750,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Records the message that mo returns if a later step fails.
+	/// Records the message that gcroot_get returns if a later step fails.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal static unsafe f* mn(f* thiz, string t)
+	internal static unsafe gcroot* gcroot_assign(gcroot* thiz, string t)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)thiz);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -760,21 +761,21 @@ internal partial class Module1
 		return thiz;
 	}
 
-	internal static unsafe string mo(f* thiz)
+	internal static unsafe string gcroot_get(gcroot* thiz)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)thiz);
 		GCHandle gCHandle = (GCHandle)intPtr;
 		return (string)gCHandle.Target;
 	}
 
-	internal static unsafe sbyte* mt(std.logic_error* thiz)
+	internal static unsafe sbyte* logic_error_what(std.logic_error* thiz)
 	{
-		sbyte* result = aks((std.r*)((nint)thiz + 12));
+		sbyte* result = string_c_str((std.r*)((nint)thiz + 12));
 		return result;
 	}
 
 	[SpecialName]
-	internal static unsafe std.ac* mw(std.ac* p0, std.ac* p1)
+	internal static unsafe std.ac* allocator_ctor(std.ac* p0, std.ac* p1)
 	{
 		return p0;
 	}
@@ -849,9 +850,9 @@ internal partial class Module1
 		if (ne() == flag)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			gg = (delegate*<void>*)_encode_pointer((void*)intPtr);
-			gh = gg;
-			gf = 32u;
+			__onexitbegin_m = (delegate*<void>*)_encode_pointer((void*)intPtr);
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size_m = 32u;
 			result = 1;
 		}
 		return result;
@@ -871,15 +872,15 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static ModuleHandle ng()
+	internal static ModuleHandle ThisModuleHandle()
 	{
 		return typeof(c.ThisModule).Module.ModuleHandle;
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static delegate*<void*> nh(delegate*<void*> methodToken)
+	internal unsafe static delegate*<void*> ResolveMethod(delegate*<void*> methodToken)
 	{
-		IntPtr functionPointer = ng().ResolveMethodHandle((int)(void*)methodToken).GetFunctionPointer();
+		IntPtr functionPointer = ThisModuleHandle().ResolveMethodHandle((int)(void*)methodToken).GetFunctionPointer();
 		return (delegate*<void*>)functionPointer.ToPointer();
 	}
 
@@ -964,30 +965,30 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Returns the message buffer at +16 that od copies.
+	/// Returns the message buffer at +16 that DAException_copy copies.
 	/// </summary>
-	internal unsafe static sbyte* nw(DAException* thiz)
+	internal unsafe static sbyte* DAException_what(DAException* thiz)
 	{
 		sbyte* result = (sbyte*)((nint)thiz + 16);
 		return result;
 	}
 
-	internal unsafe static void ny(DAException* thiz)
+	internal unsafe static void DAException_dtor(DAException* thiz)
 	{
-		akv((std.exception*)thiz);
+		exception_dtor((std.exception*)thiz);
 	}
 
-	internal unsafe static void oa(DAGraphException* thiz)
+	internal unsafe static void DAGraphException_dtor(DAGraphException* thiz)
 	{
-		ny((DAException*)thiz);
+		DAException_dtor((DAException*)thiz);
 	}
 
 	/// <summary>
 	/// A graph exception copies the base fields first, then its own 256-byte buffer at +272.
 	/// </summary>
-	internal unsafe static DAGraphException* ob(DAGraphException* p0, DAGraphException* p1)
+	internal unsafe static DAGraphException* DAGraphException_copy(DAGraphException* p0, DAGraphException* p1)
 	{
-		od((DAException*)p0, (DAException*)p1);
+		DAException_copy((DAException*)p0, (DAException*)p1);
 		for (uint num = 0u; num < 256; num++)
 		{
 			*(sbyte*)((nint)p0 + 272 + (int)num) = *(sbyte*)((nint)p1 + 272 + (int)num);
@@ -1000,9 +1001,9 @@ internal partial class Module1
 	/// Copies the base exception, the int at +12 and the 256-byte message buffer at +16, one byte
 	/// at a time.
 	/// </summary>
-	internal unsafe static DAException* od(DAException* p0, DAException* p1)
+	internal unsafe static DAException* DAException_copy(DAException* p0, DAException* p1)
 	{
-		amf((std.exception*)p0, (std.exception*)p1);
+		exception_assign((std.exception*)p0, (std.exception*)p1);
 		*(int*)((nint)p0 + 12) = *(int*)((nint)p1 + 12);
 		for (uint num = 0u; num < 256; num++)
 		{
@@ -1013,21 +1014,21 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// oo runs before the name vector at +36 is handed out, so the caller sees its state after that
+	/// FitSignalVectors runs before the name vector at +36 is handed out, so the caller sees its state after that
 	/// call.
 	/// </summary>
-	internal unsafe static std.bn* oe(DAGraph* thiz)
+	internal unsafe static std.bn* SignalNames(DAGraph* thiz)
 	{
-		oo(thiz);
+		FitSignalVectors(thiz);
 		std.bn* result = (std.bn*)((nint)thiz + 36);
 		return result;
 	}
 
 	/// <summary>
-	/// Zeroes all six fields of a 24-byte statistic. A count of 0 is what makes pn seed min and max
+	/// Zeroes all six fields of a 24-byte statistic. A count of 0 is what makes AddSample seed min and max
 	/// from the next sample.
 	/// </summary>
-	internal unsafe static DAGraph.Statistic* og(DAGraph.Statistic* p0)
+	internal unsafe static DAGraph.Statistic* InitStatistic(DAGraph.Statistic* p0)
 	{
 		*(int*)p0 = 0;
 		*(float*)((nint)p0 + 4) = 0f;
@@ -1044,9 +1045,9 @@ internal partial class Module1
 	/// vector at +84/+108, +132/+156 and +180/+204. The last fields are the scalars at +232 to
 	/// +248.
 	/// </summary>
-	internal unsafe static DAGraph* oi(DAGraph* p0, DAGraph* p1)
+	internal unsafe static DAGraph* AssignGraph(DAGraph* p0, DAGraph* p1)
 	{
-		ale((std.r*)((nint)p0 + 8), (std.r*)((nint)p1 + 8));
+		string_assign((std.r*)((nint)p0 + 8), (std.r*)((nint)p1 + 8));
 		qh((std.bn*)((nint)p0 + 36), (std.bn*)((nint)p1 + 36));
 		qq((std.bu*)((nint)p0 + 60), (std.bu*)((nint)p1 + 60));
 		qz((std.bw*)((nint)p0 + 84), (std.bw*)((nint)p1 + 84));
@@ -1064,11 +1065,11 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Forwards to oh with 100 and false.
+	/// Forwards to InitGraph with 100 and false.
 	/// </summary>
-	internal unsafe static void oj(DAGraph* thiz)
+	internal unsafe static void InitGraph(DAGraph* thiz)
 	{
-		oh(thiz, 100, false);
+		InitGraph(thiz, 100, false);
 	}
 
 	/// <summary>
@@ -1099,78 +1100,78 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The name-based overloads from here to pd all resolve the name to an index with ox, then
-	/// forward to the index-based overload. Their behaviour for an unknown name is whatever ox
-	/// returns.
+	/// The name-based overloads from here to GetSignalUnits all resolve the name to an index with
+	/// FindIndex, then forward to the index-based overload. Their behaviour for an unknown name is
+	/// whatever FindIndex returns.
 	/// </summary>
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, float x, float y)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, float x, float y)
 	{
-		oy(thiz, ox(thiz, signalName), x, y);
+		Put(thiz, FindIndex(thiz, signalName), x, y);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, float x, float y, float z)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, float x, float y, float z)
 	{
-		oy(thiz, ox(thiz, signalName), x, y, z);
+		Put(thiz, FindIndex(thiz, signalName), x, y, z);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, std.br* x, std.br* y, std.br* z)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, std.br* x, std.br* y, std.br* z)
 	{
-		oy(thiz, ox(thiz, signalName), x, y, z);
+		Put(thiz, FindIndex(thiz, signalName), x, y, z);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, std.bs* x, std.bs* y, std.bs* z)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, std.bs* x, std.bs* y, std.bs* z)
 	{
-		oy(thiz, ox(thiz, signalName), x, y, z);
+		Put(thiz, FindIndex(thiz, signalName), x, y, z);
 	}
 
-	internal unsafe static void oy(DAGraph* thiz, std.r* signalName, std.br* x, std.br* y)
+	internal unsafe static void Put(DAGraph* thiz, std.r* signalName, std.br* x, std.br* y)
 	{
-		oy(thiz, ox(thiz, signalName), x, y);
+		Put(thiz, FindIndex(thiz, signalName), x, y);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool oz(DAGraph* thiz, std.r* signalName)
+	internal unsafe static bool HasZ(DAGraph* thiz, std.r* signalName)
 	{
-		bool result = oz(thiz, ox(thiz, signalName));
+		bool result = HasZ(thiz, FindIndex(thiz, signalName));
 		return result;
 	}
 
-	internal unsafe static void pc(DAGraph* p0, std.r* signalName, std.br* xSignal, std.br* ySignal)
+	internal unsafe static void GetSignal(DAGraph* p0, std.r* signalName, std.br* xSignal, std.br* ySignal)
 	{
-		pc(p0, ox(p0, signalName), xSignal, ySignal);
+		GetSignal(p0, FindIndex(p0, signalName), xSignal, ySignal);
 	}
 
-	internal unsafe static void pc(DAGraph* p0, std.r* signalName, std.br* xSignal, std.br* ySignal, std.br* zSignal)
+	internal unsafe static void GetSignal(DAGraph* p0, std.r* signalName, std.br* xSignal, std.br* ySignal, std.br* zSignal)
 	{
-		pc(p0, ox(p0, signalName), xSignal, ySignal, zSignal);
+		GetSignal(p0, FindIndex(p0, signalName), xSignal, ySignal, zSignal);
 	}
 
-	internal unsafe static void pc(DAGraph* p0, std.r* signalName, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit)
+	internal unsafe static void GetSignal(DAGraph* p0, std.r* signalName, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit)
 	{
-		pc(p0, ox(p0, signalName), xSignal, xUnit, ySignal, yUnit);
+		GetSignal(p0, FindIndex(p0, signalName), xSignal, xUnit, ySignal, yUnit);
 	}
 
-	internal unsafe static void pc(DAGraph* p0, std.r* signalName, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit, std.br* zSignal, std.r* zUnit)
+	internal unsafe static void GetSignal(DAGraph* p0, std.r* signalName, std.br* xSignal, std.r* xUnit, std.br* ySignal, std.r* yUnit, std.br* zSignal, std.r* zUnit)
 	{
-		pc(p0, ox(p0, signalName), xSignal, xUnit, ySignal, yUnit, zSignal, zUnit);
+		GetSignal(p0, FindIndex(p0, signalName), xSignal, xUnit, ySignal, yUnit, zSignal, zUnit);
 	}
 
-	internal unsafe static void pd(DAGraph* p0, std.r* signalName, std.r* xUnit, std.r* yUnit)
+	internal unsafe static void GetSignalUnits(DAGraph* p0, std.r* signalName, std.r* xUnit, std.r* yUnit)
 	{
-		pd(p0, ox(p0, signalName), xUnit, yUnit);
+		GetSignalUnits(p0, FindIndex(p0, signalName), xUnit, yUnit);
 	}
 
-	internal unsafe static void pd(DAGraph* p0, std.r* signalName, std.r* xUnit, std.r* yUnit, std.r* zUnit)
+	internal unsafe static void GetSignalUnits(DAGraph* p0, std.r* signalName, std.r* xUnit, std.r* yUnit, std.r* zUnit)
 	{
-		pd(p0, ox(p0, signalName), xUnit, yUnit, zUnit);
+		GetSignalUnits(p0, FindIndex(p0, signalName), xUnit, yUnit, zUnit);
 	}
 
 	/// <summary>
 	/// Signal count, taken from the number of names at +36.
 	/// </summary>
-	internal unsafe static int pe(DAGraph* thiz)
+	internal unsafe static int SignalCount(DAGraph* thiz)
 	{
-		int result = (int)ql((std.bn*)((nint)thiz + 36));
+		int result = (int)Size((std.bn*)((nint)thiz + 36));
 		return result;
 	}
 
@@ -1188,11 +1189,11 @@ internal partial class Module1
 	/// Returns true when there are no sample vectors at +84, or when every one of them is empty.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool pi(DAGraph* p0)
+	internal unsafe static bool IsEmpty(DAGraph* p0)
 	{
-		oo(p0);
+		FitSignalVectors(p0);
 		int result;
-		if (rd((std.bw*)((nint)p0 + 84)) == 0)
+		if (Size((std.bw*)((nint)p0 + 84)) == 0)
 		{
 			result = 1;
 		}
@@ -1200,14 +1201,14 @@ internal partial class Module1
 		{
 			bool flag = true;
 			int i = 0;
-			for (; i < (int)rd((std.bw*)((nint)p0 + 84)); i++)
+			for (; i < (int)Size((std.bw*)((nint)p0 + 84)); i++)
 			{
 				// After the first non-empty vector clears flag, the rest of the loop still runs
 				// but changes nothing. The result is false once any signal has samples.
 				if (flag)
 				{
 					int num;
-					if (ry(re((std.bw*)((nint)p0 + 84), (uint)i)) == 0)
+					if (Size(At((std.bw*)((nint)p0 + 84), (uint)i)) == 0)
 					{
 						num = 1;
 					}
@@ -1230,10 +1231,10 @@ internal partial class Module1
 	/// After 4, the mean is 2·1/2 + 4/2 = 3, the mean of squares is 4·1/2 + 16/2 = 10, and the
 	/// deviation is √(10 − 9) = 1.
 	/// </summary>
-	internal unsafe static void pn(DAGraph.Statistic* p0, float x)
+	internal unsafe static void AddSample(DAGraph.Statistic* p0, float x)
 	{
 		// On the first sample, max and min are both seeded with it. Otherwise they would keep the
-		// zeros from og, and a series of all-positive samples would report a minimum of 0.
+		// zeros from InitStatistic, and a series of all-positive samples would report a minimum of 0.
 		if (*(int*)p0 == 0)
 		{
 			*(float*)((nint)p0 + 16) = x;
@@ -1270,46 +1271,46 @@ internal partial class Module1
 	/// The two-axis form files y into the statistics at +108 and x into those at +156. The order is
 	/// y before x, so a caller must not assume the first statistics vector holds x.
 	/// </summary>
-	internal unsafe static void po(DAGraph* p0, int index, float x, float y)
+	internal unsafe static void AddStatistics(DAGraph* p0, int index, float x, float y)
 	{
-		pn(rm((std.bz*)((nint)p0 + 108), (uint)index), y);
-		pn(rm((std.bz*)((nint)p0 + 156), (uint)index), x);
+		AddSample(At((std.bz*)((nint)p0 + 108), (uint)index), y);
+		AddSample(At((std.bz*)((nint)p0 + 156), (uint)index), x);
 	}
 
 	/// <summary>
 	/// In the three-axis form, z goes to +108, x to +156 and y to +204. The vector at +108
 	/// therefore holds the last coordinate, whether that is y or z.
 	/// </summary>
-	internal unsafe static void po(DAGraph* p0, int index, float x, float y, float z)
+	internal unsafe static void AddStatistics(DAGraph* p0, int index, float x, float y, float z)
 	{
-		pn(rm((std.bz*)((nint)p0 + 108), (uint)index), z);
-		pn(rm((std.bz*)((nint)p0 + 156), (uint)index), x);
-		pn(rm((std.bz*)((nint)p0 + 204), (uint)index), y);
+		AddSample(At((std.bz*)((nint)p0 + 108), (uint)index), z);
+		AddSample(At((std.bz*)((nint)p0 + 156), (uint)index), x);
+		AddSample(At((std.bz*)((nint)p0 + 204), (uint)index), y);
 	}
 
 	/// <summary>
 	/// Rebuilds statistics from the stored samples. Sample vectors at +84, +132 and +180 feed
-	/// statistics at +108, +156 and +204, one element per signal. pn only accumulates, so anything
+	/// statistics at +108, +156 and +204, one element per signal. AddSample only accumulates, so anything
 	/// already counted in a statistic stays in it.
 	/// </summary>
-	internal unsafe static void pp(DAGraph* p0)
+	internal unsafe static void RebuildStatistics(DAGraph* p0)
 	{
-		oo(p0);
+		FitSignalVectors(p0);
 		// Uses the number of signal names at +36 as the signal count. Each per-signal vector must
-		// have at least that many elements, or re and rm reach the invalid-parameter handler.
-		for (int i = 0; i < (int)ql((std.bn*)((nint)p0 + 36)); i++)
+		// have at least that many elements, or At reaches the invalid-parameter handler.
+		for (int i = 0; i < (int)Size((std.bn*)((nint)p0 + 36)); i++)
 		{
-			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 84), (uint)i)); j++)
+			for (int j = 0; j < (int)Size(At((std.bw*)((nint)p0 + 84), (uint)i)); j++)
 			{
-				pn(rm((std.bz*)((nint)p0 + 108), (uint)i), *anj(re((std.bw*)((nint)p0 + 84), (uint)i), (uint)j));
+				AddSample(At((std.bz*)((nint)p0 + 108), (uint)i), *At(At((std.bw*)((nint)p0 + 84), (uint)i), (uint)j));
 			}
-			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 132), (uint)i)); j++)
+			for (int j = 0; j < (int)Size(At((std.bw*)((nint)p0 + 132), (uint)i)); j++)
 			{
-				pn(rm((std.bz*)((nint)p0 + 156), (uint)i), *anj(re((std.bw*)((nint)p0 + 132), (uint)i), (uint)j));
+				AddSample(At((std.bz*)((nint)p0 + 156), (uint)i), *At(At((std.bw*)((nint)p0 + 132), (uint)i), (uint)j));
 			}
-			for (int j = 0; j < (int)ry(re((std.bw*)((nint)p0 + 180), (uint)i)); j++)
+			for (int j = 0; j < (int)Size(At((std.bw*)((nint)p0 + 180), (uint)i)); j++)
 			{
-				pn(rm((std.bz*)((nint)p0 + 204), (uint)i), *anj(re((std.bw*)((nint)p0 + 180), (uint)i), (uint)j));
+				AddSample(At((std.bz*)((nint)p0 + 204), (uint)i), *At(At((std.bw*)((nint)p0 + 180), (uint)i), (uint)j));
 			}
 		}
 	}
@@ -1317,85 +1318,85 @@ internal partial class Module1
 	/// <summary>
 	/// Gives the number of samples stored for one signal in the vector at +84.
 	/// </summary>
-	internal unsafe static int pq(DAGraph* p0, int singnalIndex)
+	internal unsafe static int SampleCount(DAGraph* p0, int singnalIndex)
 	{
-		int result = (int)ry(re((std.bw*)((nint)p0 + 84), (uint)singnalIndex));
+		int result = (int)Size(At((std.bw*)((nint)p0 + 84), (uint)singnalIndex));
 		return result;
 	}
 
 	/// <summary>
-	/// pr, ps, pt and pu read mean, maximum, minimum and standard deviation from the statistics at
-	/// +108. pv to py do the same for +156, and pz to qc for +204.
+	/// Mean, Maximum, Minimum and StdDev read the mean, maximum, minimum and standard deviation
+	/// from the statistics at +108. XMean to XStdDev do the same for +156, and YMean to YStdDev for +204.
 	/// </summary>
-	internal unsafe static float pr(DAGraph* p0, int singnalIndex)
+	internal unsafe static float Mean(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 8);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 8);
 		return result;
 	}
 
-	internal unsafe static float ps(DAGraph* p0, int singnalIndex)
+	internal unsafe static float Maximum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 12);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 12);
 		return result;
 	}
 
-	internal unsafe static float pt(DAGraph* p0, int singnalIndex)
+	internal unsafe static float Minimum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 16);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 16);
 		return result;
 	}
 
-	internal unsafe static float pu(DAGraph* p0, int singnalIndex)
+	internal unsafe static float StdDev(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 20);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 108), (uint)singnalIndex) + 20);
 		return result;
 	}
 
-	internal unsafe static float pv(DAGraph* p0, int singnalIndex)
+	internal unsafe static float XMean(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 8);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 8);
 		return result;
 	}
 
-	internal unsafe static float pw(DAGraph* p0, int singnalIndex)
+	internal unsafe static float XMaximum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 12);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 12);
 		return result;
 	}
 
-	internal unsafe static float px(DAGraph* p0, int singnalIndex)
+	internal unsafe static float XMinimum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 16);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 16);
 		return result;
 	}
 
-	internal unsafe static float py(DAGraph* p0, int singnalIndex)
+	internal unsafe static float XStdDev(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 20);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 156), (uint)singnalIndex) + 20);
 		return result;
 	}
 
-	internal unsafe static float pz(DAGraph* p0, int singnalIndex)
+	internal unsafe static float YMean(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 8);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 8);
 		return result;
 	}
 
-	internal unsafe static float qa(DAGraph* p0, int singnalIndex)
+	internal unsafe static float YMaximum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 12);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 12);
 		return result;
 	}
 
-	internal unsafe static float qb(DAGraph* p0, int singnalIndex)
+	internal unsafe static float YMinimum(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 16);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 16);
 		return result;
 	}
 
-	internal unsafe static float qc(DAGraph* p0, int singnalIndex)
+	internal unsafe static float YStdDev(DAGraph* p0, int singnalIndex)
 	{
-		float result = *(float*)((nint)rm((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 20);
+		float result = *(float*)((nint)At((std.bz*)((nint)p0 + 204), (uint)singnalIndex) + 20);
 		return result;
 	}
 
@@ -1411,24 +1412,24 @@ internal partial class Module1
 		std.bn* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (ql(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				te(p0);
 			}
-			else if (ql(_Right) <= ql(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				// Copies over the existing elements. It then destroys the tail, from the end of
 				// the copy to the old end, before moving the end mark.
 				std.r* ptr = aay((std.r*)(*(int*)((nint)_Right + 12)), (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 12)));
 				tg(p0, ptr, (std.r*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)ql(_Right) * 28;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 28;
 			}
-			else if (ql(_Right) <= tc(p0))
+			else if (Size(_Right) <= tc(p0))
 			{
 				// ptr marks where the source passes the target's current size. Elements before it
 				// are assigned, and elements from it onward are constructed in uninitialised
 				// storage.
-				std.r* ptr = (std.r*)(*(int*)((nint)_Right + 12) + (int)(ql(p0) * 28));
+				std.r* ptr = (std.r*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 28));
 				aay((std.r*)(*(int*)((nint)_Right + 12)), ptr, (std.r*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)aaz(p0, ptr, (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1443,7 +1444,7 @@ internal partial class Module1
 				}
 				// tf returns false only for a zero count. That cannot happen here, because an
 				// empty source was handled above.
-				if (tf(p0, ql(_Right)))
+				if (tf(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)aaz(p0, (std.r*)(*(int*)((nint)_Right + 12)), (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1486,7 +1487,7 @@ internal partial class Module1
 	/// storage at +20. The size is (end − first) divided by the element size, which is 28 bytes per
 	/// string here. For example, a span of 84 bytes gives 3.
 	/// </summary>
-	internal unsafe static uint ql(std.bn* thiz)
+	internal unsafe static uint Size(std.bn* thiz)
 	{
 		uint result = (uint)((*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12)) / 28);
 		return result;
@@ -1496,9 +1497,9 @@ internal partial class Module1
 	/// An out-of-range position goes to the invalid-parameter handler. If that handler returns, the
 	/// computed pointer is still returned.
 	/// </summary>
-	internal unsafe static std.r* qm(std.bn* p0, uint _Pos)
+	internal unsafe static std.r* At(std.bn* p0, uint _Pos)
 	{
-		if (_Pos >= ql(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1508,7 +1509,7 @@ internal partial class Module1
 
 	internal unsafe static std.r* ani(std.bn* p0, uint _Pos)
 	{
-		if (_Pos >= ql(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1524,19 +1525,19 @@ internal partial class Module1
 		std.bu* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (qu(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				tp(p0);
 			}
-			else if (qu(_Right) <= qu(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				DAGraph.Units* ptr = abb((DAGraph.Units*)(*(int*)((nint)_Right + 12)), (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
 				tr(p0, ptr, (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)qu(_Right) * 84;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 84;
 			}
-			else if (qu(_Right) <= tn(p0))
+			else if (Size(_Right) <= tn(p0))
 			{
-				DAGraph.Units* ptr = (DAGraph.Units*)(*(int*)((nint)_Right + 12) + (int)(qu(p0) * 84));
+				DAGraph.Units* ptr = (DAGraph.Units*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 84));
 				abb((DAGraph.Units*)(*(int*)((nint)_Right + 12)), ptr, (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)abc(p0, ptr, (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1547,7 +1548,7 @@ internal partial class Module1
 					tr(p0, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
 					tx((std.ci*)((nint)p0 + 8), (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 84));
 				}
-				if (tq(p0, qu(_Right)))
+				if (tq(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)abc(p0, (DAGraph.Units*)(*(int*)((nint)_Right + 12)), (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1578,15 +1579,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint qu(std.bu* thiz)
+	internal unsafe static uint Size(std.bu* thiz)
 	{
 		uint result = (uint)((*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12)) / 84);
 		return result;
 	}
 
-	internal unsafe static DAGraph.Units* qv(std.bu* p0, uint _Pos)
+	internal unsafe static DAGraph.Units* At(std.bu* p0, uint _Pos)
 	{
-		if (_Pos >= qu(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1602,19 +1603,19 @@ internal partial class Module1
 		std.bw* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (rd(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				ua(p0);
 			}
-			else if (rd(_Right) <= rd(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				std.br* ptr = abe((std.br*)(*(int*)((nint)_Right + 12)), (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 12)));
 				uc(p0, ptr, (std.br*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)rd(_Right) * 24;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 24;
 			}
-			else if (rd(_Right) <= ty(p0))
+			else if (Size(_Right) <= ty(p0))
 			{
-				std.br* ptr = (std.br*)(*(int*)((nint)_Right + 12) + (int)(rd(p0) * 24));
+				std.br* ptr = (std.br*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 24));
 				abe((std.br*)(*(int*)((nint)_Right + 12)), ptr, (std.br*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)abf(p0, ptr, (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1625,7 +1626,7 @@ internal partial class Module1
 					uc(p0, (std.br*)(*(int*)((nint)p0 + 12)), (std.br*)(*(int*)((nint)p0 + 16)));
 					ui((std.cm*)((nint)p0 + 8), (std.br*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 24));
 				}
-				if (ub(p0, rd(_Right)))
+				if (ub(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)abf(p0, (std.br*)(*(int*)((nint)_Right + 12)), (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1663,15 +1664,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint rd(std.bw* thiz)
+	internal unsafe static uint Size(std.bw* thiz)
 	{
 		uint result = (uint)((*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12)) / 24);
 		return result;
 	}
 
-	internal unsafe static std.br* re(std.bw* p0, uint _Pos)
+	internal unsafe static std.br* At(std.bw* p0, uint _Pos)
 	{
-		if (_Pos >= rd(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1687,19 +1688,19 @@ internal partial class Module1
 		std.bz* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (uk(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				rn(p0);
 			}
-			else if (uk(_Right) <= uk(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				DAGraph.Statistic* ptr = abh((DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
 				un(p0, ptr, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)uk(_Right) * 24;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 24;
 			}
-			else if (uk(_Right) <= uj(p0))
+			else if (Size(_Right) <= uj(p0))
 			{
-				DAGraph.Statistic* ptr = (DAGraph.Statistic*)(*(int*)((nint)_Right + 12) + (int)(uk(p0) * 24));
+				DAGraph.Statistic* ptr = (DAGraph.Statistic*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 24));
 				abh((DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), ptr, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)abi(p0, ptr, (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1710,7 +1711,7 @@ internal partial class Module1
 					un(p0, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
 					us((std.cq*)((nint)p0 + 8), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 24));
 				}
-				if (um(p0, uk(_Right)))
+				if (um(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)abi(p0, (DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1741,9 +1742,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static DAGraph.Statistic* rm(std.bz* p0, uint _Pos)
+	internal unsafe static DAGraph.Statistic* At(std.bz* p0, uint _Pos)
 	{
-		if (_Pos >= uk(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1794,19 +1795,19 @@ internal partial class Module1
 		std.br* result;
 		if ((nint)p0 != (nint)_Right)
 		{
-			if (ry(_Right) == 0)
+			if (Size(_Right) == 0)
 			{
 				sc(p0);
 			}
-			else if (ry(_Right) <= ry(p0))
+			else if (Size(_Right) <= Size(p0))
 			{
 				float* ptr = abj((float*)(*(int*)((nint)_Right + 12)), (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 12)));
 				vd(p0, ptr, (float*)(*(int*)((nint)p0 + 16)));
-				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)ry(_Right) * 4;
+				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 4;
 			}
-			else if (ry(_Right) <= uz(p0))
+			else if (Size(_Right) <= uz(p0))
 			{
-				float* ptr = (float*)(*(int*)((nint)_Right + 12) + (int)(ry(p0) * 4));
+				float* ptr = (float*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 4));
 				abj((float*)(*(int*)((nint)_Right + 12)), ptr, (float*)(*(int*)((nint)p0 + 12)));
 				*(int*)((nint)p0 + 16) = (int)abk(p0, ptr, (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 16)));
 			}
@@ -1817,7 +1818,7 @@ internal partial class Module1
 					vd(p0, (float*)(*(int*)((nint)p0 + 12)), (float*)(*(int*)((nint)p0 + 16)));
 					vj((std.cu*)((nint)p0 + 8), (float*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12) >> 2));
 				}
-				if (vc(p0, ry(_Right)))
+				if (vc(p0, Size(_Right)))
 				{
 					*(int*)((nint)p0 + 16) = (int)abk(p0, (float*)(*(int*)((nint)_Right + 12)), (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 12)));
 				}
@@ -1846,7 +1847,7 @@ internal partial class Module1
 		rx(p0, _Newsize, 0f);
 	}
 
-	internal unsafe static uint ry(std.br* thiz)
+	internal unsafe static uint Size(std.br* thiz)
 	{
 		uint result = (uint)(*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12) >> 2);
 		return result;
@@ -1854,7 +1855,7 @@ internal partial class Module1
 
 	internal unsafe static float* rz(std.br* p0, uint _Pos)
 	{
-		if (_Pos >= ry(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1862,9 +1863,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static float* anj(std.br* p0, uint _Pos)
+	internal unsafe static float* At(std.br* p0, uint _Pos)
 	{
-		if (_Pos >= ry(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1892,15 +1893,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint sg(std.bs* thiz)
+	internal unsafe static uint Size(std.bs* thiz)
 	{
 		uint result = (uint)(*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12) >> 3);
 		return result;
 	}
 
-	internal unsafe static double* sh(std.bs* p0, uint _Pos)
+	internal unsafe static double* At(std.bs* p0, uint _Pos)
 	{
-		if (_Pos >= sg(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1908,15 +1909,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint sl(std.bo* thiz)
+	internal unsafe static uint Size(std.bo* thiz)
 	{
 		uint result = (uint)(*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12));
 		return result;
 	}
 
-	internal unsafe static sbyte* sm(std.bo* p0, uint _Pos)
+	internal unsafe static sbyte* At(std.bo* p0, uint _Pos)
 	{
-		if (_Pos >= sl(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1924,9 +1925,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static byte* sq(std.cc* p0, uint _Pos)
+	internal unsafe static byte* At(std.cc* p0, uint _Pos)
 	{
-		if (_Pos >= wb(p0))
+		if (_Pos >= Size(p0))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -2294,7 +2295,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint uk(std.bz* thiz)
+	internal unsafe static uint Size(std.bz* thiz)
 	{
 		uint result = (uint)((*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12)) / 24);
 		return result;
@@ -2641,7 +2642,7 @@ internal partial class Module1
 			}
 			else
 			{
-				*(int*)((nint)p0 + 12) = (int)alx((std.ac*)((nint)p0 + 8), _Capacity);
+				*(int*)((nint)p0 + 12) = (int)allocator_allocate((std.ac*)((nint)p0 + 8), _Capacity);
 				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12);
 				*(int*)((nint)p0 + 20) = *(int*)((nint)p0 + 12) + (int)_Capacity;
 			}
@@ -2655,7 +2656,7 @@ internal partial class Module1
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
 			yn(p0, (sbyte*)(*(int*)((nint)p0 + 12)), (sbyte*)(*(int*)((nint)p0 + 16)));
-			alw((std.ac*)((nint)p0 + 8), (sbyte*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)));
+			allocator_deallocate((std.ac*)((nint)p0 + 8), (sbyte*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)));
 		}
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -2669,7 +2670,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint wb(std.cc* thiz)
+	internal unsafe static uint Size(std.cc* thiz)
 	{
 		uint result = (uint)(*(int*)((nint)thiz + 16) - *(int*)((nint)thiz + 12));
 		return result;
@@ -2992,7 +2993,7 @@ internal partial class Module1
 
 	internal unsafe static uint ym(std.bo* p0)
 	{
-		uint result = amb((std.ac*)((nint)p0 + 8));
+		uint result = allocator_max_size((std.ac*)((nint)p0 + 8));
 		return result;
 	}
 
@@ -3891,7 +3892,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			ale(_First, _Val);
+			string_assign(_First, _Val);
 			_First = (std.r*)((nint)_First + 28);
 		}
 	}
@@ -3977,9 +3978,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static DAGraph.Units* agg(DAGraph.Units* p0, DAGraph.Units* p1)
 	{
-		ale((std.r*)p0, (std.r*)p1);
-		ale((std.r*)((nint)p0 + 28), (std.r*)((nint)p1 + 28));
-		ale((std.r*)((nint)p0 + 56), (std.r*)((nint)p1 + 56));
+		string_assign((std.r*)p0, (std.r*)p1);
+		string_assign((std.r*)((nint)p0 + 28), (std.r*)((nint)p1 + 28));
+		string_assign((std.r*)((nint)p0 + 56), (std.r*)((nint)p1 + 56));
 		DAGraph.Units* result = p0;
 		return result;
 	}
@@ -4104,7 +4105,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			ale(_Dest, _First);
+			string_assign(_Dest, _First);
 			_Dest = (std.r*)((nint)_Dest + 28);
 			_First = (std.r*)((nint)_First + 28);
 		}
@@ -4369,7 +4370,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void* aiz(std.r* _Ptr, uint _Theap)
 	{
-		akr(_Ptr);
+		string_dtor(_Ptr);
 		if ((_Theap & 1) != 0)
 		{
 			delete(_Ptr);
@@ -4458,7 +4459,7 @@ internal partial class Module1
 
 	internal unsafe static void ajv(std.r* _Left, std.r* _Right)
 	{
-		amd(_Left, _Right);
+		string_swap(_Left, _Right);
 	}
 
 	internal unsafe static void ajx(std.br* _Left, std.br* _Right)

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 256)]
 internal struct DAGraph
 {
-	// count, mean of squares, mean, maximum, minimum, standard deviation (see Module1.pn)
+	// count, mean of squares, mean, maximum, minimum, standard deviation (see Module1.AddSample)
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	internal struct Statistic { }
 
@@ -25,7 +25,7 @@ internal struct DAException { }
 internal struct DAGraphException { }
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct f { }
+internal struct gcroot { }
 
 [StructLayout(LayoutKind.Sequential, Size = 56)]
 internal struct z_stream_s { }
@@ -44,8 +44,8 @@ internal partial class Module1
 
 	internal static bool fc, fe, fi;
 	internal static int ff;
-	internal static uint gf;
-	internal unsafe static delegate*<void>* gg, gh;
+	internal static uint __exit_list_size_m;
+	internal unsafe static delegate*<void>* __onexitbegin_m, __onexitend_m;
 	internal static uint __native_dllmain_reason = uint.MaxValue, __native_vcclrit_reason = uint.MaxValue;
 	internal static __enative_startup_state __native_startup_state;
 
