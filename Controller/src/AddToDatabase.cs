@@ -81,7 +81,7 @@ static class AddToDatabase
             // Any strategy other than Continuous falls through to the isothermal report.
             if (calcperArgs.QuenchingStrategy == QuenchingStrategies.Continuous)
                 archive = ContinuousQuenching.GetReport(measureFlows,
-                    (float)millSetup.HotHead,
+                    millSetup.HotHead,
                     calcperArgs.CTDesired,
                     calcperArgs.CoolingRate1,
                     pieceId,
@@ -90,7 +90,7 @@ static class AddToDatabase
                                                       speed));
             else
                 archive = IsothermalQuenching.GetReport(measureFlows,
-                    (float)millSetup.HotHead,
+                    millSetup.HotHead,
                     ReportInputs.IsothermalFirstZoneLastValve,
                     ReportInputs.IsothermalSecondZoneFirstIndex,
                     calcperArgs.CTDesired,

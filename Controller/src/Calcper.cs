@@ -370,7 +370,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			
 			// Flows are converted back to the doubled scale. Multiplying by headStatus zeroes
 			// inactive and closed heads.
-			float[] calcflows = FlowsCorrect.Correction(profile.Tempratures, curveCreateValue.Value.TempratureProfile, headStatus, flows_pcnt, thick, profile.ChangeSpeed, steelgrade, flowcorrecion_args, lowerbound, position).Select((x, i) => (float)x * 2 * headStatus[i]).ToArray();
+			float[] calcflows = FlowsCorrect.Correction(profile.Tempratures, curveCreateValue.Value.TempratureProfile, headStatus, flows_pcnt, thick, profile.ChangeSpeed, steelgrade, flowcorrecion_args, lowerbound, position).Select((x, i) => x * 2 * headStatus[i]).ToArray();
 
 			return (calcflows, curveCreateValue);
 		}
@@ -443,7 +443,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 		{
 			// This changes the caller's object in place. Each call adds the adaptation again, so
 			// calling twice with the same args shifts CT twice.
-			plant.CT += (float)Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation;
+			plant.CT += Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation;
 			CurveCreateValue? curveCreateValue;
 			float[] result;
 			// The first call builds flows from the mill setup. Later calls only re-optimize from
@@ -485,7 +485,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 					// The isothermal target moves by the CT adaptation, scaled by the share of
 					// total flow ahead of the first zone's last valve. For example, an adaptation
 					// of 10 and a share of 0.4 give IT + 4.
-					PrevIT = _calcperArgs.IsothermalTempratureDesired + (float)Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation * (shutOffFlowRate / PreviusFlows.Sum()); //IT2                    
+					PrevIT = _calcperArgs.IsothermalTempratureDesired + Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation * (shutOffFlowRate / PreviusFlows.Sum()); //IT2                    
 				}
 			}
 			else if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Isothermal && reCalcIT == true)

@@ -56,9 +56,9 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// </summary>
         public static void GetTempSample(Temperatures temp, float predictedSpeed)
         {
-            Volatile.Write(ref CT, (float)temp.CT);
-            Volatile.Write(ref MT, (float)temp.MT);
-            Volatile.Write(ref FT, (float)temp.FT);
+            Volatile.Write(ref CT, temp.CT);
+            Volatile.Write(ref MT, temp.MT);
+            Volatile.Write(ref FT, temp.FT);
             Volatile.Write(ref PredictedSpeed, predictedSpeed);
             Volatile.Write(ref HeadOffset, temp.HeadOffset);
             // TailOffset arrives in millimetres and is stored in metres, e.g. 2500 becomes 2.5.
@@ -547,7 +547,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                             // The trimming flows are added on top of the scaled main flows. After
                             // a control error, the preliminary flows are sent instead.
                             if(!AdaptationData.HasErrorInControl)
-                                newFlow[i] = preFlows[i].FlowMultiply(flowCoefs, (float)calcperArgs.FlowBounds[i].Lower, (float)calcperArgs.FlowBounds[i].Upper) + trimingFlowDiffs[i];
+                                newFlow[i] = preFlows[i].FlowMultiply(flowCoefs, calcperArgs.FlowBounds[i].Lower, calcperArgs.FlowBounds[i].Upper) + trimingFlowDiffs[i];
                             else
                                 newFlow[i] = AdaptationData.PreliminaryFlows[i];
                         }
@@ -615,7 +615,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                     // Snapshots the last flows so that each valve is closed once,
                                     // top and bottom separately.
                                     Array.Copy(newFlow, flowsTop, 19);
-                                    Array.Copy((float[])newFlow.Select(x => x * 0.9f).ToArray(), flowsBottom, 19);
+                                    Array.Copy(newFlow.Select(x => x * 0.9f).ToArray(), flowsBottom, 19);
                                     while (!token.IsCancellationRequested)
                                     {
                                         var isClosed = false;

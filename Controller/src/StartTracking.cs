@@ -73,13 +73,13 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                     // the head arrives.
                     if (positionPyrometer <= topDelays[i].GetDistanceOfValveOpenDelay(speed))
                     {
-                        currentTopFlows[i] = flows[i].FlowMultiply(flowCoefs, (float)calcperArgs.FlowBounds[i].Lower, (float)calcperArgs.FlowBounds[i].Upper);
+                        currentTopFlows[i] = flows[i].FlowMultiply(flowCoefs, calcperArgs.FlowBounds[i].Lower, calcperArgs.FlowBounds[i].Upper);
                     }
                     if (positionPyrometer <= bottomDelays[i].GetDistanceOfValveOpenDelay(speed))
                     {
                         // Bottom headers get 90 percent of the top flow before the factor and
                         // bounds are applied.
-                        currentBottomFlows[i] = (flows[i] * 0.9f).FlowMultiply(flowCoefs, (float)calcperArgs.FlowBounds[i].Lower, (float)calcperArgs.FlowBounds[i].Upper);
+                        currentBottomFlows[i] = (flows[i] * 0.9f).FlowMultiply(flowCoefs, calcperArgs.FlowBounds[i].Lower, calcperArgs.FlowBounds[i].Upper);
                     }
                     // Records each header whose valve goes from closed to open on this pass, for
                     // adaptation.
