@@ -485,7 +485,6 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                             var flows = MainLoop(calcper, ftt, predictedSpeed, CTMeasure, CTDesired, sumTrimmingFlow, initialSpeed, out CTModel, out CT_Transfered, logger);
                             if(flows is null)
                             {
-                                flows = new float[19];
                                 flows = (float[])preFlows.Clone();                                
                             }
                             lastDT = CalcNeedDistanceAfterChangeInMainLoop(calcperArgs, preFlows, flows, speedFiltered);

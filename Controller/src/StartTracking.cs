@@ -180,7 +180,6 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                 if (Volatile.Read(in CoolingSampleRecieved))
                 {
                     var headOffset = Volatile.Read(in HeadOffset);
-                    var cs = Volatile.Read(in Speed);
                     var predictedSpeed = Volatile.Read(in PredictedSpeed);
                     var ct = Volatile.Read(in CT);
                     float refFT;
