@@ -5,6 +5,7 @@ using Valrolor.Log;
 using Valrolor.Cyvelin.Calculations.Adaptation;
 using Valrolor.Cyvelin.Calculations.Report;
 using Valrolor.Cyvelin.DataLayer;
+using Valrolor.Cyvelin.DataLayer.Models;
 using Valrolor.Cyvelin.DataLayer.Models.Database;
 using Valrolor.Cyvelin.FlowsCorrection;
 using Valrolor.Cyvelin.Packet;
@@ -46,7 +47,7 @@ static class AddToDatabase
                     // so the "No Data" branch is logged.
                     try
                     {
-                        (params_CT, params_Speed) = CT.Compute(measureFlows, 2.0f / 100.0f, 100.0f);
+                        (params_CT, params_Speed) = CT.Compute(measureFlows, Constants.CTToreranceForAdaptationStableWindow, Constants.MinimumDistanceInStableWindows);
                     }
                     catch { }
                     if (params_CT is not null)

@@ -176,7 +176,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				float k = _calcperArgs.CoolingRate1 * (last_astrt - first_astrt) / (FT - plant.CT);
 				// The speed is capped at 95% of the speed that still reaches the requested rate
 				// over the available cooling length.
-				float speedChange = System.Math.Min(speed, k*0.95f);
+				float speedChange = System.Math.Min(speed, k*MaxSpeedCoeficient);
 				if (speedChange != speed)
 				{
 					Logger.ShowError($"UNDER COOLING RATE : {_calcperArgs.CoolingRate1:N1} -> {_calcperArgs.CoolingRate1 * speed / speedChange:N1}");
@@ -194,7 +194,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 					if (PrevCurveCreateValue != null)
 					{
 						float k = _calcperArgs.CoolingRate2 * (last_astrt - PrevCurveCreateValue.Value.HoldEndPosition) / (IT - plant.CT);
-						speedChange = System.Math.Min(speed, k*0.95f);
+						speedChange = System.Math.Min(speed, k*MaxSpeedCoeficient);
 						if (speedChange != speed)
 						{
 							Logger.ShowError($"UNDER COOLING RATE : {_calcperArgs.CoolingRate2:N1} -> {_calcperArgs.CoolingRate2 * speed / speedChange:N1}");
@@ -262,7 +262,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			if (changeDesiredProfile && desieredTempratureProfile != null)
 			{
 				float diff = CalculateError.CalcError(desieredTempratureProfile[0], profil2[0]);
-				for (int i = 0; i < 68; i++)
+				for (int i = 0; i < NoOfFieldSamples; i++)
 				{
 					desieredTempratureProfile[i] -= diff;
 				}
@@ -275,7 +275,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			if (!changeDesiredProfile && desieredTempratureProfile != null)
 			{
 				float diff = CalculateError.CalcError(desieredTempratureProfile[0], profile_airrate[0]);
-				for (int i = 0; i < 68; i++)
+				for (int i = 0; i < NoOfFieldSamples; i++)
 				{
 					profile_airrate[i] += diff;
 				}
@@ -381,8 +381,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			// The lambda reads _millSetup and Speed at each call, not when it is created.
 			Optimizer = new FlowOptimizer((flow, targetTemps, bagIndex) => GetTempraturesFromFlows(targetTemps, _millSetup.Thickness, flow, _millSetup.SteelGrade, Speed.Value, false, false, bagIndex).Tempratures, isActivatedHeads, _calcperArgs.CoolingStrategy, _calcperArgs.QuenchingStrategy, _calcperArgs.FlowBounds)
 			{
-				FlowStep = 5,
-				FlowAdjustStep = 4,
+				FlowStep = FlowOptimizationStepSize,
+				FlowAdjustStep = FlowOptimizationStepsCount,
 			};
 		}
 

@@ -102,7 +102,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             {
                 if(preFlows[i] == 0 && newFlows[i] > 0)return (i, ValveChanges.Open);
                 if (preFlows[i] > 0 && newFlows[i] == 0) return (i, ValveChanges.Close);
-                if (MathF.Abs(preFlows[i] - newFlows[i]) > 20) return (i, ValveChanges.Changed);
+                if (MathF.Abs(preFlows[i] - newFlows[i]) > Constants.FlowDifferenceToTaskAction) return (i, ValveChanges.Changed);
             }
             return (-1, ValveChanges.Changed);
         }
@@ -137,7 +137,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                     default:
                         // A flow change with no open or close is given two seconds of travel at
                         // the current speed.
-                        distance = 2 * speed;
+                        distance = Constants.NeedTimeForValveChanges * speed;
                         break;
                 }
                 
@@ -151,13 +151,13 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         {
             // Distances 44 and 58 are passed to the position lookup for the MT and CT measuring
             // points.
-            var pyroDistance = Constants.UseMT ? Constants.GetDistanceAccordingToLastMillStand(44) : Constants.GetDistanceAccordingToLastMillStand(58);
+            var pyroDistance = Constants.UseMT ? Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToMT) : Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToCT);
             return CalcNeedDistanceAfterChange(calcper, preFlows, newFlows, speed, pyroDistance);
         }
 
         private static float CalcNeedDistanceAfterChangeInTrimmingLoop(CalcperArgs calcper, float[] preFlows, float[] newFlows, float speed)
         {
-            var pyroDistance = Constants.GetDistanceAccordingToLastMillStand(58);
+            var pyroDistance = Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToCT);
             // The trimming loop only looks at valves 16 to 18.
             return CalcNeedDistanceAfterChange(calcper, preFlows, newFlows, speed, pyroDistance, 16);
         }
@@ -170,7 +170,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// <summary>
         /// Calculates the distance that the steel has advanced, based on the velocity, in meters
         /// </summary>
-        private static double CalcDistance(float speed) => speed * 50 / 1000.0;
+        private static double CalcDistance(float speed) => speed * Constants.StopTrackingPredictionPeriod / 1000.0;
 
         /// <summary>
         /// Adds the upper or lower bound of every valve whose head status is 1, over the range
@@ -216,7 +216,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             mainPIDController = new FilteredPIDController(Constants.SamplePeriod, MCTpidP, MCTpidI, MCTpidD, 1000, false);
             fineTunePIDController = new FilteredPIDController(Constants.SamplePeriod, TCTpidP, TCTpidI, TCTpidD, 1000, false);
 
-            CTBoundMain = 10.0f;
+            CTBoundMain = Constants.CTRange;
             // With trimming active, each active trimming shower widens the main bound by 15, e.g.
             // 2 showers give 30, and trimming gets 75% of that (22.5). Without trimming,
             // CTBoundTrimming keeps its earlier value.
@@ -224,7 +224,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             {
                 CTBoundMainTrimmingOff = CTBoundMain;
                 CTBoundMain = 15.0f * ActiveTrimmingShowerCount;
-                CTBoundTrimming = CTBoundMain * 0.75f;
+                CTBoundTrimming = CTBoundMain * Constants.CTBoundTrimmingToMainRatio;
             }
             UseCTBoundForMain = CTBoundMain;
             // The cubic inside tanh gives a flat response near target. At error equal to the
@@ -325,9 +325,9 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             pidSumFlow = fineTunePIDController.Compute(CTTarget, CT_Transfered);
 
 
-            // Splits the PID total flow among the active trimming showers in steps of 15, starting
-            // from the previous split.
-            var trimmingFlows2 = InputSolver.BruteForce(pidSumFlow, flowBounds.Lower, flowBounds.Upper, 1, ActiveTrimmingShowerCount, PrevTrimningFlows, 15);
+            // Splits the PID total flow among the active trimming showers in steps of 1, starting
+            // from the previous split, with a penalty of 15 for switching a shower on or off.
+            var trimmingFlows2 = InputSolver.BruteForce(pidSumFlow, flowBounds.Lower, flowBounds.Upper, Constants.FlowOptimizationStepSizeInFineTuning, ActiveTrimmingShowerCount, PrevTrimningFlows, Constants.FineTuneSwitchPenalty);
             sumFlows = trimmingFlows2.Sum();
             
             PrevTrimningFlows = (double[])trimmingFlows2.Clone();
@@ -578,7 +578,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                 AdaptationData.AddCloseTop(i, prevDelayComFlowTimes[i]);
                                 // The bottom header is recorded at 90% of the top flow, matching
                                 // the bottom flows sent during tail closing.
-                                AdaptationData.AddCloseBottom(i, prevDelayComFlowTimes[i]*0.9f);
+                                AdaptationData.AddCloseBottom(i, prevDelayComFlowTimes[i]*Constants.BottonFlowCoef);
                             }
                         }
 
@@ -614,7 +614,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                     // Snapshots the last flows so that each valve is closed once,
                                     // top and bottom separately.
                                     Array.Copy(newFlow, flowsTop, 19);
-                                    Array.Copy(newFlow.Select(x => x * 0.9f).ToArray(), flowsBottom, 19);
+                                    Array.Copy(newFlow.Select(x => x * Constants.BottonFlowCoef).ToArray(), flowsBottom, 19);
                                     while (!token.IsCancellationRequested)
                                     {
                                         var isClosed = false;
@@ -626,7 +626,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                         {
                                             
                                             var delayTopTime = Extensions.GetDistanceOfValveCloseDelay(TopDelay[i], speedFiltered, newFlow[i]);
-                                            var delayBotTime = Extensions.GetDistanceOfValveCloseDelay(BotDelay[i], speedFiltered, newFlow[i] * 0.9f);
+                                            var delayBotTime = Extensions.GetDistanceOfValveCloseDelay(BotDelay[i], speedFiltered, newFlow[i] * Constants.BottonFlowCoef);
 
                                             var distance = GetDistanceToShower(i, hotTail, offset);
 
@@ -661,7 +661,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                         {
                                             initTailOffset += CalcDistance(speedFiltered);
                                         }
-                                        await Task.Delay(50, token);
+                                        await Task.Delay(Constants.StopTrackingPredictionPeriod, token);
                                     }
                                 }
 
@@ -670,7 +670,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                     initTailOffset += CalcDistance(speedFiltered);
                                 }
 
-                                await Task.Delay(50, token);
+                                await Task.Delay(Constants.StopTrackingPredictionPeriod, token);
                             }
 
                         }

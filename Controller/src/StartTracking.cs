@@ -79,7 +79,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                     {
                         // Bottom headers get 90 percent of the top flow before the factor and
                         // bounds are applied.
-                        currentBottomFlows[i] = (flows[i] * 0.9f).FlowMultiply(flowCoefs, calcperArgs.FlowBounds[i].Lower, calcperArgs.FlowBounds[i].Upper);
+                        currentBottomFlows[i] = (flows[i] * Constants.BottonFlowCoef).FlowMultiply(flowCoefs, calcperArgs.FlowBounds[i].Lower, calcperArgs.FlowBounds[i].Upper);
                     }
                     // Records each header whose valve goes from closed to open on this pass, for
                     // adaptation.
@@ -127,13 +127,13 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             var hotHead = millSetup.HotHead / 1000.0;
             var tempreatureSamplePassedCounter = 0;
             bool reachedReferenceTemperature = false;
-            var flowsCoefUpdateCounter = 8;
+            var flowsCoefUpdateCounter = Constants.ExtraBeInStartTracking;
             // The factor drops from its starting value to 1 in eight equal steps after the
             // reference temperature is reached; for example a start of 1.4 gives steps of 0.05.
             var step = (flowsCoef - 1f) / flowsCoefUpdateCounter;
             var tempreatureSampleRecievedCounter = 0;
             bool isCoolingStop = false;
-            SpeedPredictor.Instance = new SpeedPredictor(Constants.SamplePeriod, 4f);
+            SpeedPredictor.Instance = new SpeedPredictor(Constants.SamplePeriod, Constants.NoSpeedPredictionSteps);
             var flowsArgs = new MakeFlowsArgs() { CurrentSpeed = startCoolingSpeed, FT = millSetup.DesiredFT, CT = calcperArgs.CTDesired, InitialSpeed = startCoolingSpeed };
             var flows = calcper.CalcFlows(flowsArgs);
             // Indices of headers whose initial flow exceeds 100 are kept for the report.
@@ -187,13 +187,13 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                     // samples, is blended linearly toward the measured value over the next five,
                     // and is the measured value from the tenth on; at counter 7 the weight on the
                     // measurement is 0.4.
-                    if (tempreatureSampleRecievedCounter < 5)
+                    if (tempreatureSampleRecievedCounter < Constants.UseDesiredFTInStartTrackingSteps)
                     {
                         refFT = millSetup.DesiredFT;
                     }
                     else if (tempreatureSampleRecievedCounter < 10)
                     {
-                        float ratio = (tempreatureSampleRecievedCounter - 5) / 5f;
+                        float ratio = (tempreatureSampleRecievedCounter - Constants.UseDesiredFTInStartTrackingSteps) / 5f;
                         refFT = (1 - ratio) * millSetup.DesiredFT + ratio * Volatile.Read(in FT);
                     }
                     else
@@ -220,7 +220,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                         // Settling requires the head to be past the distance to position 58 plus
                         // the hot head, the coiling temperature within 20 of target, and the
                         // overshoot to have been seen.
-                        if (headOffset >= Constants.GetDistanceAccordingToLastMillStand(58) + hotHead && ct.InRange(calcperArgs.CTDesired, temperatureTolerance: 20) && isPassedOvershoot)
+                        if (headOffset >= Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToCT) + hotHead && ct.InRange(calcperArgs.CTDesired, temperatureTolerance: 20) && isPassedOvershoot)
                         {
                             reachedReferenceTemperature = true;
                         }
@@ -242,7 +242,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                     }
                     // Fallback exit when the head has travelled twice the distance to position 58,
                     // whatever the factor has reached.
-                    if (headOffset >= 2 * Constants.GetDistanceAccordingToLastMillStand(58))
+                    if (headOffset >= 2 * Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToCT))
                     {
                         isCoolingStop = true;
                         Logger.LogWithSlabId(millSetup.PieceId, $"Exit start tracking with the worst conditoins. Flows Coef: {flowsCoef:F2}");
