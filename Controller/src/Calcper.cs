@@ -88,7 +88,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				DesiredSpeed = 9.5f,
 				Thickness = 2.0f,
 				DesiredFT = 870,
-				HeadStatus = Enumerable.Repeat((short)1, 19).ToArray(),
+				HeadStatus = Enumerable.Repeat((short)1, numFlow).ToArray(),
 				SteelGrade = 3095,
 			};
 			var calcargs = new MakeFlowsArgs()
@@ -124,7 +124,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
 		public static float CalculateAirRate(float thickness, uint grade, float speed)
 		{
-			float[] zeroFlows = new float[19];
+			float[] zeroFlows = new float[numFlow];
 			float[] temps = GetTempraturesFromFlows(null, thickness, zeroFlows, grade, speed, false, true).Tempratures;
 			// This is the drop across the first five profile points with every valve closed,
 			// divided by 5. For example, 870 and 850 give 4.
@@ -154,9 +154,9 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			float FT = plant.FT;
 
 			// Allowed variable
-			float[] astv2 = new float[19];
+			float[] astv2 = new float[numFlow];
 
-			for (int i = 0; i < 19; i++)
+			for (int i = 0; i < numFlow; i++)
 			{
 				astv2[i] = headstatus[i] * allowed_start_positions[i];
 			}
@@ -226,8 +226,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 		public static float[] MakeInitialFlows(float[] profile, uint grade, float thickness, FlowBounds bounds, short[] headStatus)
 		{
 			float[,] cald = Make_Temperature(profile, thickness);
-			float[] initialFlows = new float[19];
-			for (int j = 0; j < 19; j++)
+			float[] initialFlows = new float[numFlow];
+			for (int j = 0; j < numFlow; j++)
 			{
 				// Only the first 16 heads get a predicted flow. The rest stay 0.
 				if (j < 16)
@@ -293,7 +293,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			FlowCorrectionArgs flowcorrecion_args = new();
 
 			// Heads 16 to 18 stay 0, so their corrected flows are masked to 0 below.
-			short[] headStatus = new short[19];
+			short[] headStatus = new short[numFlow];
 
 			{
 				int nh = 16;
@@ -314,7 +314,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			var curveCreateValue = CurveCreate(plant, PrevIT.Value);
 			if (curveCreateValue == null)
 			{
-				return (new float[19], null);
+				return (new float[numFlow], null);
 			}
 
 			if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Continuous) 
@@ -340,7 +340,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				position.Hold_First_Pos = (float)System.Math.Round(curveCreateValue.Value.HoldFirstPosition);
 				
 				// close isothermic cooling strategies;
-				for (int j = 0; j < 19; j++)
+				for (int j = 0; j < numFlow; j++)
 				{
 					// Only heads strictly between the hold start and end locations are closed.
 					if (j > FindLoc(position.Hold_First_Pos) && j < FindLoc(position.Hold_End_Pos))

@@ -98,7 +98,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// </summary>
         private static (int, ValveChanges) GetFirstChagedFlow(float[] preFlows, float[] newFlows, int startIndex)
         {
-            for (int i = startIndex; i < 19; i++)
+            for (int i = startIndex; i < Constants.numFlow; i++)
             {
                 if(preFlows[i] == 0 && newFlows[i] > 0)return (i, ValveChanges.Open);
                 if (preFlows[i] > 0 && newFlows[i] == 0) return (i, ValveChanges.Close);
@@ -210,7 +210,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             // a little before the hard maximum.
             MaxSumMainFlows = (float)CalcSumFlowBound(0, 16, calcperArgs.FlowBounds, millSetup.HeadStatus, true) * 0.97f;
 
-            MaxSumFlowTrimming = CalcSumFlowBound(16, 19, calcperArgs.FlowBounds, millSetup.HeadStatus, true);
+            MaxSumFlowTrimming = CalcSumFlowBound(16, Constants.numFlow, calcperArgs.FlowBounds, millSetup.HeadStatus, true);
             MinFlowTrimming = calcperArgs.FlowBounds[16].Lower;
 
             mainPIDController = new FilteredPIDController(Constants.SamplePeriod, MCTpidP, MCTpidI, MCTpidD, 1000, false);
@@ -320,7 +320,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
         private static float[] TrimmingLoop(float CTMeasure, float CTTarget, FlowBounds flowBounds, short[] headStatus, out double pidSumFlow, out float CT_Transfered, out double sumFlows)
         {
-            float[] trimmingFlows = new float[19];
+            float[] trimmingFlows = new float[Constants.numFlow];
             CT_Transfered = CTTransferFunctionForTrimming(CTMeasure, CTTarget);
             pidSumFlow = fineTunePIDController.Compute(CTTarget, CT_Transfered);
 
@@ -342,7 +342,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             // Solver results are packed for active showers only and are spread back to indices 16
             // to 18 where head status is 1.
             var k = 0;
-            for (int i = 16; i < 19; i++)
+            for (int i = 16; i < Constants.numFlow; i++)
             {
                 if (headStatus[i] == 1)
                 {
@@ -366,7 +366,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// </summary>
         private static bool StopTrackingInterMediate(double hotTail, float[] topDelay, float[] botDelay, float speed, double tailOffset, float[] flows)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 var delayTopTime = Extensions.GetDistanceOfValveCloseDelay(topDelay[i], speed, flows[i]);
                 var delayBotTime = Extensions.GetDistanceOfValveCloseDelay(botDelay[i], speed, flows[i]);
@@ -392,7 +392,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             Volatile.Write(ref StopCoolingRecieved, false);
             InitCTofModels(millSetup, calcperArgs);
             float CTDesired = calcperArgs.CTDesired;
-            float[] newFlow = new float[19];
+            float[] newFlow = new float[Constants.numFlow];
             // Previous sent flows are kept separate from preFlows so that open and close events
             // are measured against what was actually sent.
             var prevDelayComFlowTimes = (float[])initialFlows.Clone();            
@@ -419,9 +419,9 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             var flgFirstValveIsClosedInStopTracking = false;
 
 
-            var flowsTop = new float[19];
-            var flowsBottom = new float[19];
-            var trimingFlowDiffs = new float[19];
+            var flowsTop = new float[Constants.numFlow];
+            var flowsBottom = new float[Constants.numFlow];
+            var trimingFlowDiffs = new float[Constants.numFlow];
             float trimmingLastDistance = 0, trimmingDistance = 0, trimmingKeepDistance = 0;
             double sumTrimmingFlow=0;
 
@@ -541,7 +541,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                         loopDistance = lastDT - feedforwadLastDistance;
                         Logger.ShowMessage($"Remind distance ->  Main: {loopDistance:F1}, Trimming: {ftDistance:F1}             ", 26, ConsoleColor.Green);
 
-                        for (int i = 0; i < 19; i++)
+                        for (int i = 0; i < Constants.numFlow; i++)
                         {
                             // The trimming flows are added on top of the scaled main flows. After
                             // a control error, the preliminary flows are sent instead.
@@ -566,7 +566,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                             AdaptationData.AddSetupFlows(setup.TopFlow, setup.BottomFlow);
                         }
 
-                        for (int i = 0; i < 19; i++)
+                        for (int i = 0; i < Constants.numFlow; i++)
                         {
                             if(AdaptationData.CheckOpened(newFlow[i], prevDelayComFlowTimes[i]))
                             {
@@ -613,8 +613,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                     Volatile.Write(ref flgFirstValveIsClosedInStopTracking, true);
                                     // Snapshots the last flows so that each valve is closed once,
                                     // top and bottom separately.
-                                    Array.Copy(newFlow, flowsTop, 19);
-                                    Array.Copy(newFlow.Select(x => x * Constants.BottonFlowCoef).ToArray(), flowsBottom, 19);
+                                    Array.Copy(newFlow, flowsTop, Constants.numFlow);
+                                    Array.Copy(newFlow.Select(x => x * Constants.BottonFlowCoef).ToArray(), flowsBottom, Constants.numFlow);
                                     while (!token.IsCancellationRequested)
                                     {
                                         var isClosed = false;
@@ -622,7 +622,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                         {
                                             offset = initTailOffset;
                                         }
-                                        for (int i = 0; i < 19; i++)
+                                        for (int i = 0; i < Constants.numFlow; i++)
                                         {
                                             
                                             var delayTopTime = Extensions.GetDistanceOfValveCloseDelay(TopDelay[i], speedFiltered, newFlow[i]);

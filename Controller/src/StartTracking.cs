@@ -61,8 +61,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                 // The flag is cleared only after speed and offset are copied, so a sample arriving
                 // during the loop below is picked up on the next pass.
                 Volatile.Write(ref MillSampleRecieved, false);
-                float[] currentTopFlows = new float[19], currentBottomFlows = new float[19];
-                for (var i = 0; i < 19; i++)
+                float[] currentTopFlows = new float[Constants.numFlow], currentBottomFlows = new float[Constants.numFlow];
+                for (var i = 0; i < Constants.numFlow; i++)
                 {
                     // Distance still to travel before the head reaches this header: header
                     // position plus hot head, minus how far the strip has already run.
@@ -120,7 +120,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// </summary>
         public static async Task<(float, float[])> OpenTime(MillSetup millSetup, CalcperArgs calcperArgs, Calcper calcper, float startCoolingSpeed)
         {
-            float[] prevTopFlows = new float[19], prevBottomFlows = new float[19];
+            float[] prevTopFlows = new float[Constants.numFlow], prevBottomFlows = new float[Constants.numFlow];
             float flowsCoef = Constants.FlowCoefInStartTracking;
             // Discards any cooling sample received before tracking started.
             Volatile.Write(ref CoolingSampleRecieved, false);

@@ -161,7 +161,7 @@ public class StateMachine
                 Reset(millSetup.PieceId);
                 return;
             }
-            var (stopped, stopCooling) = await Control.ControlAlg(calcper, millSetup, calcperArgs, flowsCoef, flows ?? new float[19], startCoolingSpeed, Log);
+            var (stopped, stopCooling) = await Control.ControlAlg(calcper, millSetup, calcperArgs, flowsCoef, flows ?? new float[Constants.numFlow], startCoolingSpeed, Log);
             if (!stopped)
             {
                 Reset(millSetup.PieceId);
