@@ -71,10 +71,10 @@ static class AddToDatabase
 
                 // The whole parameter table is loaded and only its first row is used. With no row
                 // the valve delay step is skipped, but the delays entity is still saved.
-                var paramss = (await db.ValrolorCoolingParameters.ToListAsync()).FirstOrDefault();
-                if (paramss is not null)
+                var parameters = (await db.ValrolorCoolingParameters.ToListAsync()).FirstOrDefault();
+                if (parameters is not null)
                 {
-                    await Valrolor.Cyvelin.Calculations.Adaptation.ValveDelays.Compute(db, delays, paramss);
+                    await Valrolor.Cyvelin.Calculations.Adaptation.ValveDelays.Compute(db, delays, parameters);
                 }
             }
 
