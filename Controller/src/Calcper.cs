@@ -154,20 +154,20 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			float FT = plant.FT;
 
 			// Allowed variable
-			float[] astv2 = new float[numFlow];
+			float[] allowedStartPositions = new float[numFlow];
 
 			for (int i = 0; i < numFlow; i++)
 			{
-				astv2[i] = headstatus[i] * allowed_start_positions[i];
+				allowedStartPositions[i] = headstatus[i] * allowed_start_positions[i];
 			}
 
 			// Array.FindLastIndex returns -1 if no head is active, so at least one active head is
 			// required here.
 			int distance3 = Constants.distance3[Array.FindLastIndex(headstatus, x => x != 0)];
 
-			float first_astrt = astv2.FirstOrDefault(x => x > 0);
+			float first_astrt = allowedStartPositions.FirstOrDefault(x => x > 0);
 
-			float last_astrt = astv2.LastOrDefault(x => x > 0);
+			float last_astrt = allowedStartPositions.LastOrDefault(x => x > 0);
 
 			if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Continuous)
 			{
@@ -182,7 +182,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 					Logger.ShowError($"UNDER COOLING RATE : {_calcperArgs.CoolingRate1:N1} -> {_calcperArgs.CoolingRate1 * speed / speedChange:N1}");
 				}
 
-				(curveCreateValue.CoolingStartPositions, curveCreateValue.TempratureProfile) = Curve_Creat.generate_cooling_strategies(FT, plant.CT, _calcperArgs.CoolingRate1 / speedChange, distance3, astv2, air_rate, _calcperArgs.CoolingStrategy);
+				(curveCreateValue.CoolingStartPositions, curveCreateValue.TempratureProfile) = Curve_Creat.generate_cooling_strategies(FT, plant.CT, _calcperArgs.CoolingRate1 / speedChange, distance3, allowedStartPositions, air_rate, _calcperArgs.CoolingStrategy);
 			}
 			else
 			{
@@ -200,7 +200,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 							Logger.ShowError($"UNDER COOLING RATE : {_calcperArgs.CoolingRate2:N1} -> {_calcperArgs.CoolingRate2 * speed / speedChange:N1}");
 						}
 					}
-					(curveCreateValue.CoolingStartPositions, curveCreateValue.TempratureProfile, curveCreateValue.EndPosition, curveCreateValue.HoldEndPosition, curveCreateValue.HoldFirstPosition) = Curve_Creat.generate_two_stage_cooling_with_air(FT, IT, plant.CT, _calcperArgs.CoolingRate1 / plant.InitialSpeed, _calcperArgs.CoolingRate2 / speedChange, distance3, astv2, air_rate, _calcperArgs.InIsothermalSeconds * plant.InitialSpeed);
+					(curveCreateValue.CoolingStartPositions, curveCreateValue.TempratureProfile, curveCreateValue.EndPosition, curveCreateValue.HoldEndPosition, curveCreateValue.HoldFirstPosition) = Curve_Creat.generate_two_stage_cooling_with_air(FT, IT, plant.CT, _calcperArgs.CoolingRate1 / plant.InitialSpeed, _calcperArgs.CoolingRate2 / speedChange, distance3, allowedStartPositions, air_rate, _calcperArgs.InIsothermalSeconds * plant.InitialSpeed);
 					if (curveCreateValue.TempratureProfile[0] != 0)
 					{
 						break;
@@ -225,14 +225,14 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
 		public static float[] MakeInitialFlows(float[] profile, uint grade, float thickness, FlowBounds bounds, short[] headStatus)
 		{
-			float[,] cald = Make_Temperature(profile, thickness);
+			float[,] flowInputs = Make_Temperature(profile, thickness);
 			float[] initialFlows = new float[numFlow];
 			for (int j = 0; j < numFlow; j++)
 			{
 				// Only the first 16 heads get a predicted flow. The rest stay 0.
 				if (j < 16)
 				{
-					initialFlows[j] = Prediction.FlowsPrediction(cald, headStatus, grade, j, bounds);
+					initialFlows[j] = Prediction.FlowsPrediction(flowInputs, headStatus, grade, j, bounds);
 				}
 			}
 			return initialFlows;
@@ -255,20 +255,20 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				}
 			}
 			var input_predflow_cal = Getting_Curve_Inputs.Get_Curve_Inputs(thickness, calcedFlows);
-			float[] profil2 = Prediction.TemperaturesPrediction(input_predflow_cal, grade, bagIndex);
+			float[] predictedProfile = Prediction.TemperaturesPrediction(input_predflow_cal, grade, bagIndex);
 
 			// With changeDesiredProfile the target is shifted onto the prediction. Without it, the
 			// prediction is shifted onto the target. Both loops assume at least 68 points.
 			if (changeDesiredProfile && desieredTempratureProfile != null)
 			{
-				float diff = CalculateError.CalcError(desieredTempratureProfile[0], profil2[0]);
+				float diff = CalculateError.CalcError(desieredTempratureProfile[0], predictedProfile[0]);
 				for (int i = 0; i < NoOfFieldSamples; i++)
 				{
 					desieredTempratureProfile[i] -= diff;
 				}
 			}
 
-			float[] profile_airrate = Valrolor.Cyvelin.Calculation.Calculate_air_cooling_rate.Calc_air_cooling_rate(profil2);
+			float[] profile_airrate = Valrolor.Cyvelin.Calculation.Calculate_air_cooling_rate.Calc_air_cooling_rate(predictedProfile);
 			float changeSpeed = Prediction.CalcSpeed((float)Models.GradesHelper.GetSpeed(grade.ToString(), thickness), realSpeed);
 			GetMiddleSpeedChangeAllPoints(profile_airrate, flows, changeSpeed);
 
