@@ -327,10 +327,10 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
             // Splits the PID total flow among the active trimming showers in steps of 1, starting
             // from the previous split, with a penalty of 15 for switching a shower on or off.
-            var trimmingFlows2 = InputSolver.BruteForce(pidSumFlow, flowBounds.Lower, flowBounds.Upper, Constants.FlowOptimizationStepSizeInFineTuning, ActiveTrimmingShowerCount, PrevTrimningFlows, Constants.FineTuneSwitchPenalty);
-            sumFlows = trimmingFlows2.Sum();
+            var solverFlows = InputSolver.BruteForce(pidSumFlow, flowBounds.Lower, flowBounds.Upper, Constants.FlowOptimizationStepSizeInFineTuning, ActiveTrimmingShowerCount, PrevTrimningFlows, Constants.FineTuneSwitchPenalty);
+            sumFlows = solverFlows.Sum();
             
-            PrevTrimningFlows = (double[])trimmingFlows2.Clone();
+            PrevTrimningFlows = (double[])solverFlows.Clone();
 
             // Exact float comparison against the maximum or zero is used to detect that the solver
             // hit a limit.
@@ -346,7 +346,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             {
                 if (headStatus[i] == 1)
                 {
-                    trimmingFlows[i] = (float)trimmingFlows2[k];
+                    trimmingFlows[i] = (float)solverFlows[k];
                     k++;
                 }
             }
@@ -395,7 +395,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             float[] newFlow = new float[Constants.numFlow];
             // Previous sent flows are kept separate from preFlows so that open and close events
             // are measured against what was actually sent.
-            var prevDelayComFlowTimes = (float[])initialFlows.Clone();            
+            var prevSentFlows = (float[])initialFlows.Clone();            
             float[] preFlows = initialFlows;
             float feedforwadLastDistance = 0;
             float lastDT = 0, ftKeepDistance = 0;
@@ -472,7 +472,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
                         var temp = Volatile.Read(ref CT);
                         var tempMT = Volatile.Read(ref MT);
-                        var ftt = (ushort)Volatile.Read(ref FT);
+                        var measuredFT = (ushort)Volatile.Read(ref FT);
                         var headOffset = Volatile.Read(ref HeadOffset);
                         var CTMeasure = Constants.UseMT ? tempMT : temp;
 
@@ -482,7 +482,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                         if (calcperArgs.UseFeedback && feedforwadLastDistance >= lastDT)
                         {
                             watch.Restart();
-                            var flows = MainLoop(calcper, ftt, predictedSpeed, CTMeasure, CTDesired, sumTrimmingFlow, initialSpeed, out CTModel, out CT_Transfered, logger);
+                            var flows = MainLoop(calcper, measuredFT, predictedSpeed, CTMeasure, CTDesired, sumTrimmingFlow, initialSpeed, out CTModel, out CT_Transfered, logger);
                             if(flows is null)
                             {
                                 flows = (float[])preFlows.Clone();                                
@@ -500,14 +500,14 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
                             try
                             {
-                                var argflow2 = new MakeFlowsArgs()
+                                var argflow = new MakeFlowsArgs()
                                 {
                                     CurrentSpeed = predictedSpeed,
                                     FT = FT,
                                     CT = CTModel,
                                     InitialSpeed = initialSpeed
                                 };
-                                preFlows = calcper.CalcFlows(argflow2, false, 0);
+                                preFlows = calcper.CalcFlows(argflow, false, 0);
                             }
                             catch
                             {
@@ -552,7 +552,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                         }
 
                         Logger.ShowFlows(FlowLogTypes.NewFlowTemps, newFlow, millSetup.HeadStatus);
-                        Logger.LogControlData(millSetup.PieceId, temp, ftt, speedFiltered, predictedSpeed, tempMT, CTModel + AdaptationData.CTAdaptation, CT_Transfered, trimmingCT_Transfered, headOffset / 1000f);
+                        Logger.LogControlData(millSetup.PieceId, temp, measuredFT, speedFiltered, predictedSpeed, tempMT, CTModel + AdaptationData.CTAdaptation, CT_Transfered, trimmingCT_Transfered, headOffset / 1000f);
                         Logger.LogFlows(millSetup.PieceId, newFlow, FlowLogTypes.Flow, AdaptationData.HasErrorInControl, 0, 0);
 
                         var setup = Flows.Make(
@@ -568,21 +568,21 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
                         for (int i = 0; i < Constants.numFlow; i++)
                         {
-                            if(AdaptationData.CheckOpened(newFlow[i], prevDelayComFlowTimes[i]))
+                            if(AdaptationData.CheckOpened(newFlow[i], prevSentFlows[i]))
                             {
                                 AdaptationData.AddOpenTop(i);
                                 AdaptationData.AddOpenBottom(i);
                             }
-                            else if(AdaptationData.CheckClosed(newFlow[i], prevDelayComFlowTimes[i]))
+                            else if(AdaptationData.CheckClosed(newFlow[i], prevSentFlows[i]))
                             {
-                                AdaptationData.AddCloseTop(i, prevDelayComFlowTimes[i]);
+                                AdaptationData.AddCloseTop(i, prevSentFlows[i]);
                                 // The bottom header is recorded at 90% of the top flow, matching
                                 // the bottom flows sent during tail closing.
-                                AdaptationData.AddCloseBottom(i, prevDelayComFlowTimes[i]*Constants.BottonFlowCoef);
+                                AdaptationData.AddCloseBottom(i, prevSentFlows[i]*Constants.BottonFlowCoef);
                             }
                         }
 
-                        prevDelayComFlowTimes = (float[])newFlow.Clone();
+                        prevSentFlows = (float[])newFlow.Clone();
                     }
 
                 }
