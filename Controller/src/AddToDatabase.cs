@@ -5,6 +5,7 @@ using Valrolor.Log;
 using Valrolor.Cyvelin.Calculations.Adaptation;
 using Valrolor.Cyvelin.Calculations.Report;
 using Valrolor.Cyvelin.DataLayer;
+using Valrolor.Cyvelin.DataLayer.Models;
 using Valrolor.Cyvelin.DataLayer.Models.Database;
 using Valrolor.Cyvelin.FlowsCorrection;
 using Valrolor.Cyvelin.Packet;
@@ -46,7 +47,7 @@ static class AddToDatabase
                     // so the "No Data" branch is logged.
                     try
                     {
-                        (params_CT, params_Speed) = CT.Compute(measureFlows, 2.0f / 100.0f, 100.0f);
+                        (params_CT, params_Speed) = CT.Compute(measureFlows, Constants.CTToreranceForAdaptationStableWindow, Constants.MinimumDistanceInStableWindows);
                     }
                     catch { }
                     if (params_CT is not null)
@@ -70,10 +71,10 @@ static class AddToDatabase
 
                 // The whole parameter table is loaded and only its first row is used. With no row
                 // the valve delay step is skipped, but the delays entity is still saved.
-                var paramss = (await db.ValrolorCoolingParameters.ToListAsync()).FirstOrDefault();
-                if (paramss is not null)
+                var parameters = (await db.ValrolorCoolingParameters.ToListAsync()).FirstOrDefault();
+                if (parameters is not null)
                 {
-                    await Valrolor.Cyvelin.Calculations.Adaptation.ValveDelays.Compute(db, delays, paramss);
+                    await Valrolor.Cyvelin.Calculations.Adaptation.ValveDelays.Compute(db, delays, parameters);
                 }
             }
 
@@ -81,7 +82,7 @@ static class AddToDatabase
             // Any strategy other than Continuous falls through to the isothermal report.
             if (calcperArgs.QuenchingStrategy == QuenchingStrategies.Continuous)
                 archive = ContinuousQuenching.GetReport(measureFlows,
-                    (float)millSetup.HotHead,
+                    millSetup.HotHead,
                     calcperArgs.CTDesired,
                     calcperArgs.CoolingRate1,
                     pieceId,
@@ -90,7 +91,7 @@ static class AddToDatabase
                                                       speed));
             else
                 archive = IsothermalQuenching.GetReport(measureFlows,
-                    (float)millSetup.HotHead,
+                    millSetup.HotHead,
                     ReportInputs.IsothermalFirstZoneLastValve,
                     ReportInputs.IsothermalSecondZoneFirstIndex,
                     calcperArgs.CTDesired,

@@ -88,7 +88,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				DesiredSpeed = 9.5f,
 				Thickness = 2.0f,
 				DesiredFT = 870,
-				HeadStatus = Enumerable.Repeat((short)1, 19).ToArray(),
+				HeadStatus = Enumerable.Repeat((short)1, numFlow).ToArray(),
 				SteelGrade = 3095,
 			};
 			var calcargs = new MakeFlowsArgs()
@@ -124,7 +124,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
 		public static float CalculateAirRate(float thickness, uint grade, float speed)
 		{
-			float[] zeroFlows = new float[19];
+			float[] zeroFlows = new float[numFlow];
 			float[] temps = GetTempraturesFromFlows(null, thickness, zeroFlows, grade, speed, false, true).Tempratures;
 			// This is the drop across the first five profile points with every valve closed,
 			// divided by 5. For example, 870 and 850 give 4.
@@ -154,20 +154,20 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			float FT = plant.FT;
 
 			// Allowed variable
-			float[] astv2 = new float[19];
+			float[] allowedStartPositions = new float[numFlow];
 
-			for (int i = 0; i < 19; i++)
+			for (int i = 0; i < numFlow; i++)
 			{
-				astv2[i] = headstatus[i] * allowed_start_positions[i];
+				allowedStartPositions[i] = headstatus[i] * allowed_start_positions[i];
 			}
 
 			// Array.FindLastIndex returns -1 if no head is active, so at least one active head is
 			// required here.
 			int distance3 = Constants.distance3[Array.FindLastIndex(headstatus, x => x != 0)];
 
-			float first_astrt = astv2.FirstOrDefault(x => x > 0);
+			float first_astrt = allowedStartPositions.FirstOrDefault(x => x > 0);
 
-			float last_astrt = astv2.LastOrDefault(x => x > 0);
+			float last_astrt = allowedStartPositions.LastOrDefault(x => x > 0);
 
 			if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Continuous)
 			{
@@ -176,13 +176,13 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				float k = _calcperArgs.CoolingRate1 * (last_astrt - first_astrt) / (FT - plant.CT);
 				// The speed is capped at 95% of the speed that still reaches the requested rate
 				// over the available cooling length.
-				float speedChange = System.Math.Min(speed, k*0.95f);
+				float speedChange = System.Math.Min(speed, k*MaxSpeedCoeficient);
 				if (speedChange != speed)
 				{
 					Logger.ShowError($"UNDER COOLING RATE : {_calcperArgs.CoolingRate1:N1} -> {_calcperArgs.CoolingRate1 * speed / speedChange:N1}");
 				}
 
-				(curveCreateValue.CoolingStartPositions, curveCreateValue.TempratureProfile) = Curve_Creat.generate_cooling_strategies(FT, plant.CT, _calcperArgs.CoolingRate1 / speedChange, distance3, astv2, air_rate, _calcperArgs.CoolingStrategy);
+				(curveCreateValue.CoolingStartPositions, curveCreateValue.TempratureProfile) = Curve_Creat.generate_cooling_strategies(FT, plant.CT, _calcperArgs.CoolingRate1 / speedChange, distance3, allowedStartPositions, air_rate, _calcperArgs.CoolingStrategy);
 			}
 			else
 			{
@@ -194,13 +194,13 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 					if (PrevCurveCreateValue != null)
 					{
 						float k = _calcperArgs.CoolingRate2 * (last_astrt - PrevCurveCreateValue.Value.HoldEndPosition) / (IT - plant.CT);
-						speedChange = System.Math.Min(speed, k*0.95f);
+						speedChange = System.Math.Min(speed, k*MaxSpeedCoeficient);
 						if (speedChange != speed)
 						{
 							Logger.ShowError($"UNDER COOLING RATE : {_calcperArgs.CoolingRate2:N1} -> {_calcperArgs.CoolingRate2 * speed / speedChange:N1}");
 						}
 					}
-					(curveCreateValue.CoolingStartPositions, curveCreateValue.TempratureProfile, curveCreateValue.EndPosition, curveCreateValue.HoldEndPosition, curveCreateValue.HoldFirstPosition) = Curve_Creat.generate_two_stage_cooling_with_air(FT, IT, plant.CT, _calcperArgs.CoolingRate1 / plant.InitialSpeed, _calcperArgs.CoolingRate2 / speedChange, distance3, astv2, air_rate, _calcperArgs.InIsothermalSeconds * plant.InitialSpeed);
+					(curveCreateValue.CoolingStartPositions, curveCreateValue.TempratureProfile, curveCreateValue.EndPosition, curveCreateValue.HoldEndPosition, curveCreateValue.HoldFirstPosition) = Curve_Creat.generate_two_stage_cooling_with_air(FT, IT, plant.CT, _calcperArgs.CoolingRate1 / plant.InitialSpeed, _calcperArgs.CoolingRate2 / speedChange, distance3, allowedStartPositions, air_rate, _calcperArgs.InIsothermalSeconds * plant.InitialSpeed);
 					if (curveCreateValue.TempratureProfile[0] != 0)
 					{
 						break;
@@ -225,14 +225,14 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
 		public static float[] MakeInitialFlows(float[] profile, uint grade, float thickness, FlowBounds bounds, short[] headStatus)
 		{
-			float[,] cald = Make_Temperature(profile, thickness);
-			float[] initialFlows = new float[19];
-			for (int j = 0; j < 19; j++)
+			float[,] flowInputs = Make_Temperature(profile, thickness);
+			float[] initialFlows = new float[numFlow];
+			for (int j = 0; j < numFlow; j++)
 			{
 				// Only the first 16 heads get a predicted flow. The rest stay 0.
 				if (j < 16)
 				{
-					initialFlows[j] = Prediction.FlowsPrediction(cald, headStatus, grade, j, bounds);
+					initialFlows[j] = Prediction.FlowsPrediction(flowInputs, headStatus, grade, j, bounds);
 				}
 			}
 			return initialFlows;
@@ -255,27 +255,27 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				}
 			}
 			var input_predflow_cal = Getting_Curve_Inputs.Get_Curve_Inputs(thickness, calcedFlows);
-			float[] profil2 = Prediction.TemperaturesPrediction(input_predflow_cal, grade, bagIndex);
+			float[] predictedProfile = Prediction.TemperaturesPrediction(input_predflow_cal, grade, bagIndex);
 
 			// With changeDesiredProfile the target is shifted onto the prediction. Without it, the
 			// prediction is shifted onto the target. Both loops assume at least 68 points.
 			if (changeDesiredProfile && desieredTempratureProfile != null)
 			{
-				float diff = CalculateError.CalcError(desieredTempratureProfile[0], profil2[0]);
-				for (int i = 0; i < 68; i++)
+				float diff = CalculateError.CalcError(desieredTempratureProfile[0], predictedProfile[0]);
+				for (int i = 0; i < NoOfFieldSamples; i++)
 				{
 					desieredTempratureProfile[i] -= diff;
 				}
 			}
 
-			float[] profile_airrate = Valrolor.Cyvelin.Calculation.Calculate_air_cooling_rate.Calc_air_cooling_rate(profil2);
+			float[] profile_airrate = Valrolor.Cyvelin.Calculation.Calculate_air_cooling_rate.Calc_air_cooling_rate(predictedProfile);
 			float changeSpeed = Prediction.CalcSpeed((float)Models.GradesHelper.GetSpeed(grade.ToString(), thickness), realSpeed);
 			GetMiddleSpeedChangeAllPoints(profile_airrate, flows, changeSpeed);
 
 			if (!changeDesiredProfile && desieredTempratureProfile != null)
 			{
 				float diff = CalculateError.CalcError(desieredTempratureProfile[0], profile_airrate[0]);
-				for (int i = 0; i < 68; i++)
+				for (int i = 0; i < NoOfFieldSamples; i++)
 				{
 					profile_airrate[i] += diff;
 				}
@@ -293,7 +293,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			FlowCorrectionArgs flowcorrecion_args = new();
 
 			// Heads 16 to 18 stay 0, so their corrected flows are masked to 0 below.
-			short[] headStatus = new short[19];
+			short[] headStatus = new short[numFlow];
 
 			{
 				int nh = 16;
@@ -314,7 +314,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			var curveCreateValue = CurveCreate(plant, PrevIT.Value);
 			if (curveCreateValue == null)
 			{
-				return (new float[19], null);
+				return (new float[numFlow], null);
 			}
 
 			if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Continuous) 
@@ -340,7 +340,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 				position.Hold_First_Pos = (float)System.Math.Round(curveCreateValue.Value.HoldFirstPosition);
 				
 				// close isothermic cooling strategies;
-				for (int j = 0; j < 19; j++)
+				for (int j = 0; j < numFlow; j++)
 				{
 					// Only heads strictly between the hold start and end locations are closed.
 					if (j > FindLoc(position.Hold_First_Pos) && j < FindLoc(position.Hold_End_Pos))
@@ -370,7 +370,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			
 			// Flows are converted back to the doubled scale. Multiplying by headStatus zeroes
 			// inactive and closed heads.
-			float[] calcflows = FlowsCorrect.Correction(profile.Tempratures, curveCreateValue.Value.TempratureProfile, headStatus, flows_pcnt, thick, profile.ChangeSpeed, steelgrade, flowcorrecion_args, lowerbound, position).Select((x, i) => (float)x * 2 * headStatus[i]).ToArray();
+			float[] calcflows = FlowsCorrect.Correction(profile.Tempratures, curveCreateValue.Value.TempratureProfile, headStatus, flows_pcnt, thick, profile.ChangeSpeed, steelgrade, flowcorrecion_args, lowerbound, position).Select((x, i) => x * 2 * headStatus[i]).ToArray();
 
 			return (calcflows, curveCreateValue);
 		}
@@ -381,8 +381,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 			// The lambda reads _millSetup and Speed at each call, not when it is created.
 			Optimizer = new FlowOptimizer((flow, targetTemps, bagIndex) => GetTempraturesFromFlows(targetTemps, _millSetup.Thickness, flow, _millSetup.SteelGrade, Speed.Value, false, false, bagIndex).Tempratures, isActivatedHeads, _calcperArgs.CoolingStrategy, _calcperArgs.QuenchingStrategy, _calcperArgs.FlowBounds)
 			{
-				FlowStep = 5,
-				FlowAdjustStep = 4,
+				FlowStep = FlowOptimizationStepSize,
+				FlowAdjustStep = FlowOptimizationStepsCount,
 			};
 		}
 
@@ -443,7 +443,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 		{
 			// This changes the caller's object in place. Each call adds the adaptation again, so
 			// calling twice with the same args shifts CT twice.
-			plant.CT += (float)Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation;
+			plant.CT += Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation;
 			CurveCreateValue? curveCreateValue;
 			float[] result;
 			// The first call builds flows from the mill setup. Later calls only re-optimize from
@@ -485,7 +485,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 					// The isothermal target moves by the CT adaptation, scaled by the share of
 					// total flow ahead of the first zone's last valve. For example, an adaptation
 					// of 10 and a share of 0.4 give IT + 4.
-					PrevIT = _calcperArgs.IsothermalTempratureDesired + (float)Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation * (shutOffFlowRate / PreviusFlows.Sum()); //IT2                    
+					PrevIT = _calcperArgs.IsothermalTempratureDesired + Valrolor.Cyvelin.Calculations.Adaptation.AdaptationData.CTAdaptation * (shutOffFlowRate / PreviusFlows.Sum()); //IT2                    
 				}
 			}
 			else if (_calcperArgs.QuenchingStrategy == QuenchingStrategies.Isothermal && reCalcIT == true)

@@ -56,9 +56,9 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// </summary>
         public static void GetTempSample(Temperatures temp, float predictedSpeed)
         {
-            Volatile.Write(ref CT, (float)temp.CT);
-            Volatile.Write(ref MT, (float)temp.MT);
-            Volatile.Write(ref FT, (float)temp.FT);
+            Volatile.Write(ref CT, temp.CT);
+            Volatile.Write(ref MT, temp.MT);
+            Volatile.Write(ref FT, temp.FT);
             Volatile.Write(ref PredictedSpeed, predictedSpeed);
             Volatile.Write(ref HeadOffset, temp.HeadOffset);
             // TailOffset arrives in millimetres and is stored in metres, e.g. 2500 becomes 2.5.
@@ -98,11 +98,11 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// </summary>
         private static (int, ValveChanges) GetFirstChagedFlow(float[] preFlows, float[] newFlows, int startIndex)
         {
-            for (int i = startIndex; i < 19; i++)
+            for (int i = startIndex; i < Constants.numFlow; i++)
             {
                 if(preFlows[i] == 0 && newFlows[i] > 0)return (i, ValveChanges.Open);
                 if (preFlows[i] > 0 && newFlows[i] == 0) return (i, ValveChanges.Close);
-                if (MathF.Abs(preFlows[i] - newFlows[i]) > 20) return (i, ValveChanges.Changed);
+                if (MathF.Abs(preFlows[i] - newFlows[i]) > Constants.FlowDifferenceToTaskAction) return (i, ValveChanges.Changed);
             }
             return (-1, ValveChanges.Changed);
         }
@@ -137,7 +137,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                     default:
                         // A flow change with no open or close is given two seconds of travel at
                         // the current speed.
-                        distance = 2 * speed;
+                        distance = Constants.NeedTimeForValveChanges * speed;
                         break;
                 }
                 
@@ -151,13 +151,13 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         {
             // Distances 44 and 58 are passed to the position lookup for the MT and CT measuring
             // points.
-            var pyroDistance = Constants.UseMT ? Constants.GetDistanceAccordingToLastMillStand(44) : Constants.GetDistanceAccordingToLastMillStand(58);
+            var pyroDistance = Constants.UseMT ? Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToMT) : Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToCT);
             return CalcNeedDistanceAfterChange(calcper, preFlows, newFlows, speed, pyroDistance);
         }
 
         private static float CalcNeedDistanceAfterChangeInTrimmingLoop(CalcperArgs calcper, float[] preFlows, float[] newFlows, float speed)
         {
-            var pyroDistance = Constants.GetDistanceAccordingToLastMillStand(58);
+            var pyroDistance = Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToCT);
             // The trimming loop only looks at valves 16 to 18.
             return CalcNeedDistanceAfterChange(calcper, preFlows, newFlows, speed, pyroDistance, 16);
         }
@@ -170,7 +170,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// <summary>
         /// Calculates the distance that the steel has advanced, based on the velocity, in meters
         /// </summary>
-        private static double CalcDistance(float speed) => speed * 50 / 1000.0;
+        private static double CalcDistance(float speed) => speed * Constants.StopTrackingPredictionPeriod / 1000.0;
 
         /// <summary>
         /// Adds the upper or lower bound of every valve whose head status is 1, over the range
@@ -210,13 +210,13 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             // a little before the hard maximum.
             MaxSumMainFlows = (float)CalcSumFlowBound(0, 16, calcperArgs.FlowBounds, millSetup.HeadStatus, true) * 0.97f;
 
-            MaxSumFlowTrimming = CalcSumFlowBound(16, 19, calcperArgs.FlowBounds, millSetup.HeadStatus, true);
+            MaxSumFlowTrimming = CalcSumFlowBound(16, Constants.numFlow, calcperArgs.FlowBounds, millSetup.HeadStatus, true);
             MinFlowTrimming = calcperArgs.FlowBounds[16].Lower;
 
             mainPIDController = new FilteredPIDController(Constants.SamplePeriod, MCTpidP, MCTpidI, MCTpidD, 1000, false);
             fineTunePIDController = new FilteredPIDController(Constants.SamplePeriod, TCTpidP, TCTpidI, TCTpidD, 1000, false);
 
-            CTBoundMain = 10.0f;
+            CTBoundMain = Constants.CTRange;
             // With trimming active, each active trimming shower widens the main bound by 15, e.g.
             // 2 showers give 30, and trimming gets 75% of that (22.5). Without trimming,
             // CTBoundTrimming keeps its earlier value.
@@ -224,7 +224,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             {
                 CTBoundMainTrimmingOff = CTBoundMain;
                 CTBoundMain = 15.0f * ActiveTrimmingShowerCount;
-                CTBoundTrimming = CTBoundMain * 0.75f;
+                CTBoundTrimming = CTBoundMain * Constants.CTBoundTrimmingToMainRatio;
             }
             UseCTBoundForMain = CTBoundMain;
             // The cubic inside tanh gives a flat response near target. At error equal to the
@@ -320,17 +320,17 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
         private static float[] TrimmingLoop(float CTMeasure, float CTTarget, FlowBounds flowBounds, short[] headStatus, out double pidSumFlow, out float CT_Transfered, out double sumFlows)
         {
-            float[] trimmingFlows = new float[19];
+            float[] trimmingFlows = new float[Constants.numFlow];
             CT_Transfered = CTTransferFunctionForTrimming(CTMeasure, CTTarget);
             pidSumFlow = fineTunePIDController.Compute(CTTarget, CT_Transfered);
 
 
-            // Splits the PID total flow among the active trimming showers in steps of 15, starting
-            // from the previous split.
-            var trimmingFlows2 = InputSolver.BruteForce(pidSumFlow, flowBounds.Lower, flowBounds.Upper, 1, ActiveTrimmingShowerCount, PrevTrimningFlows, 15);
-            sumFlows = trimmingFlows2.Sum();
+            // Splits the PID total flow among the active trimming showers in steps of 1, starting
+            // from the previous split, with a penalty of 15 for switching a shower on or off.
+            var solverFlows = InputSolver.BruteForce(pidSumFlow, flowBounds.Lower, flowBounds.Upper, Constants.FlowOptimizationStepSizeInFineTuning, ActiveTrimmingShowerCount, PrevTrimningFlows, Constants.FineTuneSwitchPenalty);
+            sumFlows = solverFlows.Sum();
             
-            PrevTrimningFlows = (double[])trimmingFlows2.Clone();
+            PrevTrimningFlows = (double[])solverFlows.Clone();
 
             // Exact float comparison against the maximum or zero is used to detect that the solver
             // hit a limit.
@@ -342,11 +342,11 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             // Solver results are packed for active showers only and are spread back to indices 16
             // to 18 where head status is 1.
             var k = 0;
-            for (int i = 16; i < 19; i++)
+            for (int i = 16; i < Constants.numFlow; i++)
             {
                 if (headStatus[i] == 1)
                 {
-                    trimmingFlows[i] = (float)trimmingFlows2[k];
+                    trimmingFlows[i] = (float)solverFlows[k];
                     k++;
                 }
             }
@@ -366,7 +366,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
         /// </summary>
         private static bool StopTrackingInterMediate(double hotTail, float[] topDelay, float[] botDelay, float speed, double tailOffset, float[] flows)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 var delayTopTime = Extensions.GetDistanceOfValveCloseDelay(topDelay[i], speed, flows[i]);
                 var delayBotTime = Extensions.GetDistanceOfValveCloseDelay(botDelay[i], speed, flows[i]);
@@ -392,10 +392,10 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             Volatile.Write(ref StopCoolingRecieved, false);
             InitCTofModels(millSetup, calcperArgs);
             float CTDesired = calcperArgs.CTDesired;
-            float[] newFlow = new float[19];
+            float[] newFlow = new float[Constants.numFlow];
             // Previous sent flows are kept separate from preFlows so that open and close events
             // are measured against what was actually sent.
-            var prevDelayComFlowTimes = (float[])initialFlows.Clone();            
+            var prevSentFlows = (float[])initialFlows.Clone();            
             float[] preFlows = initialFlows;
             float feedforwadLastDistance = 0;
             float lastDT = 0, ftKeepDistance = 0;
@@ -419,9 +419,9 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
             var flgFirstValveIsClosedInStopTracking = false;
 
 
-            var flowsTop = new float[19];
-            var flowsBottom = new float[19];
-            var trimingFlowDiffs = new float[19];
+            var flowsTop = new float[Constants.numFlow];
+            var flowsBottom = new float[Constants.numFlow];
+            var trimingFlowDiffs = new float[Constants.numFlow];
             float trimmingLastDistance = 0, trimmingDistance = 0, trimmingKeepDistance = 0;
             double sumTrimmingFlow=0;
 
@@ -472,7 +472,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
                         var temp = Volatile.Read(ref CT);
                         var tempMT = Volatile.Read(ref MT);
-                        var ftt = (ushort)Volatile.Read(ref FT);
+                        var measuredFT = (ushort)Volatile.Read(ref FT);
                         var headOffset = Volatile.Read(ref HeadOffset);
                         var CTMeasure = Constants.UseMT ? tempMT : temp;
 
@@ -482,10 +482,9 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                         if (calcperArgs.UseFeedback && feedforwadLastDistance >= lastDT)
                         {
                             watch.Restart();
-                            var flows = MainLoop(calcper, ftt, predictedSpeed, CTMeasure, CTDesired, sumTrimmingFlow, initialSpeed, out CTModel, out CT_Transfered, logger);
+                            var flows = MainLoop(calcper, measuredFT, predictedSpeed, CTMeasure, CTDesired, sumTrimmingFlow, initialSpeed, out CTModel, out CT_Transfered, logger);
                             if(flows is null)
                             {
-                                flows = new float[19];
                                 flows = (float[])preFlows.Clone();                                
                             }
                             lastDT = CalcNeedDistanceAfterChangeInMainLoop(calcperArgs, preFlows, flows, speedFiltered);
@@ -501,14 +500,14 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
 
                             try
                             {
-                                var argflow2 = new MakeFlowsArgs()
+                                var argflow = new MakeFlowsArgs()
                                 {
                                     CurrentSpeed = predictedSpeed,
                                     FT = FT,
                                     CT = CTModel,
                                     InitialSpeed = initialSpeed
                                 };
-                                preFlows = calcper.CalcFlows(argflow2, false, 0);
+                                preFlows = calcper.CalcFlows(argflow, false, 0);
                             }
                             catch
                             {
@@ -542,18 +541,18 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                         loopDistance = lastDT - feedforwadLastDistance;
                         Logger.ShowMessage($"Remind distance ->  Main: {loopDistance:F1}, Trimming: {ftDistance:F1}             ", 26, ConsoleColor.Green);
 
-                        for (int i = 0; i < 19; i++)
+                        for (int i = 0; i < Constants.numFlow; i++)
                         {
                             // The trimming flows are added on top of the scaled main flows. After
                             // a control error, the preliminary flows are sent instead.
                             if(!AdaptationData.HasErrorInControl)
-                                newFlow[i] = preFlows[i].FlowMultiply(flowCoefs, (float)calcperArgs.FlowBounds[i].Lower, (float)calcperArgs.FlowBounds[i].Upper) + trimingFlowDiffs[i];
+                                newFlow[i] = preFlows[i].FlowMultiply(flowCoefs, calcperArgs.FlowBounds[i].Lower, calcperArgs.FlowBounds[i].Upper) + trimingFlowDiffs[i];
                             else
                                 newFlow[i] = AdaptationData.PreliminaryFlows[i];
                         }
 
                         Logger.ShowFlows(FlowLogTypes.NewFlowTemps, newFlow, millSetup.HeadStatus);
-                        Logger.LogControlData(millSetup.PieceId, temp, ftt, speedFiltered, predictedSpeed, tempMT, CTModel + AdaptationData.CTAdaptation, CT_Transfered, trimmingCT_Transfered, headOffset / 1000f);
+                        Logger.LogControlData(millSetup.PieceId, temp, measuredFT, speedFiltered, predictedSpeed, tempMT, CTModel + AdaptationData.CTAdaptation, CT_Transfered, trimmingCT_Transfered, headOffset / 1000f);
                         Logger.LogFlows(millSetup.PieceId, newFlow, FlowLogTypes.Flow, AdaptationData.HasErrorInControl, 0, 0);
 
                         var setup = Flows.Make(
@@ -567,23 +566,23 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                             AdaptationData.AddSetupFlows(setup.TopFlow, setup.BottomFlow);
                         }
 
-                        for (int i = 0; i < 19; i++)
+                        for (int i = 0; i < Constants.numFlow; i++)
                         {
-                            if(AdaptationData.CheckOpened(newFlow[i], prevDelayComFlowTimes[i]))
+                            if(AdaptationData.CheckOpened(newFlow[i], prevSentFlows[i]))
                             {
                                 AdaptationData.AddOpenTop(i);
                                 AdaptationData.AddOpenBottom(i);
                             }
-                            else if(AdaptationData.CheckClosed(newFlow[i], prevDelayComFlowTimes[i]))
+                            else if(AdaptationData.CheckClosed(newFlow[i], prevSentFlows[i]))
                             {
-                                AdaptationData.AddCloseTop(i, prevDelayComFlowTimes[i]);
+                                AdaptationData.AddCloseTop(i, prevSentFlows[i]);
                                 // The bottom header is recorded at 90% of the top flow, matching
                                 // the bottom flows sent during tail closing.
-                                AdaptationData.AddCloseBottom(i, prevDelayComFlowTimes[i]*0.9f);
+                                AdaptationData.AddCloseBottom(i, prevSentFlows[i]*Constants.BottonFlowCoef);
                             }
                         }
 
-                        prevDelayComFlowTimes = (float[])newFlow.Clone();
+                        prevSentFlows = (float[])newFlow.Clone();
                     }
 
                 }
@@ -614,8 +613,8 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                     Volatile.Write(ref flgFirstValveIsClosedInStopTracking, true);
                                     // Snapshots the last flows so that each valve is closed once,
                                     // top and bottom separately.
-                                    Array.Copy(newFlow, flowsTop, 19);
-                                    Array.Copy((float[])newFlow.Select(x => x * 0.9f).ToArray(), flowsBottom, 19);
+                                    Array.Copy(newFlow, flowsTop, Constants.numFlow);
+                                    Array.Copy(newFlow.Select(x => x * Constants.BottonFlowCoef).ToArray(), flowsBottom, Constants.numFlow);
                                     while (!token.IsCancellationRequested)
                                     {
                                         var isClosed = false;
@@ -623,11 +622,11 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                         {
                                             offset = initTailOffset;
                                         }
-                                        for (int i = 0; i < 19; i++)
+                                        for (int i = 0; i < Constants.numFlow; i++)
                                         {
                                             
                                             var delayTopTime = Extensions.GetDistanceOfValveCloseDelay(TopDelay[i], speedFiltered, newFlow[i]);
-                                            var delayBotTime = Extensions.GetDistanceOfValveCloseDelay(BotDelay[i], speedFiltered, newFlow[i] * 0.9f);
+                                            var delayBotTime = Extensions.GetDistanceOfValveCloseDelay(BotDelay[i], speedFiltered, newFlow[i] * Constants.BottonFlowCoef);
 
                                             var distance = GetDistanceToShower(i, hotTail, offset);
 
@@ -662,7 +661,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                         {
                                             initTailOffset += CalcDistance(speedFiltered);
                                         }
-                                        await Task.Delay(50, token);
+                                        await Task.Delay(Constants.StopTrackingPredictionPeriod, token);
                                     }
                                 }
 
@@ -671,7 +670,7 @@ namespace Valrolor.Cyvelin.RunOut.StateMachine
                                     initTailOffset += CalcDistance(speedFiltered);
                                 }
 
-                                await Task.Delay(50, token);
+                                await Task.Delay(Constants.StopTrackingPredictionPeriod, token);
                             }
 
                         }
