@@ -21,13 +21,13 @@ namespace CyneTo
         public unsafe Logger()
         {
             this.log = (LoggerNet*) Marshal.AllocHGlobal(sizeof(LoggerNet));
-            Module1.nr((JalvaTia*) this.log);
+            Module1.Enable((NativeLog*) this.log);
             current = this.log;
         }
 
         private static unsafe void Log(string s, TraceLevel lev)
         {
-            if (current != null && current->tia.enabled != 0)
+            if (current != null && current->log.enabled != 0)
             {
                 Console.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + lev + " " + s);
             }
@@ -35,17 +35,17 @@ namespace CyneTo
 
         private unsafe void ReleaseLog()
         {
-           Module1.ns((JalvaTia*) this.log);
+           Module1.Disable((NativeLog*) this.log);
         }
 
         public unsafe void DisableLog()
         {
-            Module1.ns((JalvaTia*) this.log);
+            Module1.Disable((NativeLog*) this.log);
         }
 
         public unsafe void EnableLog()
         {
-           Module1.nr((JalvaTia*) this.log);
+           Module1.Enable((NativeLog*) this.log);
         }
 
         public static void Error(string s)
