@@ -66,45 +66,45 @@ namespace CyneTo
 
         private static void SplitLog(string s, TraceLevel lev)
         {
-            string str;
-            int num = 0;
+            string piece;
+            int start = 0;
             int end;
             // Text of up to 256 characters goes out whole.
             if (s.Length > 0x100)
             {
                 int length = s.Length;
-                while (num < length)
+                while (start < length)
                 {
-                    if ((length - num) < 0x100)
+                    if ((length - start) < 0x100)
                     {
-                        str = s.Substring(num);
+                        piece = s.Substring(start);
                         end = length;
                     }
                     else
                     {
-                        // The break search starts 206 past num, or 50 before the end if sooner;
-                        // with num 0 and length 600 it starts at 206.
-                        end = s.IndexOf('\n', Math.Min((num + 0x100) - 50, length - 50));
-                        // A newline more than 256 past num gives way to a space, which is used at
+                        // The break search starts 206 past start, or 50 before the end if sooner;
+                        // with start 0 and length 600 it starts at 206.
+                        end = s.IndexOf('\n', Math.Min((start + 0x100) - 50, length - 50));
+                        // A newline more than 256 past start gives way to a space, which is used at
                         // any distance.
-                        if (end < 0 || (end - num) > 0x100)
+                        if (end < 0 || (end - start) > 0x100)
                         {
-                            end = s.IndexOf(' ', Math.Min((num + 0x100) - 50, length - 50));
+                            end = s.IndexOf(' ', Math.Min((start + 0x100) - 50, length - 50));
                         }
                         // With no break left, the remainder goes out as one piece, however long.
                         if (end < 0)
                         {
-                            str = s.Substring(num);
+                            piece = s.Substring(start);
                             end = length;
                         }
                         else
                         {
-                            str = s.Substring(num, end - num);
+                            piece = s.Substring(start, end - start);
                         }
                     }
-                    Log(str, lev);
+                    Log(piece, lev);
                     // Skips the break character itself.
-                    num = end + 1;
+                    start = end + 1;
                 }
             }
             else
