@@ -97,7 +97,7 @@ public class Get
 
         SteelGradeData gradeData =
             serialized.Grades.FirstOrDefault(g => g.SteelGrade == grade) ??
-            serialized.Grades.FirstOrDefault(g => g.SteelGrade == 3095); // default
+            serialized.Grades.FirstOrDefault(g => g.SteelGrade == Constants.DefaultGrade); // default
 
         var bounds = serialized.FlowBounds;
 
@@ -121,10 +121,10 @@ public class Get
 
             UseFeedback = true,
 
-            FlowBounds = new FlowBounds[19]
+            FlowBounds = new FlowBounds[Constants.numFlow]
         };
 
-        for (int i = 0; i < 19; i++)
+        for (int i = 0; i < Constants.numFlow; i++)
             args.FlowBounds[i] = FlowBounds.FromFlowValues(bounds.Lower, bounds.Upper);
 
         UpdateConstants(serialized.ControlSettings);
