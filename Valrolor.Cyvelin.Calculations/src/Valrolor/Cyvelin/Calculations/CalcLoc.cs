@@ -10,7 +10,7 @@ public static class CalcLoc
     /// </summary>
     public static int FindLoc(float X)
     {
-        for (int i = 0; i < 19; i++)
+        for (int i = 0; i < Constants.numFlow; i++)
         {
             if (X < Constants.distance3[i])
             {

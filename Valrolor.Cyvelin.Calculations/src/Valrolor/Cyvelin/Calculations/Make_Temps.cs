@@ -1,3 +1,5 @@
+using Valrolor.Cyvelin.DataLayer.Models;
+
 namespace Valrolor.Cyvelin.Calculations
 {
     public static class Make_Temps
@@ -8,7 +10,7 @@ namespace Valrolor.Cyvelin.Calculations
         /// </summary>
         public static float[,] Make_Temperature(float[] temperature_profiles, float thickness)
         {
-            float[] bigTemp = new float[68];
+            float[] bigTemp = new float[Constants.NoOfFieldSamples];
             for (int i = 0; i < 52; i++)
             {
                 bigTemp[i] = (float)temperature_profiles[i];

@@ -1,4 +1,5 @@
 using Valrolor.Cyvelin.DataLayer;
+using Valrolor.Cyvelin.DataLayer.Models;
 
 namespace Valrolor.Cyvelin.Calculations.Adaptation;
 
@@ -30,14 +31,14 @@ public static class AdaptationData
     {
         // Each array holds 19 slots, one per valve, so valveNo must be 0 to 18 or the Add calls
         // throw.
-        TopOpens = new List<ulong>[19];
-        TopCloses = new List<(ulong Ticks, float Flow)>[19];
-        BottomOpens = new List<ulong>[19];
-        BottomCloses = new List<(ulong Ticks, float Flow)>[19];
+        TopOpens = new List<ulong>[Constants.numFlow];
+        TopCloses = new List<(ulong Ticks, float Flow)>[Constants.numFlow];
+        BottomOpens = new List<ulong>[Constants.numFlow];
+        BottomCloses = new List<(ulong Ticks, float Flow)>[Constants.numFlow];
         SetupFlows = new List<MeasureFlows>();
         CTPids = new List<(ulong Ticks, float Flow)>();
         ActiveStopFlowIndices = new HashSet<int>();
-        for (var i = 0; i < 19; i++)
+        for (var i = 0; i < Constants.numFlow; i++)
         {
             TopOpens[i] = new List<ulong>();
             TopCloses[i] = new List<(ulong Ticks, float Flow)>();
@@ -98,12 +99,12 @@ public static class AdaptationData
     {
         // A valve counts as opened only when the flow rises from exactly zero to above 120, so a
         // change from 50 to 130 is not an opening.
-        return currentFlow > 120.00001f && prevFlow == 0f;
+        return currentFlow > Constants.ShowerOpenValueTrigger && prevFlow == 0f;
     }
 
     public static bool CheckClosed(float currentFlow, float prevFlow)
     {
-        return currentFlow == 0f && prevFlow > 120.00001f;
+        return currentFlow == 0f && prevFlow > Constants.ShowerCloseValueTrigger;
     }
 
     /// <summary>
@@ -149,24 +150,24 @@ public static class AdaptationData
         };
 
 
-        var topOpens = new float?[19];
-        var bottomOpens = new float?[19];
-        var topCloses = new float?[19];
-        var bottomCloses = new float?[19];
+        var topOpens = new float?[Constants.numFlow];
+        var bottomOpens = new float?[Constants.numFlow];
+        var topCloses = new float?[Constants.numFlow];
+        var bottomCloses = new float?[Constants.numFlow];
 
-        for (var i = 0; i < 19; i++)
+        for (var i = 0; i < Constants.numFlow; i++)
         {
             ComputeDelay(measureFlows, topOpens, i, TopOpens[i], null,
-                x => x.Top, val => val > 120.00001f);
+                x => x.Top, val => val > Constants.ShowerOpenValueTrigger);
             ComputeDelay(measureFlows, bottomOpens, i, BottomOpens[i], null,
-                x => x.Bottom, val => val > 120.00001f);
+                x => x.Bottom, val => val > Constants.ShowerOpenValueTrigger);
 
             // For a close, the valve is taken as shut once the measured flow drops below 80, not
             // at zero.
             ComputeDelay(measureFlows, topCloses, i, Array.Empty<ulong>(), TopCloses[i],
-                x => x.Top, val => val < 80);
+                x => x.Top, val => val < Constants.TopShowerCloseValveEnd);
             ComputeDelay(measureFlows, bottomCloses, i, Array.Empty<ulong>(), BottomCloses[i],
-                x => x.Bottom, val => val < 80);
+                x => x.Bottom, val => val < Constants.BottomShowerCloseValveEnd);
         }
 
         ret.Thickness = Valrolor.Cyvelin.DataLayer.Models.Database.AppDbContext.GetThickness(thickness);

@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Valrolor.Cyvelin.DataLayer.Models;
 using Valrolor.Cyvelin.DataLayer.Models.Database;
 
 namespace Valrolor.Cyvelin.Calculations.Adaptation
@@ -68,9 +69,9 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
         {
             // Results are fixed at 19 entries; every input array, including the defaults, must
             // hold at least 19 elements or indexing throws.
-            float[] result = new float[19];
+            float[] result = new float[Constants.numFlow];
 
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 var todayValue = today[i];
                 var lastWeekValue = lastWeek[i];
@@ -120,13 +121,13 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
 
         private static (float?[], float?[], float?[], float?[]) ProcessGroup(List<ValrolorCoolingAdaptation> group)
         {
-            float?[] val_on1 = new float?[19]; float?[] val_on2 = new float?[19];
-            float?[] val_off1 = new float?[19]; float?[] val_off2 = new float?[19];
+            float?[] val_on1 = new float?[Constants.numFlow]; float?[] val_on2 = new float?[Constants.numFlow];
+            float?[] val_off1 = new float?[Constants.numFlow]; float?[] val_off2 = new float?[Constants.numFlow];
 
             // Each record's arrays are unpacked once here rather than once per index.
             var arrays = group.Select(x => x.GetArrays()).ToList();
 
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 // A missing array or a null element is skipped, so each index is averaged only
                 // over records that hold a value there; an index with no values stays null and

@@ -42,7 +42,7 @@ public class ContinuousQuenching
                 /////////////////////// Calc top shower locations
 
                 var topShowerLocation = new List<float>();
-                for (int k = 0; k < 19; k++)
+                for (int k = 0; k < Constants.numFlow; k++)
                 {
                     // Looks up the sample taken when this point was under shower k, so a shower
                     // counts as on only if its flow then exceeded 100.

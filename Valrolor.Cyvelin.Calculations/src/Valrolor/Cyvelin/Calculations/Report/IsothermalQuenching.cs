@@ -41,7 +41,7 @@ public class IsothermalQuenching
                 /////////////////////// Calc top shower locations
 
                 var topShowerLocation = new List<float>();
-                for (int k = 0; k < 19; k++)
+                for (int k = 0; k < Constants.numFlow; k++)
                 {
                     var d = currentDistance - ReportInputs.CTtoShowerDistance(k);
                     var index = ReportInputs.ClosestIndex(measureFlows, d);
@@ -114,7 +114,7 @@ public class IsothermalQuenching
                     // Without enough active showers the second zone is taken to end at 58.
                     line.CoolingRate2 = (short)Math.Round(
                         (isothermalTemperature - dcTemp) /
-                        (58 - Constants.PositionShower[secondZoneFirstShowerIndex] + 2) *
+                        (Constants.DistanceToCT - Constants.PositionShower[secondZoneFirstShowerIndex] + 2) *
                         ((dcSpeed + secondZoneSpeed) / 2));
 
                 }

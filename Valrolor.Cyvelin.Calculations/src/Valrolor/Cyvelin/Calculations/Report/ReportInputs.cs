@@ -11,8 +11,8 @@ public class ReportInputs
     public static int[]? ActiveStartFlowIndices { get; set; }
 
 
-    public static float DistanceToCT => Constants.GetDistanceAccordingToLastMillStand(58);
-    public static float DistanceToFT => Constants.GetDistanceAccordingToLastMillStand(0);
+    public static float DistanceToCT => Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToCT);
+    public static float DistanceToFT => Constants.GetDistanceAccordingToLastMillStand(Constants.DistanceToFT);
     public static float FTtoCTDisatance => 58f;
 
 
@@ -26,7 +26,7 @@ public class ReportInputs
     public static float CTtoShowerDistance(int index)
     {
         // 58 matches FTtoCTDisatance, so this is the gap from the spray to the CT end.
-        return 58 - Constants.PositionShower[index];
+        return Constants.DistanceToCT - Constants.PositionShower[index];
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using Valrolor.Cyvelin.DataLayer;
+using Valrolor.Cyvelin.DataLayer.Models;
 namespace Valrolor.Cyvelin.Calculations.Report;
 
 public class TotalFlow
@@ -17,9 +18,9 @@ public class TotalFlow
     /// </summary>
     public static double[] GetReport(IList<MeasureFlows> measureFlows, bool isTopFlows)
     {
-        var report = new double[19];
+        var report = new double[Constants.numFlow];
         var allTime = MiliSecondToHour(measureFlows.Last().UnixMiliSecond - measureFlows.First().UnixMiliSecond);
-        for (int i = 0; i < 19; i++)
+        for (int i = 0; i < Constants.numFlow; i++)
         {
             for (int j = 0; j < measureFlows.Count - 1; j++)
             {
