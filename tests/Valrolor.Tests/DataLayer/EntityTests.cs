@@ -28,7 +28,7 @@ public class EntityTests
         Assert.Equal(Values(100), on2);
         Assert.Equal(Values(200), off1);
         Assert.Equal(Values(300), off2);
-        Assert.All(new ValrolorCoolingAdaptation().GetArrays().val_on1, v => Assert.Null(v));
+        Assert.All(new ValrolorCoolingAdaptation().GetArrays().topOn, v => Assert.Null(v));
     }
 
     [Fact]

@@ -132,13 +132,13 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
                 // A missing array or a null element is skipped, so each index is averaged only
                 // over records that hold a value there; an index with no values stays null and
                 // falls back to the blend or default.
-                var delays = arrays.Select(a => a.val_on1?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                var delays = arrays.Select(a => a.topOn?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
                 val_on1[i] = delays.Any() ? delays.Average() : (float?)null;
-                delays = arrays.Select(a => a.val_on2?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                delays = arrays.Select(a => a.bottomOn?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
                 val_on2[i] = delays.Any() ? delays.Average() : (float?)null;
-                delays = arrays.Select(a => a.val_off1?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                delays = arrays.Select(a => a.topOff?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
                 val_off1[i] = delays.Any() ? delays.Average() : (float?)null;
-                delays = arrays.Select(a => a.val_off2?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                delays = arrays.Select(a => a.bottomOff?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
                 val_off2[i] = delays.Any() ? delays.Average() : (float?)null;
             }
             return (val_on1, val_on2, val_off1, val_off2);

@@ -97,7 +97,7 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// The tuple order is top-on, bottom-on, top-off, bottom-off. This differs from the order
         /// in which the arrays are filled below, so callers must destructure by position.
         /// </summary>
-        public (float?[] val_on1, float?[] val_on2, float?[] val_off1, float?[] val_off2) GetArrays()
+        public (float?[] topOn, float?[] bottomOn, float?[] topOff, float?[] bottomOff) GetArrays()
         {
             var topOnArray = new float?[19];
             var bottomOnArray = new float?[19];
