@@ -44,20 +44,20 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
                 .ToList();
 
             // Step 3: Calculate averages from different time periods for each timeframe
-            var (today_val_on1, today_val_on2, today_val_off1, today_val_off2) = ProcessGroup(todayDelays);
-            var (week_val_on1, week_val_on2, week_val_off1, week_val_off2) = ProcessGroup(lastWeekDelays);
-            var (month_val_on1, month_val_on2, month_val_off1, month_val_off2) = ProcessGroup(lastMonthDelays);
-            var (threeMonths_val_on1, threeMonths_val_on2, threeMonths_val_off1, threeMonths_val_off2) = ProcessGroup(lastThreeMonthsDelays);
+            var (todayTopOn, todayBottomOn, todayTopOff, todayBottomOff) = ProcessGroup(todayDelays);
+            var (weekTopOn, weekBottomOn, weekTopOff, weekBottomOff) = ProcessGroup(lastWeekDelays);
+            var (monthTopOn, monthBottomOn, monthTopOff, monthBottomOff) = ProcessGroup(lastMonthDelays);
+            var (threeMonthsTopOn, threeMonthsBottomOn, threeMonthsTopOff, threeMonthsBottomOff) = ProcessGroup(lastThreeMonthsDelays);
 
-            var (default_val_on1, default_val_on2, default_val_off1, default_val_off2) = parameters.GetArrays();
+            var (defaultTopOn, defaultBottomOn, defaultTopOff, defaultBottomOff) = parameters.GetArrays();
 
-            var val_on1 = CalculateWeightedAverage(today_val_on1, week_val_on1, month_val_on1, threeMonths_val_on1, default_val_on1);
-            var val_on2 = CalculateWeightedAverage(today_val_on2, week_val_on2, month_val_on2, threeMonths_val_on2, default_val_on2);
-            var val_off1 = CalculateWeightedAverage(today_val_off1, week_val_off1, month_val_off1, threeMonths_val_off1, default_val_off1);
-            var val_off2 = CalculateWeightedAverage(today_val_off2, week_val_off2, month_val_off2, threeMonths_val_off2, default_val_off2);
+            var topOn = CalculateWeightedAverage(todayTopOn, weekTopOn, monthTopOn, threeMonthsTopOn, defaultTopOn);
+            var bottomOn = CalculateWeightedAverage(todayBottomOn, weekBottomOn, monthBottomOn, threeMonthsBottomOn, defaultBottomOn);
+            var topOff = CalculateWeightedAverage(todayTopOff, weekTopOff, monthTopOff, threeMonthsTopOff, defaultTopOff);
+            var bottomOff = CalculateWeightedAverage(todayBottomOff, weekBottomOff, monthBottomOff, threeMonthsBottomOff, defaultBottomOff);
 
             // Step 6: Assign values to the parameters
-            parameters.FromArray(val_on1, val_on2, val_off1, val_off2);
+            parameters.FromArray(topOn, bottomOn, topOff, bottomOff);
         }
 
         /// <summary>
@@ -121,8 +121,8 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
 
         private static (float?[], float?[], float?[], float?[]) ProcessGroup(List<ValrolorCoolingAdaptation> group)
         {
-            float?[] val_on1 = new float?[Constants.numFlow]; float?[] val_on2 = new float?[Constants.numFlow];
-            float?[] val_off1 = new float?[Constants.numFlow]; float?[] val_off2 = new float?[Constants.numFlow];
+            float?[] topOn = new float?[Constants.numFlow]; float?[] bottomOn = new float?[Constants.numFlow];
+            float?[] topOff = new float?[Constants.numFlow]; float?[] bottomOff = new float?[Constants.numFlow];
 
             // Each record's arrays are unpacked once here rather than once per index.
             var arrays = group.Select(x => x.GetArrays()).ToList();
@@ -133,15 +133,15 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
                 // over records that hold a value there; an index with no values stays null and
                 // falls back to the blend or default.
                 var delays = arrays.Select(a => a.topOn?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
-                val_on1[i] = delays.Any() ? delays.Average() : (float?)null;
+                topOn[i] = delays.Any() ? delays.Average() : (float?)null;
                 delays = arrays.Select(a => a.bottomOn?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
-                val_on2[i] = delays.Any() ? delays.Average() : (float?)null;
+                bottomOn[i] = delays.Any() ? delays.Average() : (float?)null;
                 delays = arrays.Select(a => a.topOff?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
-                val_off1[i] = delays.Any() ? delays.Average() : (float?)null;
+                topOff[i] = delays.Any() ? delays.Average() : (float?)null;
                 delays = arrays.Select(a => a.bottomOff?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
-                val_off2[i] = delays.Any() ? delays.Average() : (float?)null;
+                bottomOff[i] = delays.Any() ? delays.Average() : (float?)null;
             }
-            return (val_on1, val_on2, val_off1, val_off2);
+            return (topOn, bottomOn, topOff, bottomOff);
         }
     }
 
