@@ -54,29 +54,29 @@ public static class Calculate_air_cooling_rate
         (float[] pre_Middle_Speed_Change, float[] flows, float speed_change, int i, ref float cnt)
     {
         double calc_Mid_Middle_Speed_Change = 0;
-        List<int> speed_lst = new List<int>();
-        float maxSpeed;
+        List<int> zones = new List<int>();
+        float maxFlow;
         for (int k = 0; k < flows.Length; k++)
         {
             // Collects at most the first two zones whose range covers position i.
             if (i >= Constants.distance1[k] && i <= Constants.distance3[k])
             {
-                speed_lst.Add(k);
-                if (speed_lst.Count >= 2) break;
+                zones.Add(k);
+                if (zones.Count >= 2) break;
 
             }
         }
 
-        if (speed_lst.Count == 1)
-            maxSpeed = flows[speed_lst[0]];
-        else if (speed_lst.Count == 2)
-            maxSpeed = Math.Max(flows[speed_lst[0]], flows[speed_lst[1]]);
+        if (zones.Count == 1)
+            maxFlow = flows[zones[0]];
+        else if (zones.Count == 2)
+            maxFlow = Math.Max(flows[zones[0]], flows[zones[1]]);
         else
-            maxSpeed = 0; // not found
+            maxFlow = 0; // not found
 
         // Below a flow of 25 the exponent grows by 0.00174 per position, otherwise by 0.013; with
         // no covering zone the flow counts as 0.
-        if (maxSpeed < 25)
+        if (maxFlow < 25)
         {
             cnt = cnt + 0.00174f;
             calc_Mid_Middle_Speed_Change = pre_Middle_Speed_Change[i + 1] * Math.Pow(speed_change, cnt);
