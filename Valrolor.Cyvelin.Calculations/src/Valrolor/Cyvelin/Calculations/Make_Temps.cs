@@ -13,7 +13,7 @@ namespace Valrolor.Cyvelin.Calculations
             float[] bigTemp = new float[Constants.NoOfFieldSamples];
             for (int i = 0; i < 52; i++)
             {
-                bigTemp[i] = (float)temperature_profiles[i];
+                bigTemp[i] = temperature_profiles[i];
             }
 
             // Rows share their edge points, such as 8, 13 and 15, and skip positions such as 43

@@ -9,7 +9,7 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
         public static async Task Compute(AppDbContext context, ValrolorCoolingAdaptation? currentDelays, ValrolorCoolingParameter? parameters)
         {
             // Local date is used, so window boundaries follow the server's time zone.
-            var today = DateTime.Now.Date.Date;
+            var today = DateTime.Now.Date;
             var lastWeek = today.AddDays(-7);
             // AddMonths clamps to month end, e.g. 31 March minus one month is 28 or 29 February.
             var lastMonth = today.AddMonths(-1);

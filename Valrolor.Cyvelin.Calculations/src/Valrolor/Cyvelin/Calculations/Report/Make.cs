@@ -163,7 +163,7 @@ public static class Make
             coolingReport.HotTailLenMeasured = ComputeHotTail(measureFlows, [.. Adaptation.AdaptationData.ActiveStopFlowIndices]);
         }
 
-        coolingReport.FinishingTempTarg = (decimal)FTTarget;
+        coolingReport.FinishingTempTarg = FTTarget;
         var finishingTemp = ReportInputs.ComputeStats(coolingArchives.FTs);
         coolingReport.FinishingTempAv = finishingTemp.Item1;
         coolingReport.FinishingTempStDev = finishingTemp.Item4;
