@@ -26,7 +26,7 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
             if (parameters is null)
                 return;
 
-            // Step 2: Filter and store delays by timeframe
+            // Filter and store delays by timeframe
             var todayDelays = recentDelays
                 .Where(x => x.LastUpd.Date == today).ToList();
             // A null currentDelays is left out; the in-memory record counts alongside any rows
@@ -43,7 +43,7 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
                 .Where(x => x.LastUpd.Date >= lastThreeMonths && x.LastUpd.Date < lastMonth)
                 .ToList();
 
-            // Step 3: Calculate averages from different time periods for each timeframe
+            // Calculate averages from different time periods for each timeframe
             var (todayTopOn, todayBottomOn, todayTopOff, todayBottomOff) = ProcessGroup(todayDelays);
             var (weekTopOn, weekBottomOn, weekTopOff, weekBottomOff) = ProcessGroup(lastWeekDelays);
             var (monthTopOn, monthBottomOn, monthTopOff, monthBottomOff) = ProcessGroup(lastMonthDelays);
@@ -56,7 +56,7 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
             var topOff = CalculateWeightedAverage(todayTopOff, weekTopOff, monthTopOff, threeMonthsTopOff, defaultTopOff);
             var bottomOff = CalculateWeightedAverage(todayBottomOff, weekBottomOff, monthBottomOff, threeMonthsBottomOff, defaultBottomOff);
 
-            // Step 6: Assign values to the parameters
+            // Assign values to the parameters
             parameters.FromArray(topOn, bottomOn, topOff, bottomOff);
         }
 
