@@ -42,11 +42,11 @@ public static class Calculate_air_cooling_rate
     /// </summary>
     public static void GetMiddleSpeedChangeAllPoints(float[] preMid, float[] flows, float speed_change)
     {
-        float[] p1 = (float[])preMid.Clone();
+        float[] snapshot = (float[])preMid.Clone();
         // cnt accumulates across all positions, so the exponent grows along the line.
         float cnt = 0.0f;
         for (int i = 0; i < 67; i++)
-            preMid[i + 1] = (float)Get_Pre_Middle_Speed_Change(p1, flows, speed_change, i, ref cnt);
+            preMid[i + 1] = (float)Get_Pre_Middle_Speed_Change(snapshot, flows, speed_change, i, ref cnt);
 
     }
 
