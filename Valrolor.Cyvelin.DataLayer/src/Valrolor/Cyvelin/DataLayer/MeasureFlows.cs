@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using Valrolor.Cyvelin.DataLayer.Models;
 
 namespace Valrolor.Cyvelin.DataLayer {
     /// <summary>
@@ -10,10 +11,10 @@ namespace Valrolor.Cyvelin.DataLayer {
         /// <summary>
         /// When marshalled, exactly 19 bytes are copied, one per spray, matching Constants.numFlow.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 19)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Constants.numFlow)]
         private byte[] _Top;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 19)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Constants.numFlow)]
         private byte[] _Bottom;
 
         public byte[] Top {

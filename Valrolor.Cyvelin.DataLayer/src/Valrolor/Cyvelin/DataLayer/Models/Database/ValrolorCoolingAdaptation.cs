@@ -99,10 +99,10 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// </summary>
         public (float?[] topOn, float?[] bottomOn, float?[] topOff, float?[] bottomOff) GetArrays()
         {
-            var topOnArray = new float?[19];
-            var bottomOnArray = new float?[19];
-            var topOffArray = new float?[19];
-            var bottomOffArray = new float?[19];
+            var topOnArray = new float?[Constants.numFlow];
+            var bottomOnArray = new float?[Constants.numFlow];
+            var topOffArray = new float?[Constants.numFlow];
+            var bottomOffArray = new float?[Constants.numFlow];
 
             FillArray(topOnArray, "Top", "On");
             FillArray(topOffArray, "Top", "Off");
@@ -130,7 +130,7 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// </summary>
         void FillArray(float?[] array, string valvePosition, string valveOnOff)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 // With the null-conditional operator, a missing property yields null instead of
                 // throwing.
@@ -146,7 +146,7 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// </summary>
         void FillProperties(float?[] array, string valvePosition, string valveOnOff)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 if (array[i] != null)
                     GetType().GetProperty($"{valvePosition}Valve{i + 1}Delay{valveOnOff}").SetValue(this, (decimal)array[i].Value);

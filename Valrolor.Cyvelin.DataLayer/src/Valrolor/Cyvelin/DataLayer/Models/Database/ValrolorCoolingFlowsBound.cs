@@ -70,8 +70,8 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// </summary>
         public FlowBounds[] GetArray()
         {
-            var res = new FlowBounds[19];
-            for (int i = 0; i < 19; i++)
+            var res = new FlowBounds[Constants.numFlow];
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 res[i] = FlowBounds.FromFlowValues(GetValue(i, false), GetValue(i, true));
             }
@@ -85,7 +85,7 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// </summary>
         public void FromArray(FlowBounds[] flowBounds)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 SetValue(i, flowBounds[i].Upper, true);
                 SetValue(i, flowBounds[i].Lower, false);

@@ -99,10 +99,10 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// </summary>
         public (float[], float[], float[], float[]) GetArrays()
         {
-            var topOnArray = new float[19];
-            var bottomOnArray = new float[19];
-            var topOffArray = new float[19];
-            var bottomOffArray = new float[19];
+            var topOnArray = new float[Constants.numFlow];
+            var bottomOnArray = new float[Constants.numFlow];
+            var topOffArray = new float[Constants.numFlow];
+            var bottomOffArray = new float[Constants.numFlow];
 
             FillArray(topOnArray, "Top", "On");
             FillArray(topOffArray, "Top", "Off");
@@ -129,7 +129,7 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// </summary>
         void FillArray(float[] array, string valvePosition, string valveOnOff)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 // The value must be unboxed to decimal before it can be narrowed to float, because
                 // a direct cast from object to float would throw.
@@ -142,7 +142,7 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         /// </summary>
         void FillProperties(float[] array, string valvePosition, string valveOnOff)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 // A NaN or infinite float throws OverflowException when cast to decimal.
                 GetType().GetProperty($"{valvePosition}Valve{i + 1}Delay{valveOnOff}").SetValue(this, (decimal)array[i]);

@@ -50,7 +50,7 @@ namespace Valrolor.Cyvelin.DataLayer.Models.Database
         private static void FillFlows(double[] array, PmPieceHistCooling ret)
         {
             // Renaming a FlowN property breaks this lookup at runtime, not at compile time.
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
                 ret.GetType().GetProperty($"Flow{i + 1}").SetValue(ret, (decimal)array[i]);
         }
 
