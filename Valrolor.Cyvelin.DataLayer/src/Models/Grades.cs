@@ -14,14 +14,14 @@ namespace Models {
         /// and maximum, so values outside that range extrapolate the curve.
         /// </summary>
         public double GetSpeed(double thickness) {
-            double c = 0;
+            double speed = 0;
             for (int x = 0; x < SpeedCoefs.Count; x++) {
                 // The exponent counts down from Count - 1 to 0 as x moves through the list.
                 // Reordering the coefficients changes the curve.
-                c += SpeedCoefs[x] * Math.Pow(thickness, SpeedCoefs.Count - 1 - x);
+                speed += SpeedCoefs[x] * Math.Pow(thickness, SpeedCoefs.Count - 1 - x);
             }
 
-            return c;
+            return speed;
         }
     }
 
