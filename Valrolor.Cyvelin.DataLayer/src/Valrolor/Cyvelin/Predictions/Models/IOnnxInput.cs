@@ -1,7 +1,7 @@
 namespace Valrolor.Cyvelin.Predictions.Models
 {
     /// <summary>
-    /// The lowercase member name is kept as it stands.
+    /// The lowercase member name is the input name of the ONNX models, which ML.NET binds by name.
     /// </summary>
     public interface IOnnxInput
     {
