@@ -10,7 +10,7 @@ namespace Calculations
         /// </summary>
         public static List<float[]> Get_Curve_Inputs(float thickness, float[] percu)
         {
-            List<float[]>  _Curve_Input= new List<float[]>();
+            List<float[]>  curveInputs= new List<float[]>();
             int[] arr= new int[]{6,8,11,13,15,17,20,22,24,27,29,31,33,36,38,40,44,46,49,68};
 
             for (int j = 0;  j< Constants.NoOfFieldSamples; j++)
@@ -18,10 +18,10 @@ namespace Calculations
                 // FindIndex gives the first boundary above j, so j 0..5 takes 0 values, j 6 and 7
                 // take 1, and j 49..67 take 19; percu needs at least 19 entries.
                 int count = Array.FindIndex(arr, t => j < t);
-                _Curve_Input.Add(((new float[]{thickness}).Concat(percu.Take(count))).ToArray());
+                curveInputs.Add(((new float[]{thickness}).Concat(percu.Take(count))).ToArray());
             }
 
-            return _Curve_Input;
+            return curveInputs;
         }
     }
 
