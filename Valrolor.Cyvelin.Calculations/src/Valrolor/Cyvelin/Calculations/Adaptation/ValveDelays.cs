@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Valrolor.Cyvelin.DataLayer.Models;
 using Valrolor.Cyvelin.DataLayer.Models.Database;
 
 namespace Valrolor.Cyvelin.Calculations.Adaptation
@@ -8,7 +9,7 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
         public static async Task Compute(AppDbContext context, ValrolorCoolingAdaptation? currentDelays, ValrolorCoolingParameter? parameters)
         {
             // Local date is used, so window boundaries follow the server's time zone.
-            var today = DateTime.Now.Date.Date;
+            var today = DateTime.Now.Date;
             var lastWeek = today.AddDays(-7);
             // AddMonths clamps to month end, e.g. 31 March minus one month is 28 or 29 February.
             var lastMonth = today.AddMonths(-1);
@@ -25,7 +26,7 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
             if (parameters is null)
                 return;
 
-            // Step 2: Filter and store delays by timeframe
+            // Filter and store delays by timeframe
             var todayDelays = recentDelays
                 .Where(x => x.LastUpd.Date == today).ToList();
             // A null currentDelays is left out; the in-memory record counts alongside any rows
@@ -42,21 +43,21 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
                 .Where(x => x.LastUpd.Date >= lastThreeMonths && x.LastUpd.Date < lastMonth)
                 .ToList();
 
-            // Step 3: Calculate averages from different time periods for each timeframe
-            var (today_val_on1, today_val_on2, today_val_off1, today_val_off2) = ProcessGroup(todayDelays);
-            var (week_val_on1, week_val_on2, week_val_off1, week_val_off2) = ProcessGroup(lastWeekDelays);
-            var (month_val_on1, month_val_on2, month_val_off1, month_val_off2) = ProcessGroup(lastMonthDelays);
-            var (threeMonths_val_on1, threeMonths_val_on2, threeMonths_val_off1, threeMonths_val_off2) = ProcessGroup(lastThreeMonthsDelays);
+            // Calculate averages from different time periods for each timeframe
+            var (todayTopOn, todayBottomOn, todayTopOff, todayBottomOff) = ProcessGroup(todayDelays);
+            var (weekTopOn, weekBottomOn, weekTopOff, weekBottomOff) = ProcessGroup(lastWeekDelays);
+            var (monthTopOn, monthBottomOn, monthTopOff, monthBottomOff) = ProcessGroup(lastMonthDelays);
+            var (threeMonthsTopOn, threeMonthsBottomOn, threeMonthsTopOff, threeMonthsBottomOff) = ProcessGroup(lastThreeMonthsDelays);
 
-            var (default_val_on1, default_val_on2, default_val_off1, default_val_off2) = parameters.GetArrays();
+            var (defaultTopOn, defaultBottomOn, defaultTopOff, defaultBottomOff) = parameters.GetArrays();
 
-            var val_on1 = CalculateWeightedAverage(today_val_on1, week_val_on1, month_val_on1, threeMonths_val_on1, default_val_on1);
-            var val_on2 = CalculateWeightedAverage(today_val_on2, week_val_on2, month_val_on2, threeMonths_val_on2, default_val_on2);
-            var val_off1 = CalculateWeightedAverage(today_val_off1, week_val_off1, month_val_off1, threeMonths_val_off1, default_val_off1);
-            var val_off2 = CalculateWeightedAverage(today_val_off2, week_val_off2, month_val_off2, threeMonths_val_off2, default_val_off2);
+            var topOn = CalculateWeightedAverage(todayTopOn, weekTopOn, monthTopOn, threeMonthsTopOn, defaultTopOn);
+            var bottomOn = CalculateWeightedAverage(todayBottomOn, weekBottomOn, monthBottomOn, threeMonthsBottomOn, defaultBottomOn);
+            var topOff = CalculateWeightedAverage(todayTopOff, weekTopOff, monthTopOff, threeMonthsTopOff, defaultTopOff);
+            var bottomOff = CalculateWeightedAverage(todayBottomOff, weekBottomOff, monthBottomOff, threeMonthsBottomOff, defaultBottomOff);
 
-            // Step 6: Assign values to the parameters
-            parameters.FromArray(val_on1, val_on2, val_off1, val_off2);
+            // Assign values to the parameters
+            parameters.FromArray(topOn, bottomOn, topOff, bottomOff);
         }
 
         /// <summary>
@@ -68,9 +69,9 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
         {
             // Results are fixed at 19 entries; every input array, including the defaults, must
             // hold at least 19 elements or indexing throws.
-            float[] result = new float[19];
+            float[] result = new float[Constants.numFlow];
 
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 var todayValue = today[i];
                 var lastWeekValue = lastWeek[i];
@@ -120,27 +121,27 @@ namespace Valrolor.Cyvelin.Calculations.Adaptation
 
         private static (float?[], float?[], float?[], float?[]) ProcessGroup(List<ValrolorCoolingAdaptation> group)
         {
-            float?[] val_on1 = new float?[19]; float?[] val_on2 = new float?[19];
-            float?[] val_off1 = new float?[19]; float?[] val_off2 = new float?[19];
+            float?[] topOn = new float?[Constants.numFlow]; float?[] bottomOn = new float?[Constants.numFlow];
+            float?[] topOff = new float?[Constants.numFlow]; float?[] bottomOff = new float?[Constants.numFlow];
 
             // Each record's arrays are unpacked once here rather than once per index.
             var arrays = group.Select(x => x.GetArrays()).ToList();
 
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 // A missing array or a null element is skipped, so each index is averaged only
                 // over records that hold a value there; an index with no values stays null and
                 // falls back to the blend or default.
-                var delays = arrays.Select(a => a.val_on1?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
-                val_on1[i] = delays.Any() ? delays.Average() : (float?)null;
-                delays = arrays.Select(a => a.val_on2?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
-                val_on2[i] = delays.Any() ? delays.Average() : (float?)null;
-                delays = arrays.Select(a => a.val_off1?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
-                val_off1[i] = delays.Any() ? delays.Average() : (float?)null;
-                delays = arrays.Select(a => a.val_off2?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
-                val_off2[i] = delays.Any() ? delays.Average() : (float?)null;
+                var delays = arrays.Select(a => a.topOn?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                topOn[i] = delays.Any() ? delays.Average() : (float?)null;
+                delays = arrays.Select(a => a.bottomOn?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                bottomOn[i] = delays.Any() ? delays.Average() : (float?)null;
+                delays = arrays.Select(a => a.topOff?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                topOff[i] = delays.Any() ? delays.Average() : (float?)null;
+                delays = arrays.Select(a => a.bottomOff?[i]).Where(v => v.HasValue).Select(v => v!.Value).ToList();
+                bottomOff[i] = delays.Any() ? delays.Average() : (float?)null;
             }
-            return (val_on1, val_on2, val_off1, val_off2);
+            return (topOn, bottomOn, topOff, bottomOff);
         }
     }
 
