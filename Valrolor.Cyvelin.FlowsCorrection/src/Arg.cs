@@ -23,13 +23,13 @@ public class CalcperArgs
     public CalcperArgs()
     {
         // Sized for 19 zones; the array holds nulls until FillFlowBound runs.
-        FlowBounds = new FlowBounds[19];
+        FlowBounds = new FlowBounds[Constants.numFlow];
     }
 
     public void FillFlowBound(FlowBounds bound)
     {
         // Each zone gets its own copy, so changing one entry later leaves the others unchanged.
-        for (int i = 0; i < 19; i++)
+        for (int i = 0; i < Constants.numFlow; i++)
         {
             FlowBounds[i] = new FlowBounds(bound.LowerPercent, bound.UpperPercent);
         }

@@ -1,4 +1,5 @@
 using Valrolor.Cyvelin.DataLayer;
+using Valrolor.Cyvelin.DataLayer.Models;
 
 namespace Valrolor.Cyvelin.FlowsCorrection;
 public static class Curve_Creat
@@ -28,7 +29,7 @@ public static class Curve_Creat
             float time_to_target = (temp_at_start - T_target) / cooling_rate;
             // The water stretch is shortened by an air-cooling allowance that scales with the
             // distance left before position 58.
-            float air_cooling_time = (float)((58 - start_pos - time_to_target) / cooling_rate * 0.7 * air_cooling_rate);
+            float air_cooling_time = (float)((Constants.DistanceToCT - start_pos - time_to_target) / cooling_rate * 0.7 * air_cooling_rate);
             time_to_target -= air_cooling_time;
 
             float end_pos = start_pos + time_to_target;
@@ -40,9 +41,9 @@ public static class Curve_Creat
             float quench_exit_temp = temp_at_start - time_to_target * cooling_rate;
             // The curve always has 68 points, one per integer position, whatever total_distance
             // is.
-            var temps = new float[68];
+            var temps = new float[Constants.NoOfFieldSamples];
 
-            for (int i = 0; i < 68; i++)
+            for (int i = 0; i < Constants.NoOfFieldSamples; i++)
             {
                 // Before start_pos the metal cools in air. From start_pos through end_pos,
                 // inclusive, it is water cooled. After end_pos it cools in air again at 0.7 times
@@ -89,7 +90,7 @@ public static class Curve_Creat
             }
         }
 
-        return (0, new float[68]);
+        return (0, new float[Constants.NoOfFieldSamples]);
     }
 
     /// <summary>
@@ -127,7 +128,7 @@ public static class Curve_Creat
                 float t_final = (temp_at_hold_end - T_final) / cooling_rate_2;
                 // This subtraction shortens the second water stretch. Despite its name, the value
                 // is not a position.
-                float second_air_cooling_start_position = (float)((58 - start_pos - t_mid - hold_distance - t_final) / cooling_rate_2 * 0.8 * air_cooling_rate);
+                float second_air_cooling_start_position = (float)((Constants.DistanceToCT - start_pos - t_mid - hold_distance - t_final) / cooling_rate_2 * 0.8 * air_cooling_rate);
                 t_final -= second_air_cooling_start_position;
                 float end_pos_2 = hold_end_pos + t_final;
 
@@ -139,10 +140,10 @@ public static class Curve_Creat
                 if (end_pos_2 <= total_distance)
                 {
 
-                    var temps = new float[68];
+                    var temps = new float[Constants.NoOfFieldSamples];
 
                     // Generate the temperature values for the 68 points
-                    for (int i = 0; i < 68; i++)
+                    for (int i = 0; i < Constants.NoOfFieldSamples; i++)
                     {
                         if (i < start_pos)
                         {
@@ -175,7 +176,7 @@ public static class Curve_Creat
 
 
         // If no start fits, all results are zero and the curve is all zeros.
-        return (0, new float[68], 0, 0, 0);
+        return (0, new float[Constants.NoOfFieldSamples], 0, 0, 0);
     }
 
 }

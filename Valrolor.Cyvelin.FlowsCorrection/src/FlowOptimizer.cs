@@ -11,8 +11,8 @@ public class FlowOptimizer
     /// comes from headStatus and may be larger.
     /// </summary>
     public int NumMainFlows { get; } = 16;
-    public int FlowStep { get; set; } = 5;
-    public int FlowAdjustStep { get; set; } = 4;
+    public int FlowStep { get; set; } = Constants.FlowOptimizationStepSize;
+    public int FlowAdjustStep { get; set; } = Constants.FlowOptimizationStepsCount;
     private const float BaseSwitchPenalty = 50.0f; // Base penalty for switching
     private const float DecayRate = 0.05f; // Decay rate for penalty each cycle
     /// <summary>

@@ -12,7 +12,7 @@ public class FlowsCorrection
     /// Flows returned by the previous call. The smoothing step falls back to them for a header that
     /// lands just under the lower bound. Before the first call they are all zero.
     /// </summary>
-    float[] LastFlows = new float[19];
+    float[] LastFlows = new float[Constants.numFlow];
 
     /// <summary>
     /// Returns the mean of count elements from start, or of everything from start to the end when
@@ -78,7 +78,7 @@ public class FlowsCorrection
         //first C
         if (args.FirstC)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 if (i < dist3)
                 {
@@ -140,12 +140,12 @@ public class FlowsCorrection
         //flow smoothing 
         float[] tempPercu;
 
-        tempPercu = new float[19];
+        tempPercu = new float[Constants.numFlow];
 
         if (args.Flag)
         {
             int tempCount;
-            for (tempCount = 0; tempCount < 19; tempCount++)
+            for (tempCount = 0; tempCount < Constants.numFlow; tempCount++)
             {
                 // Flows under 25 are dropped first, and then any header left alone between two
                 // zero neighbours is dropped. This way the averaging below only sees runs of at
@@ -412,7 +412,7 @@ public class FlowsCorrection
             // 0's flow, which is 0.
             int NonZeroPos = FindFirstNonZero(percuList);
             NonZeroPercu = percuList[NonZeroPos];
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 if (swList[i] == 1 && percuList[i] != NonZeroPercu && tempDif2 > 5)
                 {
