@@ -169,7 +169,7 @@ public static class Curve_Creat
 
                     // The return order is start, curve, end of the second wet section, end of the
                     // hold, then end of the first wet section.
-                    return (start_pos, temps, (float)end_pos_2, hold_end_pos, end_pos_1);
+                    return (start_pos, temps, end_pos_2, hold_end_pos, end_pos_1);
                 }
             }
         }
