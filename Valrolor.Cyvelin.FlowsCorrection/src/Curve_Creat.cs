@@ -126,10 +126,9 @@ public static class Curve_Creat
                 // Stage 3: Cooling to T_final
                 float temp_at_hold_end = (float)(T_mid - 0.9 * air_cooling_rate * hold_distance);
                 float t_final = (temp_at_hold_end - T_final) / cooling_rate_2;
-                // This subtraction shortens the second water stretch. Despite its name, the value
-                // is not a position.
-                float second_air_cooling_start_position = (float)((Constants.DistanceToCT - start_pos - t_mid - hold_distance - t_final) / cooling_rate_2 * 0.8 * air_cooling_rate);
-                t_final -= second_air_cooling_start_position;
+                // This subtraction shortens the second water stretch.
+                float second_air_cooling_time = (float)((Constants.DistanceToCT - start_pos - t_mid - hold_distance - t_final) / cooling_rate_2 * 0.8 * air_cooling_rate);
+                t_final -= second_air_cooling_time;
                 float end_pos_2 = hold_end_pos + t_final;
 
                 // getting temp in actual wetting point

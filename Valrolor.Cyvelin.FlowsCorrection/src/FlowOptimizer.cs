@@ -401,12 +401,11 @@ public class FlowOptimizer
         {
             for (int i = firstValveIndex; i < lastValveIndex; i++)
             {
-                // Despite the names, these flags mean "open". Each valve that changes open state
-                // adds BaseSwitchPenalty.
-                bool wasZero = previousFlows[i] > 0;
-                bool isZero = flows[i] > 0;
+                // Each valve that changes open state adds BaseSwitchPenalty.
+                bool wasOpen = previousFlows[i] > 0;
+                bool isOpen = flows[i] > 0;
 
-                if (wasZero != isZero)
+                if (wasOpen != isOpen)
                 {
                     switchingPenalty += BaseSwitchPenalty;
                 }
