@@ -1,6 +1,7 @@
 using Microsoft.ML;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using Valrolor.Cyvelin.DataLayer.Models;
 
 namespace Valrolor.Cyvelin.Predictions;
 
@@ -23,7 +24,7 @@ public static class FlowPredictionEngines
         foreach (var grade in grades)
         {
             // Each grade has 19 flow models, so valid indexes run from 0 to 18.
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < Constants.numFlow; i++)
             {
                 var engine = Prediction.GetEngine<Models.FourInput>(GetModelFileName(grade, i));
                 Engines.Add((grade, i), engine);

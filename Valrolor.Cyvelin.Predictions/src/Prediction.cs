@@ -23,7 +23,7 @@ public class Prediction
         if (Grades is null)
         {
             Grades = [];
-            Grades.Add(3095.ToString());
+            Grades.Add(Constants.DefaultGrade.ToString());
         }
 
         return Grades;
