@@ -11,8 +11,8 @@ public class FlowOptimizer
     /// comes from headStatus and may be larger.
     /// </summary>
     public int NumMainFlows { get; } = 16;
-    public int FlowStep { get; set; } = 5;
-    public int FlowAdjustStep { get; set; } = 4;
+    public int FlowStep { get; set; } = Constants.FlowOptimizationStepSize;
+    public int FlowAdjustStep { get; set; } = Constants.FlowOptimizationStepsCount;
     private const float BaseSwitchPenalty = 50.0f; // Base penalty for switching
     private const float DecayRate = 0.05f; // Decay rate for penalty each cycle
     /// <summary>
@@ -401,12 +401,11 @@ public class FlowOptimizer
         {
             for (int i = firstValveIndex; i < lastValveIndex; i++)
             {
-                // Despite the names, these flags mean "open". Each valve that changes open state
-                // adds BaseSwitchPenalty.
-                bool wasZero = previousFlows[i] > 0;
-                bool isZero = flows[i] > 0;
+                // Each valve that changes open state adds BaseSwitchPenalty.
+                bool wasOpen = previousFlows[i] > 0;
+                bool isOpen = flows[i] > 0;
 
-                if (wasZero != isZero)
+                if (wasOpen != isOpen)
                 {
                     switchingPenalty += BaseSwitchPenalty;
                 }
