@@ -1048,14 +1048,14 @@ internal partial class Module1
 	internal unsafe static DAGraph* AssignGraph(DAGraph* p0, DAGraph* p1)
 	{
 		string_assign((std.r*)((nint)p0 + 8), (std.r*)((nint)p1 + 8));
-		qh((std.bn*)((nint)p0 + 36), (std.bn*)((nint)p1 + 36));
-		qq((std.bu*)((nint)p0 + 60), (std.bu*)((nint)p1 + 60));
-		qz((std.bw*)((nint)p0 + 84), (std.bw*)((nint)p1 + 84));
-		ri((std.bz*)((nint)p0 + 108), (std.bz*)((nint)p1 + 108));
-		qz((std.bw*)((nint)p0 + 132), (std.bw*)((nint)p1 + 132));
-		ri((std.bz*)((nint)p0 + 156), (std.bz*)((nint)p1 + 156));
-		qz((std.bw*)((nint)p0 + 180), (std.bw*)((nint)p1 + 180));
-		ri((std.bz*)((nint)p0 + 204), (std.bz*)((nint)p1 + 204));
+		vector_assign((std.bn*)((nint)p0 + 36), (std.bn*)((nint)p1 + 36));
+		vector_assign((std.bu*)((nint)p0 + 60), (std.bu*)((nint)p1 + 60));
+		vector_assign((std.bw*)((nint)p0 + 84), (std.bw*)((nint)p1 + 84));
+		vector_assign((std.bz*)((nint)p0 + 108), (std.bz*)((nint)p1 + 108));
+		vector_assign((std.bw*)((nint)p0 + 132), (std.bw*)((nint)p1 + 132));
+		vector_assign((std.bz*)((nint)p0 + 156), (std.bz*)((nint)p1 + 156));
+		vector_assign((std.bw*)((nint)p0 + 180), (std.bw*)((nint)p1 + 180));
+		vector_assign((std.bz*)((nint)p0 + 204), (std.bz*)((nint)p1 + 204));
 		*(double*)((nint)p0 + 232) = *(double*)((nint)p1 + 232);
 		*(float*)((nint)p0 + 240) = *(float*)((nint)p1 + 240);
 		*(int*)((nint)p0 + 244) = *(int*)((nint)p1 + 244);
@@ -1407,46 +1407,46 @@ internal partial class Module1
 	/// constructed in the spare storage. Otherwise the old storage is freed and new storage is
 	/// allocated.
 	/// </summary>
-	internal unsafe static std.bn* qh(std.bn* p0, std.bn* _Right)
+	internal unsafe static std.bn* vector_assign(std.bn* p0, std.bn* _Right)
 	{
 		std.bn* result;
 		if ((nint)p0 != (nint)_Right)
 		{
 			if (Size(_Right) == 0)
 			{
-				te(p0);
+				vector_clear(p0);
 			}
 			else if (Size(_Right) <= Size(p0))
 			{
 				// Copies over the existing elements. It then destroys the tail, from the end of
 				// the copy to the old end, before moving the end mark.
 				std.r* ptr = aay((std.r*)(*(int*)((nint)_Right + 12)), (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 12)));
-				tg(p0, ptr, (std.r*)(*(int*)((nint)p0 + 16)));
+				vector_Destroy(p0, ptr, (std.r*)(*(int*)((nint)p0 + 16)));
 				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 28;
 			}
-			else if (Size(_Right) <= tc(p0))
+			else if (Size(_Right) <= vector_capacity(p0))
 			{
 				// ptr marks where the source passes the target's current size. Elements before it
 				// are assigned, and elements from it onward are constructed in uninitialised
 				// storage.
 				std.r* ptr = (std.r*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 28));
 				aay((std.r*)(*(int*)((nint)_Right + 12)), ptr, (std.r*)(*(int*)((nint)p0 + 12)));
-				*(int*)((nint)p0 + 16) = (int)aaz(p0, ptr, (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 16)));
+				*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, ptr, (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 16)));
 			}
 			else
 			{
-				// Old elements are destroyed and freed before reallocating, because tf clears all
+				// Old elements are destroyed and freed before reallocating, because vector_Buy clears all
 				// three pointers first.
 				if (*(int*)((nint)p0 + 12) != 0)
 				{
-					tg(p0, (std.r*)(*(int*)((nint)p0 + 12)), (std.r*)(*(int*)((nint)p0 + 16)));
+					vector_Destroy(p0, (std.r*)(*(int*)((nint)p0 + 12)), (std.r*)(*(int*)((nint)p0 + 16)));
 					tm((std.ce*)((nint)p0 + 8), (std.r*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 28));
 				}
-				// tf returns false only for a zero count. That cannot happen here, because an
+				// vector_Buy returns false only for a zero count. That cannot happen here, because an
 				// empty source was handled above.
-				if (tf(p0, Size(_Right)))
+				if (vector_Buy(p0, Size(_Right)))
 				{
-					*(int*)((nint)p0 + 16) = (int)aaz(p0, (std.r*)(*(int*)((nint)_Right + 12)), (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 12)));
+					*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, (std.r*)(*(int*)((nint)_Right + 12)), (std.r*)(*(int*)((nint)_Right + 16)), (std.r*)(*(int*)((nint)p0 + 12)));
 				}
 			}
 		}
@@ -1454,28 +1454,28 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bt* qi(std.bn* p0, std.bt* p1)
+	internal unsafe static std.bt* vector_begin(std.bn* p0, std.bt* p1)
 	{
 		ut(p1, (std.r*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bt* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bh* qi(std.bn* p0, std.bh* p1)
+	internal unsafe static std.bh* vector_begin(std.bn* p0, std.bh* p1)
 	{
 		uu(p1, (std.r*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bh* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bt* qj(std.bn* p0, std.bt* p1)
+	internal unsafe static std.bt* vector_end(std.bn* p0, std.bt* p1)
 	{
 		ut(p1, (std.r*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bt* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bh* qj(std.bn* p0, std.bh* p1)
+	internal unsafe static std.bh* vector_end(std.bn* p0, std.bh* p1)
 	{
 		uu(p1, (std.r*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bh* result = p1;
@@ -1518,39 +1518,39 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same assignment scheme as qh, for 84-byte unit records.
+	/// Same assignment scheme as vector_assign, for 84-byte unit records.
 	/// </summary>
-	internal unsafe static std.bu* qq(std.bu* p0, std.bu* _Right)
+	internal unsafe static std.bu* vector_assign(std.bu* p0, std.bu* _Right)
 	{
 		std.bu* result;
 		if ((nint)p0 != (nint)_Right)
 		{
 			if (Size(_Right) == 0)
 			{
-				tp(p0);
+				vector_clear(p0);
 			}
 			else if (Size(_Right) <= Size(p0))
 			{
 				DAGraph.Units* ptr = abb((DAGraph.Units*)(*(int*)((nint)_Right + 12)), (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
-				tr(p0, ptr, (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
+				vector_Destroy(p0, ptr, (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
 				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 84;
 			}
-			else if (Size(_Right) <= tn(p0))
+			else if (Size(_Right) <= vector_capacity(p0))
 			{
 				DAGraph.Units* ptr = (DAGraph.Units*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 84));
 				abb((DAGraph.Units*)(*(int*)((nint)_Right + 12)), ptr, (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
-				*(int*)((nint)p0 + 16) = (int)abc(p0, ptr, (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
+				*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, ptr, (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
 			}
 			else
 			{
 				if (*(int*)((nint)p0 + 12) != 0)
 				{
-					tr(p0, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
+					vector_Destroy(p0, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
 					tx((std.ci*)((nint)p0 + 8), (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 84));
 				}
-				if (tq(p0, Size(_Right)))
+				if (vector_Buy(p0, Size(_Right)))
 				{
-					*(int*)((nint)p0 + 16) = (int)abc(p0, (DAGraph.Units*)(*(int*)((nint)_Right + 12)), (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
+					*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, (DAGraph.Units*)(*(int*)((nint)_Right + 12)), (DAGraph.Units*)(*(int*)((nint)_Right + 16)), (DAGraph.Units*)(*(int*)((nint)p0 + 12)));
 				}
 			}
 		}
@@ -1558,21 +1558,21 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bi* qr(std.bu* p0, std.bi* p1)
+	internal unsafe static std.bi* vector_begin(std.bu* p0, std.bi* p1)
 	{
 		wm(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bi* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bv* qs(std.bu* p0, std.bv* p1)
+	internal unsafe static std.bv* vector_end(std.bu* p0, std.bv* p1)
 	{
 		wl(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bv* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bi* qs(std.bu* p0, std.bi* p1)
+	internal unsafe static std.bi* vector_end(std.bu* p0, std.bi* p1)
 	{
 		wm(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bi* result = p1;
@@ -1596,39 +1596,39 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same assignment scheme as qh, for 24-byte float vectors.
+	/// Same assignment scheme as vector_assign, for 24-byte float vectors.
 	/// </summary>
-	internal unsafe static std.bw* qz(std.bw* p0, std.bw* _Right)
+	internal unsafe static std.bw* vector_assign(std.bw* p0, std.bw* _Right)
 	{
 		std.bw* result;
 		if ((nint)p0 != (nint)_Right)
 		{
 			if (Size(_Right) == 0)
 			{
-				ua(p0);
+				vector_clear(p0);
 			}
 			else if (Size(_Right) <= Size(p0))
 			{
 				std.br* ptr = abe((std.br*)(*(int*)((nint)_Right + 12)), (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 12)));
-				uc(p0, ptr, (std.br*)(*(int*)((nint)p0 + 16)));
+				vector_Destroy(p0, ptr, (std.br*)(*(int*)((nint)p0 + 16)));
 				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 24;
 			}
-			else if (Size(_Right) <= ty(p0))
+			else if (Size(_Right) <= vector_capacity(p0))
 			{
 				std.br* ptr = (std.br*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 24));
 				abe((std.br*)(*(int*)((nint)_Right + 12)), ptr, (std.br*)(*(int*)((nint)p0 + 12)));
-				*(int*)((nint)p0 + 16) = (int)abf(p0, ptr, (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 16)));
+				*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, ptr, (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 16)));
 			}
 			else
 			{
 				if (*(int*)((nint)p0 + 12) != 0)
 				{
-					uc(p0, (std.br*)(*(int*)((nint)p0 + 12)), (std.br*)(*(int*)((nint)p0 + 16)));
+					vector_Destroy(p0, (std.br*)(*(int*)((nint)p0 + 12)), (std.br*)(*(int*)((nint)p0 + 16)));
 					ui((std.cm*)((nint)p0 + 8), (std.br*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 24));
 				}
-				if (ub(p0, Size(_Right)))
+				if (vector_Buy(p0, Size(_Right)))
 				{
-					*(int*)((nint)p0 + 16) = (int)abf(p0, (std.br*)(*(int*)((nint)_Right + 12)), (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 12)));
+					*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, (std.br*)(*(int*)((nint)_Right + 12)), (std.br*)(*(int*)((nint)_Right + 16)), (std.br*)(*(int*)((nint)p0 + 12)));
 				}
 			}
 		}
@@ -1636,28 +1636,28 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bx* ra(std.bw* p0, std.bx* p1)
+	internal unsafe static std.bx* vector_begin(std.bw* p0, std.bx* p1)
 	{
 		wg(p1, (std.br*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bx* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bj* ra(std.bw* p0, std.bj* p1)
+	internal unsafe static std.bj* vector_begin(std.bw* p0, std.bj* p1)
 	{
 		wh(p1, (std.br*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bj* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bx* rb(std.bw* p0, std.bx* p1)
+	internal unsafe static std.bx* vector_end(std.bw* p0, std.bx* p1)
 	{
 		wg(p1, (std.br*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bx* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bj* rb(std.bw* p0, std.bj* p1)
+	internal unsafe static std.bj* vector_end(std.bw* p0, std.bj* p1)
 	{
 		wh(p1, (std.br*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bj* result = p1;
@@ -1681,39 +1681,39 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same assignment scheme as qh, for 24-byte statistic records.
+	/// Same assignment scheme as vector_assign, for 24-byte statistic records.
 	/// </summary>
-	internal unsafe static std.bz* ri(std.bz* p0, std.bz* _Right)
+	internal unsafe static std.bz* vector_assign(std.bz* p0, std.bz* _Right)
 	{
 		std.bz* result;
 		if ((nint)p0 != (nint)_Right)
 		{
 			if (Size(_Right) == 0)
 			{
-				rn(p0);
+				vector_clear(p0);
 			}
 			else if (Size(_Right) <= Size(p0))
 			{
 				DAGraph.Statistic* ptr = abh((DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
-				un(p0, ptr, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
+				vector_Destroy(p0, ptr, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
 				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 24;
 			}
-			else if (Size(_Right) <= uj(p0))
+			else if (Size(_Right) <= vector_capacity(p0))
 			{
 				DAGraph.Statistic* ptr = (DAGraph.Statistic*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 24));
 				abh((DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), ptr, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
-				*(int*)((nint)p0 + 16) = (int)abi(p0, ptr, (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
+				*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, ptr, (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
 			}
 			else
 			{
 				if (*(int*)((nint)p0 + 12) != 0)
 				{
-					un(p0, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
+					vector_Destroy(p0, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
 					us((std.cq*)((nint)p0 + 8), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 24));
 				}
-				if (um(p0, Size(_Right)))
+				if (vector_Buy(p0, Size(_Right)))
 				{
-					*(int*)((nint)p0 + 16) = (int)abi(p0, (DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
+					*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, (DAGraph.Statistic*)(*(int*)((nint)_Right + 12)), (DAGraph.Statistic*)(*(int*)((nint)_Right + 16)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)));
 				}
 			}
 		}
@@ -1721,21 +1721,21 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bk* rj(std.bz* p0, std.bk* p1)
+	internal unsafe static std.bk* vector_begin(std.bz* p0, std.bk* p1)
 	{
 		wo(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bk* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.ca* rk(std.bz* p0, std.ca* p1)
+	internal unsafe static std.ca* vector_end(std.bz* p0, std.ca* p1)
 	{
 		wn(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.ca* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bk* rk(std.bz* p0, std.bk* p1)
+	internal unsafe static std.bk* vector_end(std.bz* p0, std.bk* p1)
 	{
 		wo(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bk* result = p1;
@@ -1788,39 +1788,39 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same assignment scheme as qh, for 4-byte floats. The shift by 2 divides byte counts by 4.
+	/// Same assignment scheme as vector_assign, for 4-byte floats. The shift by 2 divides byte counts by 4.
 	/// </summary>
-	internal unsafe static std.br* ru(std.br* p0, std.br* _Right)
+	internal unsafe static std.br* vector_assign(std.br* p0, std.br* _Right)
 	{
 		std.br* result;
 		if ((nint)p0 != (nint)_Right)
 		{
 			if (Size(_Right) == 0)
 			{
-				sc(p0);
+				vector_clear(p0);
 			}
 			else if (Size(_Right) <= Size(p0))
 			{
 				float* ptr = abj((float*)(*(int*)((nint)_Right + 12)), (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 12)));
-				vd(p0, ptr, (float*)(*(int*)((nint)p0 + 16)));
+				vector_Destroy(p0, ptr, (float*)(*(int*)((nint)p0 + 16)));
 				*(int*)((nint)p0 + 16) = *(int*)((nint)p0 + 12) + (int)Size(_Right) * 4;
 			}
-			else if (Size(_Right) <= uz(p0))
+			else if (Size(_Right) <= vector_capacity(p0))
 			{
 				float* ptr = (float*)(*(int*)((nint)_Right + 12) + (int)(Size(p0) * 4));
 				abj((float*)(*(int*)((nint)_Right + 12)), ptr, (float*)(*(int*)((nint)p0 + 12)));
-				*(int*)((nint)p0 + 16) = (int)abk(p0, ptr, (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 16)));
+				*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, ptr, (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 16)));
 			}
 			else
 			{
 				if (*(int*)((nint)p0 + 12) != 0)
 				{
-					vd(p0, (float*)(*(int*)((nint)p0 + 12)), (float*)(*(int*)((nint)p0 + 16)));
+					vector_Destroy(p0, (float*)(*(int*)((nint)p0 + 12)), (float*)(*(int*)((nint)p0 + 16)));
 					vj((std.cu*)((nint)p0 + 8), (float*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12) >> 2));
 				}
-				if (vc(p0, Size(_Right)))
+				if (vector_Buy(p0, Size(_Right)))
 				{
-					*(int*)((nint)p0 + 16) = (int)abk(p0, (float*)(*(int*)((nint)_Right + 12)), (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 12)));
+					*(int*)((nint)p0 + 16) = (int)vector_Ucopy(p0, (float*)(*(int*)((nint)_Right + 12)), (float*)(*(int*)((nint)_Right + 16)), (float*)(*(int*)((nint)p0 + 12)));
 				}
 			}
 		}
@@ -1828,23 +1828,23 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.cb* rv(std.br* p0, std.cb* p1)
+	internal unsafe static std.cb* vector_begin(std.br* p0, std.cb* p1)
 	{
 		vk(p1, (float*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.cb* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.cb* rw(std.br* p0, std.cb* p1)
+	internal unsafe static std.cb* vector_end(std.br* p0, std.cb* p1)
 	{
 		vk(p1, (float*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.cb* result = p1;
 		return result;
 	}
 
-	internal unsafe static void rx(std.br* p0, uint _Newsize)
+	internal unsafe static void vector_resize(std.br* p0, uint _Newsize)
 	{
-		rx(p0, _Newsize, 0f);
+		vector_resize(p0, _Newsize, 0f);
 	}
 
 	internal unsafe static uint Size(std.br* thiz)
@@ -2008,7 +2008,7 @@ internal partial class Module1
 	/// <summary>
 	/// Capacity, from the end of storage at +20. It is 0 when no storage has been allocated.
 	/// </summary>
-	internal unsafe static uint tc(std.bn* thiz)
+	internal unsafe static uint vector_capacity(std.bn* thiz)
 	{
 		int num;
 		if (*(int*)((nint)thiz + 12) == 0)
@@ -2029,7 +2029,7 @@ internal partial class Module1
 	/// maximum count goes to xe instead of allocating.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool tf(std.bn* p0, uint _Capacity)
+	internal unsafe static bool vector_Buy(std.bn* p0, uint _Capacity)
 	{
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -2041,7 +2041,7 @@ internal partial class Module1
 		}
 		else
 		{
-			if (xb(p0) < _Capacity)
+			if (vector_max_size(p0) < _Capacity)
 			{
 				xe();
 			}
@@ -2056,7 +2056,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void tg(std.bn* p0, std.r* _First, std.r* _Last)
+	internal unsafe static void vector_Destroy(std.bn* p0, std.r* _First, std.r* _Last)
 	{
 		abm(_First, _Last, (std.ce*)((nint)p0 + 8));
 	}
@@ -2065,11 +2065,11 @@ internal partial class Module1
 	/// Destroys the elements, frees the storage, then nulls the pointers so a second call does
 	/// nothing.
 	/// </summary>
-	internal unsafe static void th(std.bn* p0)
+	internal unsafe static void vector_Tidy(std.bn* p0)
 	{
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
-			tg(p0, (std.r*)(*(int*)((nint)p0 + 12)), (std.r*)(*(int*)((nint)p0 + 16)));
+			vector_Destroy(p0, (std.r*)(*(int*)((nint)p0 + 12)), (std.r*)(*(int*)((nint)p0 + 16)));
 			tm((std.ce*)((nint)p0 + 8), (std.r*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 28));
 		}
 		*(int*)((nint)p0 + 12) = 0;
@@ -2081,7 +2081,7 @@ internal partial class Module1
 	/// Fills _Count elements starting at _Ptr with copies of _Val, and returns the position just
 	/// past them.
 	/// </summary>
-	internal unsafe static std.r* ti(std.bn* p0, std.r* _Ptr, uint _Count, std.r* _Val)
+	internal unsafe static std.r* vector_Ufill(std.bn* p0, std.r* _Ptr, uint _Count, std.r* _Val)
 	{
 		abn(_Ptr, _Count, _Val, (std.ce*)((nint)p0 + 8));
 		std.r* result = (std.r*)((nint)_Ptr + (int)(_Count * 28));
@@ -2107,7 +2107,7 @@ internal partial class Module1
 		delete(_Ptr);
 	}
 
-	internal unsafe static uint tn(std.bu* thiz)
+	internal unsafe static uint vector_capacity(std.bu* thiz)
 	{
 		int num;
 		if (*(int*)((nint)thiz + 12) == 0)
@@ -2123,7 +2123,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool tq(std.bu* p0, uint _Capacity)
+	internal unsafe static bool vector_Buy(std.bu* p0, uint _Capacity)
 	{
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -2135,7 +2135,7 @@ internal partial class Module1
 		}
 		else
 		{
-			if (xi(p0) < _Capacity)
+			if (vector_max_size(p0) < _Capacity)
 			{
 				xl();
 			}
@@ -2150,16 +2150,16 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void tr(std.bu* p0, DAGraph.Units* _First, DAGraph.Units* _Last)
+	internal unsafe static void vector_Destroy(std.bu* p0, DAGraph.Units* _First, DAGraph.Units* _Last)
 	{
 		abo(_First, _Last, (std.ci*)((nint)p0 + 8));
 	}
 
-	internal unsafe static void ts(std.bu* p0)
+	internal unsafe static void vector_Tidy(std.bu* p0)
 	{
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
-			tr(p0, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
+			vector_Destroy(p0, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (DAGraph.Units*)(*(int*)((nint)p0 + 16)));
 			tx((std.ci*)((nint)p0 + 8), (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 84));
 		}
 		*(int*)((nint)p0 + 12) = 0;
@@ -2167,7 +2167,7 @@ internal partial class Module1
 		*(int*)((nint)p0 + 20) = 0;
 	}
 
-	internal unsafe static DAGraph.Units* tt(std.bu* p0, DAGraph.Units* _Ptr, uint _Count, DAGraph.Units* _Val)
+	internal unsafe static DAGraph.Units* vector_Ufill(std.bu* p0, DAGraph.Units* _Ptr, uint _Count, DAGraph.Units* _Val)
 	{
 		abp(_Ptr, _Count, _Val, (std.ci*)((nint)p0 + 8));
 		DAGraph.Units* result = (DAGraph.Units*)((nint)_Ptr + (int)(_Count * 84));
@@ -2190,7 +2190,7 @@ internal partial class Module1
 		delete(_Ptr);
 	}
 
-	internal unsafe static uint ty(std.bw* thiz)
+	internal unsafe static uint vector_capacity(std.bw* thiz)
 	{
 		int num;
 		if (*(int*)((nint)thiz + 12) == 0)
@@ -2206,7 +2206,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ub(std.bw* p0, uint _Capacity)
+	internal unsafe static bool vector_Buy(std.bw* p0, uint _Capacity)
 	{
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -2218,7 +2218,7 @@ internal partial class Module1
 		}
 		else
 		{
-			if (xo(p0) < _Capacity)
+			if (vector_max_size(p0) < _Capacity)
 			{
 				xr();
 			}
@@ -2233,16 +2233,16 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void uc(std.bw* p0, std.br* _First, std.br* _Last)
+	internal unsafe static void vector_Destroy(std.bw* p0, std.br* _First, std.br* _Last)
 	{
 		abq(_First, _Last, (std.cm*)((nint)p0 + 8));
 	}
 
-	internal unsafe static void ud(std.bw* p0)
+	internal unsafe static void vector_Tidy(std.bw* p0)
 	{
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
-			uc(p0, (std.br*)(*(int*)((nint)p0 + 12)), (std.br*)(*(int*)((nint)p0 + 16)));
+			vector_Destroy(p0, (std.br*)(*(int*)((nint)p0 + 12)), (std.br*)(*(int*)((nint)p0 + 16)));
 			ui((std.cm*)((nint)p0 + 8), (std.br*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 24));
 		}
 		*(int*)((nint)p0 + 12) = 0;
@@ -2250,7 +2250,7 @@ internal partial class Module1
 		*(int*)((nint)p0 + 20) = 0;
 	}
 
-	internal unsafe static std.br* ue(std.bw* p0, std.br* _Ptr, uint _Count, std.br* _Val)
+	internal unsafe static std.br* vector_Ufill(std.bw* p0, std.br* _Ptr, uint _Count, std.br* _Val)
 	{
 		abr(_Ptr, _Count, _Val, (std.cm*)((nint)p0 + 8));
 		std.br* result = (std.br*)((nint)_Ptr + (int)(_Count * 24));
@@ -2273,7 +2273,7 @@ internal partial class Module1
 		delete(_Ptr);
 	}
 
-	internal unsafe static uint uj(std.bz* thiz)
+	internal unsafe static uint vector_capacity(std.bz* thiz)
 	{
 		int num;
 		if (*(int*)((nint)thiz + 12) == 0)
@@ -2288,7 +2288,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.ca* rj(std.bz* p0, std.ca* p1)
+	internal unsafe static std.ca* vector_begin(std.bz* p0, std.ca* p1)
 	{
 		wn(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.ca* result = p1;
@@ -2302,7 +2302,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool um(std.bz* p0, uint _Capacity)
+	internal unsafe static bool vector_Buy(std.bz* p0, uint _Capacity)
 	{
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -2314,7 +2314,7 @@ internal partial class Module1
 		}
 		else
 		{
-			if (xv(p0) < _Capacity)
+			if (vector_max_size(p0) < _Capacity)
 			{
 				xx();
 			}
@@ -2329,16 +2329,16 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void un(std.bz* p0, DAGraph.Statistic* _First, DAGraph.Statistic* _Last)
+	internal unsafe static void vector_Destroy(std.bz* p0, DAGraph.Statistic* _First, DAGraph.Statistic* _Last)
 	{
 		abs(_First, _Last, (std.cq*)((nint)p0 + 8));
 	}
 
-	internal unsafe static void uo(std.bz* p0)
+	internal unsafe static void vector_Tidy(std.bz* p0)
 	{
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
-			un(p0, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
+			vector_Destroy(p0, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)));
 			us((std.cq*)((nint)p0 + 8), (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (uint)((*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)) / 24));
 		}
 		*(int*)((nint)p0 + 12) = 0;
@@ -2444,7 +2444,7 @@ internal partial class Module1
 		return (byte)result != 0;
 	}
 
-	internal unsafe static uint uz(std.br* thiz)
+	internal unsafe static uint vector_capacity(std.br* thiz)
 	{
 		int num;
 		if (*(int*)((nint)thiz + 12) == 0)
@@ -2460,7 +2460,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool vc(std.br* p0, uint _Capacity)
+	internal unsafe static bool vector_Buy(std.br* p0, uint _Capacity)
 	{
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -2472,7 +2472,7 @@ internal partial class Module1
 		}
 		else
 		{
-			if (yc(p0) < _Capacity)
+			if (vector_max_size(p0) < _Capacity)
 			{
 				ye();
 			}
@@ -2487,16 +2487,16 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void vd(std.br* p0, float* _First, float* _Last)
+	internal unsafe static void vector_Destroy(std.br* p0, float* _First, float* _Last)
 	{
 		abu(_First, _Last, (std.cu*)((nint)p0 + 8));
 	}
 
-	internal unsafe static void ve(std.br* p0)
+	internal unsafe static void vector_Tidy(std.br* p0)
 	{
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
-			vd(p0, (float*)(*(int*)((nint)p0 + 12)), (float*)(*(int*)((nint)p0 + 16)));
+			vector_Destroy(p0, (float*)(*(int*)((nint)p0 + 12)), (float*)(*(int*)((nint)p0 + 16)));
 			vj((std.cu*)((nint)p0 + 8), (float*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12) >> 2));
 		}
 		*(int*)((nint)p0 + 12) = 0;
@@ -2504,7 +2504,7 @@ internal partial class Module1
 		*(int*)((nint)p0 + 20) = 0;
 	}
 
-	internal unsafe static float* vf(std.br* p0, float* _Ptr, uint _Count, float* _Val)
+	internal unsafe static float* vector_Ufill(std.br* p0, float* _Ptr, uint _Count, float* _Val)
 	{
 		abv(_Ptr, _Count, _Val, (std.cu*)((nint)p0 + 8));
 		float* result = (float*)((nint)_Ptr + (int)(_Count * 4));
@@ -2580,7 +2580,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint vp(std.bo* thiz)
+	internal unsafe static uint vector_capacity(std.bo* thiz)
 	{
 		int num;
 		if (*(int*)((nint)thiz + 12) == 0)
@@ -2595,28 +2595,28 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.di* vq(std.bo* p0, std.di* p1)
+	internal unsafe static std.di* vector_begin(std.bo* p0, std.di* p1)
 	{
 		ze(p1, (sbyte*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.di* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bl* vq(std.bo* p0, std.bl* p1)
+	internal unsafe static std.bl* vector_begin(std.bo* p0, std.bl* p1)
 	{
 		zb(p1, (sbyte*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bl* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.di* vr(std.bo* p0, std.di* p1)
+	internal unsafe static std.di* vector_end(std.bo* p0, std.di* p1)
 	{
 		ze(p1, (sbyte*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.di* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bl* vr(std.bo* p0, std.bl* p1)
+	internal unsafe static std.bl* vector_end(std.bo* p0, std.bl* p1)
 	{
 		zb(p1, (sbyte*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bl* result = p1;
@@ -2624,7 +2624,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool vu(std.bo* p0, uint _Capacity)
+	internal unsafe static bool vector_Buy(std.bo* p0, uint _Capacity)
 	{
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -2636,7 +2636,7 @@ internal partial class Module1
 		}
 		else
 		{
-			if (ym(p0) < _Capacity)
+			if (vector_max_size(p0) < _Capacity)
 			{
 				yo();
 			}
@@ -2651,11 +2651,11 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void vv(std.bo* p0)
+	internal unsafe static void vector_Tidy(std.bo* p0)
 	{
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
-			yn(p0, (sbyte*)(*(int*)((nint)p0 + 12)), (sbyte*)(*(int*)((nint)p0 + 16)));
+			vector_Destroy(p0, (sbyte*)(*(int*)((nint)p0 + 12)), (sbyte*)(*(int*)((nint)p0 + 16)));
 			allocator_deallocate((std.ac*)((nint)p0 + 8), (sbyte*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)));
 		}
 		*(int*)((nint)p0 + 12) = 0;
@@ -2663,7 +2663,7 @@ internal partial class Module1
 		*(int*)((nint)p0 + 20) = 0;
 	}
 
-	internal unsafe static sbyte* vx(std.bo* p0, sbyte* _Ptr, uint _Count, sbyte* _Val)
+	internal unsafe static sbyte* vector_Ufill(std.bo* p0, sbyte* _Ptr, uint _Count, sbyte* _Val)
 	{
 		aca(_Ptr, _Count, _Val, (std.ac*)((nint)p0 + 8));
 		sbyte* result = (sbyte*)((nint)_Ptr + (int)_Count);
@@ -2676,11 +2676,11 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void wc(std.cc* p0)
+	internal unsafe static void vector_Tidy(std.cc* p0)
 	{
 		if (*(int*)((nint)p0 + 12) != 0)
 		{
-			yr(p0, (byte*)(*(int*)((nint)p0 + 12)), (byte*)(*(int*)((nint)p0 + 16)));
+			vector_Destroy(p0, (byte*)(*(int*)((nint)p0 + 12)), (byte*)(*(int*)((nint)p0 + 16)));
 			yu((std.cz*)((nint)p0 + 8), (byte*)(*(int*)((nint)p0 + 12)), (uint)(*(int*)((nint)p0 + 20) - *(int*)((nint)p0 + 12)));
 		}
 		*(int*)((nint)p0 + 12) = 0;
@@ -2857,7 +2857,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static uint xb(std.bn* p0)
+	internal unsafe static uint vector_max_size(std.bn* p0)
 	{
 		uint result = zn((std.ce*)((nint)p0 + 8));
 		return result;
@@ -2874,14 +2874,14 @@ internal partial class Module1
 		delete(_Ptr);
 	}
 
-	internal unsafe static std.bv* qr(std.bu* p0, std.bv* p1)
+	internal unsafe static std.bv* vector_begin(std.bu* p0, std.bv* p1)
 	{
 		wl(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bv* result = p1;
 		return result;
 	}
 
-	internal unsafe static uint xi(std.bu* p0)
+	internal unsafe static uint vector_max_size(std.bu* p0)
 	{
 		uint result = zq((std.ci*)((nint)p0 + 8));
 		return result;
@@ -2893,7 +2893,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint xo(std.bw* p0)
+	internal unsafe static uint vector_max_size(std.bw* p0)
 	{
 		uint result = zs((std.cm*)((nint)p0 + 8));
 		return result;
@@ -2905,7 +2905,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint xv(std.bz* p0)
+	internal unsafe static uint vector_max_size(std.bz* p0)
 	{
 		uint result = zu((std.cq*)((nint)p0 + 8));
 		return result;
@@ -2927,21 +2927,21 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bb* rv(std.br* p0, std.bb* p1)
+	internal unsafe static std.bb* vector_begin(std.br* p0, std.bb* p1)
 	{
 		yi(p1, (float*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bb* result = p1;
 		return result;
 	}
 
-	internal unsafe static std.bb* rw(std.br* p0, std.bb* p1)
+	internal unsafe static std.bb* vector_end(std.br* p0, std.bb* p1)
 	{
 		yi(p1, (float*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bb* result = p1;
 		return result;
 	}
 
-	internal unsafe static uint yc(std.br* p0)
+	internal unsafe static uint vector_max_size(std.br* p0)
 	{
 		uint result = zw((std.cu*)((nint)p0 + 8));
 		return result;
@@ -2991,19 +2991,19 @@ internal partial class Module1
 		return (byte)result != 0;
 	}
 
-	internal unsafe static uint ym(std.bo* p0)
+	internal unsafe static uint vector_max_size(std.bo* p0)
 	{
 		uint result = allocator_max_size((std.ac*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static void yn(std.bo* p0, sbyte* _First, sbyte* _Last)
+	internal unsafe static void vector_Destroy(std.bo* p0, sbyte* _First, sbyte* _Last)
 	{
 		ada(_First, _Last, (std.ac*)((nint)p0 + 8));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool yq(std.cc* p0, uint _Capacity)
+	internal unsafe static bool vector_Buy(std.cc* p0, uint _Capacity)
 	{
 		*(int*)((nint)p0 + 12) = 0;
 		*(int*)((nint)p0 + 16) = 0;
@@ -3015,7 +3015,7 @@ internal partial class Module1
 		}
 		else
 		{
-			if (zz(p0) < _Capacity)
+			if (vector_max_size(p0) < _Capacity)
 			{
 				aaa();
 			}
@@ -3030,12 +3030,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void yr(std.cc* p0, byte* _First, byte* _Last)
+	internal unsafe static void vector_Destroy(std.cc* p0, byte* _First, byte* _Last)
 	{
 		adc(_First, _Last, (std.cz*)((nint)p0 + 8));
 	}
 
-	internal unsafe static byte* ys(std.cc* p0, byte* _Ptr, uint _Count, byte* _Val)
+	internal unsafe static byte* vector_Ufill(std.cc* p0, byte* _Ptr, uint _Count, byte* _Val)
 	{
 		ade(_Ptr, _Count, _Val, (std.cz*)((nint)p0 + 8));
 		byte* result = (byte*)((nint)_Ptr + (int)_Count);
@@ -3219,7 +3219,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static DAGraph.Statistic* zt(std.bz* p0, DAGraph.Statistic* _Ptr, uint _Count, DAGraph.Statistic* _Val)
+	internal unsafe static DAGraph.Statistic* vector_Ufill(std.bz* p0, DAGraph.Statistic* _Ptr, uint _Count, DAGraph.Statistic* _Val)
 	{
 		adh(_Ptr, _Count, _Val, (std.cq*)((nint)p0 + 8));
 		DAGraph.Statistic* result = (DAGraph.Statistic*)((nint)_Ptr + (int)(_Count * 24));
@@ -3294,7 +3294,7 @@ internal partial class Module1
 		return (byte)result != 0;
 	}
 
-	internal unsafe static uint zz(std.cc* p0)
+	internal unsafe static uint vector_max_size(std.cc* p0)
 	{
 		uint result = aal((std.cz*)((nint)p0 + 8));
 		return result;
@@ -3530,79 +3530,79 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static std.r* aax(std.bn* p0, std.bh _First, std.bh _Last, std.r* _Ptr)
+	internal unsafe static std.r* vector_Ucopy(std.bn* p0, std.bh _First, std.bh _Last, std.r* _Ptr)
 	{
 		std.r* result = adr(_First, _Last, _Ptr, (std.ce*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static std.r* aaz(std.bn* p0, std.r* _First, std.r* _Last, std.r* _Ptr)
+	internal unsafe static std.r* vector_Ucopy(std.bn* p0, std.r* _First, std.r* _Last, std.r* _Ptr)
 	{
 		std.r* result = adw(_First, _Last, _Ptr, (std.ce*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static DAGraph.Units* aba(std.bu* p0, std.bi _First, std.bi _Last, DAGraph.Units* _Ptr)
+	internal unsafe static DAGraph.Units* vector_Ucopy(std.bu* p0, std.bi _First, std.bi _Last, DAGraph.Units* _Ptr)
 	{
 		DAGraph.Units* result = adx(_First, _Last, _Ptr, (std.ci*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static DAGraph.Units* abc(std.bu* p0, DAGraph.Units* _First, DAGraph.Units* _Last, DAGraph.Units* _Ptr)
+	internal unsafe static DAGraph.Units* vector_Ucopy(std.bu* p0, DAGraph.Units* _First, DAGraph.Units* _Last, DAGraph.Units* _Ptr)
 	{
 		DAGraph.Units* result = aec(_First, _Last, _Ptr, (std.ci*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static std.br* abd(std.bw* p0, std.bj _First, std.bj _Last, std.br* _Ptr)
+	internal unsafe static std.br* vector_Ucopy(std.bw* p0, std.bj _First, std.bj _Last, std.br* _Ptr)
 	{
 		std.br* result = aed(_First, _Last, _Ptr, (std.cm*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static std.br* abf(std.bw* p0, std.br* _First, std.br* _Last, std.br* _Ptr)
+	internal unsafe static std.br* vector_Ucopy(std.bw* p0, std.br* _First, std.br* _Last, std.br* _Ptr)
 	{
 		std.br* result = aei(_First, _Last, _Ptr, (std.cm*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static DAGraph.Statistic* abg(std.bz* p0, std.bk _First, std.bk _Last, DAGraph.Statistic* _Ptr)
+	internal unsafe static DAGraph.Statistic* vector_Ucopy(std.bz* p0, std.bk _First, std.bk _Last, DAGraph.Statistic* _Ptr)
 	{
 		DAGraph.Statistic* result = aej(_First, _Last, _Ptr, (std.cq*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static DAGraph.Statistic* abi(std.bz* p0, DAGraph.Statistic* _First, DAGraph.Statistic* _Last, DAGraph.Statistic* _Ptr)
+	internal unsafe static DAGraph.Statistic* vector_Ucopy(std.bz* p0, DAGraph.Statistic* _First, DAGraph.Statistic* _Last, DAGraph.Statistic* _Ptr)
 	{
 		DAGraph.Statistic* result = aeo(_First, _Last, _Ptr, (std.cq*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static float* abk(std.br* p0, float* _First, float* _Last, float* _Ptr)
+	internal unsafe static float* vector_Ucopy(std.br* p0, float* _First, float* _Last, float* _Ptr)
 	{
 		float* result = aet(_First, _Last, _Ptr, (std.cu*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static sbyte* abl(std.bo* p0, std.bl _First, std.bl _Last, sbyte* _Ptr)
+	internal unsafe static sbyte* vector_Ucopy(std.bo* p0, std.bl _First, std.bl _Last, sbyte* _Ptr)
 	{
 		sbyte* result = aeu(_First, _Last, _Ptr, (std.ac*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static float* abt(std.br* p0, std.bb _First, std.bb _Last, float* _Ptr)
+	internal unsafe static float* vector_Ucopy(std.br* p0, std.bb _First, std.bb _Last, float* _Ptr)
 	{
 		float* result = aey(_First, _Last, _Ptr, (std.cu*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static sbyte* abx(std.bo* p0, sbyte* _First, sbyte* _Last, sbyte* _Ptr)
+	internal unsafe static sbyte* vector_Ucopy(std.bo* p0, sbyte* _First, sbyte* _Last, sbyte* _Ptr)
 	{
 		sbyte* result = afe(_First, _Last, _Ptr, (std.ac*)((nint)p0 + 8));
 		return result;
 	}
 
-	internal unsafe static std.r* acb(std.bn* p0, std.r* _First, std.r* _Last, std.r* _Ptr)
+	internal unsafe static std.r* vector_Umove(std.bn* p0, std.r* _First, std.r* _Last, std.r* _Ptr)
 	{
 		std.r* result = afj(_First, _Last, _Ptr, (std.ce*)((nint)p0 + 8));
 		return result;
@@ -3613,7 +3613,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static DAGraph.Units* acg(std.bu* p0, DAGraph.Units* _First, DAGraph.Units* _Last, DAGraph.Units* _Ptr)
+	internal unsafe static DAGraph.Units* vector_Umove(std.bu* p0, DAGraph.Units* _First, DAGraph.Units* _Last, DAGraph.Units* _Ptr)
 	{
 		DAGraph.Units* result = afn(_First, _Last, _Ptr, (std.ci*)((nint)p0 + 8));
 		return result;
@@ -3624,7 +3624,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static std.br* acl(std.bw* p0, std.br* _First, std.br* _Last, std.br* _Ptr)
+	internal unsafe static std.br* vector_Umove(std.bw* p0, std.br* _First, std.br* _Last, std.br* _Ptr)
 	{
 		std.br* result = afr(_First, _Last, _Ptr, (std.cm*)((nint)p0 + 8));
 		return result;
@@ -3635,7 +3635,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static DAGraph.Statistic* acq(std.bz* p0, DAGraph.Statistic* _First, DAGraph.Statistic* _Last, DAGraph.Statistic* _Ptr)
+	internal unsafe static DAGraph.Statistic* vector_Umove(std.bz* p0, DAGraph.Statistic* _First, DAGraph.Statistic* _Last, DAGraph.Statistic* _Ptr)
 	{
 		DAGraph.Statistic* result = afv(_First, _Last, _Ptr, (std.cq*)((nint)p0 + 8));
 		return result;
@@ -3646,7 +3646,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static float* acv(std.br* p0, float* _First, float* _Last, float* _Ptr)
+	internal unsafe static float* vector_Umove(std.br* p0, float* _First, float* _Last, float* _Ptr)
 	{
 		float* result = afz(_First, _Last, _Ptr, (std.cu*)((nint)p0 + 8));
 		return result;
@@ -3797,7 +3797,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			agj(_Al, _First);
+			allocator_destroy(_Al, _First);
 			_First = (std.r*)((nint)_First + 28);
 		}
 	}
@@ -3806,7 +3806,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			agm(_Al, _First);
+			allocator_destroy(_Al, _First);
 			_First = (DAGraph.Units*)((nint)_First + 84);
 		}
 	}
@@ -3815,7 +3815,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			agp(_Al, _First);
+			allocator_destroy(_Al, _First);
 			_First = (std.br*)((nint)_First + 24);
 		}
 	}
@@ -3824,7 +3824,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			ags(_Al, _First);
+			allocator_destroy(_Al, _First);
 			_First = (DAGraph.Statistic*)((nint)_First + 24);
 		}
 	}
@@ -3922,7 +3922,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			ru(_First, _Val);
+			vector_assign(_First, _Val);
 			_First = (std.br*)((nint)_First + 24);
 		}
 	}
@@ -3989,7 +3989,7 @@ internal partial class Module1
 	/// Reverses a range by swapping from both ends. The early break stops on the middle element of
 	/// an odd-length range.
 	/// </summary>
-	internal unsafe static void agh(std.bn* p0, std.r* _First, std.r* _Last)
+	internal unsafe static void vector_Reverse(std.bn* p0, std.r* _First, std.r* _Last)
 	{
 		while (_First != _Last)
 		{
@@ -4003,17 +4003,17 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void agi(std.ce* p0, std.r* _Ptr, std.r* _Val)
+	internal unsafe static void allocator_construct(std.ce* p0, std.r* _Ptr, std.r* _Val)
 	{
 		aio(_Ptr, _Val);
 	}
 
-	internal unsafe static void agj(std.ce* p0, std.r* _Ptr)
+	internal unsafe static void allocator_destroy(std.ce* p0, std.r* _Ptr)
 	{
 		aip(_Ptr);
 	}
 
-	internal unsafe static void agk(std.bu* p0, DAGraph.Units* _First, DAGraph.Units* _Last)
+	internal unsafe static void vector_Reverse(std.bu* p0, DAGraph.Units* _First, DAGraph.Units* _Last)
 	{
 		while (_First != _Last)
 		{
@@ -4027,17 +4027,17 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void agl(std.ci* p0, DAGraph.Units* _Ptr, DAGraph.Units* _Val)
+	internal unsafe static void allocator_construct(std.ci* p0, DAGraph.Units* _Ptr, DAGraph.Units* _Val)
 	{
 		air(_Ptr, _Val);
 	}
 
-	internal unsafe static void agm(std.ci* p0, DAGraph.Units* _Ptr)
+	internal unsafe static void allocator_destroy(std.ci* p0, DAGraph.Units* _Ptr)
 	{
 		ais(_Ptr);
 	}
 
-	internal unsafe static void agn(std.bw* p0, std.br* _First, std.br* _Last)
+	internal unsafe static void vector_Reverse(std.bw* p0, std.br* _First, std.br* _Last)
 	{
 		while (_First != _Last)
 		{
@@ -4051,17 +4051,17 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void ago(std.cm* p0, std.br* _Ptr, std.br* _Val)
+	internal unsafe static void allocator_construct(std.cm* p0, std.br* _Ptr, std.br* _Val)
 	{
 		aiu(_Ptr, _Val);
 	}
 
-	internal unsafe static void agp(std.cm* p0, std.br* _Ptr)
+	internal unsafe static void allocator_destroy(std.cm* p0, std.br* _Ptr)
 	{
 		aiv(_Ptr);
 	}
 
-	internal unsafe static void agq(std.bz* p0, DAGraph.Statistic* _First, DAGraph.Statistic* _Last)
+	internal unsafe static void vector_Reverse(std.bz* p0, DAGraph.Statistic* _First, DAGraph.Statistic* _Last)
 	{
 		while (_First != _Last)
 		{
@@ -4075,12 +4075,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void agr(std.cq* p0, DAGraph.Statistic* _Ptr, DAGraph.Statistic* _Val)
+	internal unsafe static void allocator_construct(std.cq* p0, DAGraph.Statistic* _Ptr, DAGraph.Statistic* _Val)
 	{
 		aix(_Ptr, _Val);
 	}
 
-	internal unsafe static void ags(std.cq* p0, DAGraph.Statistic* _Ptr)
+	internal unsafe static void allocator_destroy(std.cq* p0, DAGraph.Statistic* _Ptr)
 	{
 		aiy(_Ptr);
 	}
@@ -4159,7 +4159,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			ru(_Dest, _First);
+			vector_assign(_Dest, _First);
 			_Dest = (std.br*)((nint)_Dest + 24);
 			_First = (std.br*)((nint)_First + 24);
 		}
@@ -4390,7 +4390,7 @@ internal partial class Module1
 
 	internal unsafe static void* ajb(std.br* _Ptr, uint _Theap)
 	{
-		rt(_Ptr);
+		vector_dtor(_Ptr);
 		if ((_Theap & 1) != 0)
 		{
 			delete(_Ptr);
@@ -4464,7 +4464,7 @@ internal partial class Module1
 
 	internal unsafe static void ajx(std.br* _Left, std.br* _Right)
 	{
-		aka(_Left, _Right);
+		vector_swap(_Left, _Right);
 	}
 
 	internal unsafe static std.r* ajz(std.bh* _It)
@@ -4556,7 +4556,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool akj(std.cu* p0, std.cu* _Allocator2)
+	internal unsafe static bool allocator_equal(std.cu* p0, std.cu* _Allocator2)
 	{
 		return true;
 	}

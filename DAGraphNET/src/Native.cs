@@ -83,13 +83,13 @@ internal partial class Module1
 	[MethodImpl(N)] internal static extern void aar(int p0, int p1);
 	[MethodImpl(N)] internal unsafe static extern std._Container_base_aux* np(std._Iterator_base_aux* p0);
 	[MethodImpl(N)] internal unsafe static extern void pk(DAGraph.Units* thiz);
-	[MethodImpl(N)] internal unsafe static extern void rt(std.br* thiz);
-	[MethodImpl(N)] internal unsafe static extern void rn(std.bz* p0);
-	[MethodImpl(N)] internal unsafe static extern void sc(std.br* p0);
-	[MethodImpl(N)] internal unsafe static extern void te(std.bn* p0);
-	[MethodImpl(N)] internal unsafe static extern void tp(std.bu* p0);
-	[MethodImpl(N)] internal unsafe static extern void ua(std.bw* p0);
-	[MethodImpl(N)] internal unsafe static extern void rx(std.br* p0, uint _Newsize, float _Val);
+	[MethodImpl(N)] internal unsafe static extern void vector_dtor(std.br* thiz);
+	[MethodImpl(N)] internal unsafe static extern void vector_clear(std.bz* p0);
+	[MethodImpl(N)] internal unsafe static extern void vector_clear(std.br* p0);
+	[MethodImpl(N)] internal unsafe static extern void vector_clear(std.bn* p0);
+	[MethodImpl(N)] internal unsafe static extern void vector_clear(std.bu* p0);
+	[MethodImpl(N)] internal unsafe static extern void vector_clear(std.bw* p0);
+	[MethodImpl(N)] internal unsafe static extern void vector_resize(std.br* p0, uint _Newsize, float _Val);
 	[MethodImpl(N)] internal unsafe static extern void tk(std.dd* thiz);
 	[MethodImpl(N)] internal unsafe static extern void tv(std.de* thiz);
 	[MethodImpl(N)] internal unsafe static extern void ug(std.df* thiz);
@@ -151,7 +151,7 @@ internal partial class Module1
 	[MethodImpl(N)] internal unsafe static extern void aix(DAGraph.Statistic* _Ptr, DAGraph.Statistic* _Val);
 	[MethodImpl(N)] internal unsafe static extern void ajw(DAGraph.Units* _Left, DAGraph.Units* _Right);
 	[MethodImpl(N)] internal unsafe static extern void ajy(DAGraph.Statistic* _Left, DAGraph.Statistic* _Right);
-	[MethodImpl(N)] internal unsafe static extern void aka(std.br* _Left, std.br* _Right);
+	[MethodImpl(N)] internal unsafe static extern void vector_swap(std.br* _Left, std.br* _Right);
 }
 
 namespace c
