@@ -1456,28 +1456,28 @@ internal partial class Module1
 
 	internal unsafe static std.bt* vector_begin(std.bn* p0, std.bt* p1)
 	{
-		ut(p1, (std.r*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (std.r*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bt* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bh* vector_begin(std.bn* p0, std.bh* p1)
 	{
-		uu(p1, (std.r*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (std.r*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bh* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bt* vector_end(std.bn* p0, std.bt* p1)
 	{
-		ut(p1, (std.r*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (std.r*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bt* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bh* vector_end(std.bn* p0, std.bh* p1)
 	{
-		uu(p1, (std.r*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (std.r*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bh* result = p1;
 		return result;
 	}
@@ -1560,21 +1560,21 @@ internal partial class Module1
 
 	internal unsafe static std.bi* vector_begin(std.bu* p0, std.bi* p1)
 	{
-		wm(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bi* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bv* vector_end(std.bu* p0, std.bv* p1)
 	{
-		wl(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bv* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bi* vector_end(std.bu* p0, std.bi* p1)
 	{
-		wm(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bi* result = p1;
 		return result;
 	}
@@ -1638,28 +1638,28 @@ internal partial class Module1
 
 	internal unsafe static std.bx* vector_begin(std.bw* p0, std.bx* p1)
 	{
-		wg(p1, (std.br*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (std.br*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bx* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bj* vector_begin(std.bw* p0, std.bj* p1)
 	{
-		wh(p1, (std.br*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (std.br*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bj* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bx* vector_end(std.bw* p0, std.bx* p1)
 	{
-		wg(p1, (std.br*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (std.br*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bx* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bj* vector_end(std.bw* p0, std.bj* p1)
 	{
-		wh(p1, (std.br*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (std.br*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bj* result = p1;
 		return result;
 	}
@@ -1723,21 +1723,21 @@ internal partial class Module1
 
 	internal unsafe static std.bk* vector_begin(std.bz* p0, std.bk* p1)
 	{
-		wo(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bk* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.ca* vector_end(std.bz* p0, std.ca* p1)
 	{
-		wn(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.ca* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bk* vector_end(std.bz* p0, std.bk* p1)
 	{
-		wo(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bk* result = p1;
 		return result;
 	}
@@ -1752,30 +1752,30 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.r* ro(std.bt* p0)
+	internal unsafe static std.r* iterator_deref(std.bt* p0)
 	{
-		std.r* result = uv((std.bh*)p0);
+		std.r* result = const_iterator_deref((std.bh*)p0);
 		return result;
 	}
 
-	internal unsafe static std.r* rp(std.bt* p0)
+	internal unsafe static std.r* iterator_arrow(std.bt* p0)
 	{
-		std.r* result = ro(p0);
+		std.r* result = iterator_deref(p0);
 		return result;
 	}
 
-	internal unsafe static std.bt* rq(std.bt* p0)
+	internal unsafe static std.bt* iterator_increment(std.bt* p0)
 	{
-		uw((std.bh*)p0);
+		const_iterator_increment((std.bh*)p0);
 		std.bt* result = p0;
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool rr(std.bh* p0, std.bh* _Right)
+	internal unsafe static bool const_iterator_not_equal(std.bh* p0, std.bh* _Right)
 	{
 		int result;
-		if (!ux(p0, _Right))
+		if (!const_iterator_equal(p0, _Right))
 		{
 			int num = 1;
 			result = num;
@@ -1830,14 +1830,14 @@ internal partial class Module1
 
 	internal unsafe static std.cb* vector_begin(std.br* p0, std.cb* p1)
 	{
-		vk(p1, (float*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (float*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.cb* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.cb* vector_end(std.br* p0, std.cb* p1)
 	{
-		vk(p1, (float*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (float*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.cb* result = p1;
 		return result;
 	}
@@ -1873,22 +1873,22 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static float* sd(std.cb* p0)
+	internal unsafe static float* iterator_deref(std.cb* p0)
 	{
-		float* result = vl((std.bb*)p0);
+		float* result = const_iterator_deref((std.bb*)p0);
 		return result;
 	}
 
-	internal unsafe static std.cb* se(std.cb* p0)
+	internal unsafe static std.cb* iterator_increment(std.cb* p0)
 	{
-		vm((std.bb*)p0);
+		const_iterator_increment((std.bb*)p0);
 		std.cb* result = p0;
 		return result;
 	}
 
-	internal unsafe static std.cb* sf(std.cb* p0)
+	internal unsafe static std.cb* iterator_decrement(std.cb* p0)
 	{
-		vn((std.bb*)p0);
+		const_iterator_decrement((std.bb*)p0);
 		std.cb* result = p0;
 		return result;
 	}
@@ -1935,30 +1935,30 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.br* sr(std.bx* p0)
+	internal unsafe static std.br* iterator_deref(std.bx* p0)
 	{
-		std.br* result = wi((std.bj*)p0);
+		std.br* result = const_iterator_deref((std.bj*)p0);
 		return result;
 	}
 
-	internal unsafe static std.br* ss(std.bx* p0)
+	internal unsafe static std.br* iterator_arrow(std.bx* p0)
 	{
-		std.br* result = sr(p0);
+		std.br* result = iterator_deref(p0);
 		return result;
 	}
 
-	internal unsafe static std.bx* st(std.bx* p0)
+	internal unsafe static std.bx* iterator_increment(std.bx* p0)
 	{
-		wj((std.bj*)p0);
+		const_iterator_increment((std.bj*)p0);
 		std.bx* result = p0;
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool su(std.bj* p0, std.bj* _Right)
+	internal unsafe static bool const_iterator_not_equal(std.bj* p0, std.bj* _Right)
 	{
 		int result;
-		if (!wk(p0, _Right))
+		if (!const_iterator_equal(p0, _Right))
 		{
 			int num = 1;
 			result = num;
@@ -2290,7 +2290,7 @@ internal partial class Module1
 
 	internal unsafe static std.ca* vector_begin(std.bz* p0, std.ca* p1)
 	{
-		wn(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (DAGraph.Statistic*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.ca* result = p1;
 		return result;
 	}
@@ -2362,9 +2362,9 @@ internal partial class Module1
 		delete(_Ptr);
 	}
 
-	internal unsafe static std.bt* ut(std.bt* p0, std.r* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bt* iterator_ctor(std.bt* p0, std.r* _Ptr, std._Container_base_aux* _Pvector)
 	{
-		uu((std.bh*)p0, _Ptr, _Pvector);
+		const_iterator_ctor((std.bh*)p0, _Ptr, _Pvector);
 		return p0;
 	}
 
@@ -2373,7 +2373,7 @@ internal partial class Module1
 	/// and its end, inclusive, so an end iterator is allowed. The container goes at +0 and the
 	/// pointer at +4.
 	/// </summary>
-	internal unsafe static std.bh* uu(std.bh* p0, std.r* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bh* const_iterator_ctor(std.bh* p0, std.r* _Ptr, std._Container_base_aux* _Pvector)
 	{
 		wt((std.dl*)p0);
 		if (_Pvector == null || (uint)(*(int*)((nint)_Pvector + 12)) > (nuint)_Ptr || !((nuint)_Ptr <= (uint)(*(int*)((nint)_Pvector + 16))))
@@ -2388,7 +2388,7 @@ internal partial class Module1
 	/// <summary>
 	/// Dereferencing needs a bound iterator that is not at or past the end.
 	/// </summary>
-	internal unsafe static std.r* uv(std.bh* p0)
+	internal unsafe static std.r* const_iterator_deref(std.bh* p0)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -2406,7 +2406,7 @@ internal partial class Module1
 	/// Advancing moves by one 28-byte string. It is checked the same way as a dereference, so an
 	/// end iterator cannot be advanced.
 	/// </summary>
-	internal unsafe static std.bh* uw(std.bh* p0)
+	internal unsafe static std.bh* const_iterator_increment(std.bh* p0)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -2425,7 +2425,7 @@ internal partial class Module1
 	/// Comparison requires both iterators to point into the same container.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ux(std.bh* p0, std.bh* _Right)
+	internal unsafe static bool const_iterator_equal(std.bh* p0, std.bh* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -2527,13 +2527,13 @@ internal partial class Module1
 		delete(_Ptr);
 	}
 
-	internal unsafe static std.cb* vk(std.cb* p0, float* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.cb* iterator_ctor(std.cb* p0, float* _Ptr, std._Container_base_aux* _Pvector)
 	{
-		yi((std.bb*)p0, _Ptr, _Pvector);
+		const_iterator_ctor((std.bb*)p0, _Ptr, _Pvector);
 		return p0;
 	}
 
-	internal unsafe static float* vl(std.bb* p0)
+	internal unsafe static float* const_iterator_deref(std.bb* p0)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -2547,7 +2547,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bb* vm(std.bb* p0)
+	internal unsafe static std.bb* const_iterator_increment(std.bb* p0)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -2565,7 +2565,7 @@ internal partial class Module1
 	/// <summary>
 	/// Stepping back is refused at or before the first element.
 	/// </summary>
-	internal unsafe static std.bb* vn(std.bb* p0)
+	internal unsafe static std.bb* const_iterator_decrement(std.bb* p0)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -2597,28 +2597,28 @@ internal partial class Module1
 
 	internal unsafe static std.di* vector_begin(std.bo* p0, std.di* p1)
 	{
-		ze(p1, (sbyte*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (sbyte*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.di* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bl* vector_begin(std.bo* p0, std.bl* p1)
 	{
-		zb(p1, (sbyte*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (sbyte*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bl* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.di* vector_end(std.bo* p0, std.di* p1)
 	{
-		ze(p1, (sbyte*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (sbyte*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.di* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bl* vector_end(std.bo* p0, std.bl* p1)
 	{
-		zb(p1, (sbyte*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (sbyte*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bl* result = p1;
 		return result;
 	}
@@ -2699,13 +2699,13 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static std.bx* wg(std.bx* p0, std.br* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bx* iterator_ctor(std.bx* p0, std.br* _Ptr, std._Container_base_aux* _Pvector)
 	{
-		wh((std.bj*)p0, _Ptr, _Pvector);
+		const_iterator_ctor((std.bj*)p0, _Ptr, _Pvector);
 		return p0;
 	}
 
-	internal unsafe static std.bj* wh(std.bj* p0, std.br* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bj* const_iterator_ctor(std.bj* p0, std.br* _Ptr, std._Container_base_aux* _Pvector)
 	{
 		wu((std.dm*)p0);
 		if (_Pvector == null || (uint)(*(int*)((nint)_Pvector + 12)) > (nuint)_Ptr || !((nuint)_Ptr <= (uint)(*(int*)((nint)_Pvector + 16))))
@@ -2717,7 +2717,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static std.br* wi(std.bj* p0)
+	internal unsafe static std.br* const_iterator_deref(std.bj* p0)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -2731,7 +2731,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bj* wj(std.bj* p0)
+	internal unsafe static std.bj* const_iterator_increment(std.bj* p0)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -2747,7 +2747,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool wk(std.bj* p0, std.bj* _Right)
+	internal unsafe static bool const_iterator_equal(std.bj* p0, std.bj* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -2766,13 +2766,13 @@ internal partial class Module1
 		return (byte)result != 0;
 	}
 
-	internal unsafe static std.bv* wl(std.bv* p0, DAGraph.Units* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bv* iterator_ctor(std.bv* p0, DAGraph.Units* _Ptr, std._Container_base_aux* _Pvector)
 	{
-		wm((std.bi*)p0, _Ptr, _Pvector);
+		const_iterator_ctor((std.bi*)p0, _Ptr, _Pvector);
 		return p0;
 	}
 
-	internal unsafe static std.bi* wm(std.bi* p0, DAGraph.Units* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bi* const_iterator_ctor(std.bi* p0, DAGraph.Units* _Ptr, std._Container_base_aux* _Pvector)
 	{
 		wv((std.dn*)p0);
 		if (_Pvector == null || (uint)(*(int*)((nint)_Pvector + 12)) > (nuint)_Ptr || !((nuint)_Ptr <= (uint)(*(int*)((nint)_Pvector + 16))))
@@ -2784,13 +2784,13 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static std.ca* wn(std.ca* p0, DAGraph.Statistic* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.ca* iterator_ctor(std.ca* p0, DAGraph.Statistic* _Ptr, std._Container_base_aux* _Pvector)
 	{
-		wo((std.bk*)p0, _Ptr, _Pvector);
+		const_iterator_ctor((std.bk*)p0, _Ptr, _Pvector);
 		return p0;
 	}
 
-	internal unsafe static std.bk* wo(std.bk* p0, DAGraph.Statistic* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bk* const_iterator_ctor(std.bk* p0, DAGraph.Statistic* _Ptr, std._Container_base_aux* _Pvector)
 	{
 		ww((std.dp*)p0);
 		if (_Pvector == null || (uint)(*(int*)((nint)_Pvector + 12)) > (nuint)_Ptr || !((nuint)_Ptr <= (uint)(*(int*)((nint)_Pvector + 16))))
@@ -2876,7 +2876,7 @@ internal partial class Module1
 
 	internal unsafe static std.bv* vector_begin(std.bu* p0, std.bv* p1)
 	{
-		wl(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		iterator_ctor(p1, (DAGraph.Units*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bv* result = p1;
 		return result;
 	}
@@ -2917,7 +2917,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static int yb(std.bh* p0, std.bh* _Right)
+	internal unsafe static int const_iterator_difference(std.bh* p0, std.bh* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -2929,14 +2929,14 @@ internal partial class Module1
 
 	internal unsafe static std.bb* vector_begin(std.br* p0, std.bb* p1)
 	{
-		yi(p1, (float*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (float*)(*(int*)((nint)p0 + 12)), (std._Container_base_aux*)p0);
 		std.bb* result = p1;
 		return result;
 	}
 
 	internal unsafe static std.bb* vector_end(std.br* p0, std.bb* p1)
 	{
-		yi(p1, (float*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
+		const_iterator_ctor(p1, (float*)(*(int*)((nint)p0 + 16)), (std._Container_base_aux*)p0);
 		std.bb* result = p1;
 		return result;
 	}
@@ -2953,7 +2953,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bb* yi(std.bb* p0, float* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bb* const_iterator_ctor(std.bb* p0, float* _Ptr, std._Container_base_aux* _Pvector)
 	{
 		zi((std.dv*)p0);
 		if (_Pvector == null || (uint)(*(int*)((nint)_Pvector + 12)) > (nuint)_Ptr || !((nuint)_Ptr <= (uint)(*(int*)((nint)_Pvector + 16))))
@@ -2965,7 +2965,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static int yj(std.bb* p0, std.bb* _Right)
+	internal unsafe static int const_iterator_difference(std.bb* p0, std.bb* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -2976,10 +2976,10 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool yk(std.bb* p0, std.bb* _Right)
+	internal unsafe static bool const_iterator_not_equal(std.bb* p0, std.bb* _Right)
 	{
 		int result;
-		if (!zy(p0, _Right))
+		if (!const_iterator_equal(p0, _Right))
 		{
 			int num = 1;
 			result = num;
@@ -3047,7 +3047,7 @@ internal partial class Module1
 		delete(_Ptr);
 	}
 
-	internal unsafe static int yw(std.bj* p0, std.bj* _Right)
+	internal unsafe static int const_iterator_difference(std.bj* p0, std.bj* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -3057,7 +3057,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static int yy(std.bi* p0, std.bi* _Right)
+	internal unsafe static int const_iterator_difference(std.bi* p0, std.bi* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -3068,10 +3068,10 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool za(std.bk* p0, std.bk* _Right)
+	internal unsafe static bool const_iterator_not_equal(std.bk* p0, std.bk* _Right)
 	{
 		int result;
-		if (!aag(p0, _Right))
+		if (!const_iterator_equal(p0, _Right))
 		{
 			int num = 1;
 			result = num;
@@ -3083,7 +3083,7 @@ internal partial class Module1
 		return (byte)result != 0;
 	}
 
-	internal unsafe static std.bl* zb(std.bl* p0, sbyte* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.bl* const_iterator_ctor(std.bl* p0, sbyte* _Ptr, std._Container_base_aux* _Pvector)
 	{
 		zj((std.dw*)p0);
 		if (_Pvector == null || (uint)(*(int*)((nint)_Pvector + 12)) > (nuint)_Ptr || !((nuint)_Ptr <= (uint)(*(int*)((nint)_Pvector + 16))))
@@ -3095,7 +3095,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static int zc(std.bl* p0, std.bl* _Right)
+	internal unsafe static int const_iterator_difference(std.bl* p0, std.bl* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -3106,10 +3106,10 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool zd(std.bl* p0, std.bl* _Right)
+	internal unsafe static bool const_iterator_not_equal(std.bl* p0, std.bl* _Right)
 	{
 		int result;
-		if (!aai(p0, _Right))
+		if (!const_iterator_equal(p0, _Right))
 		{
 			int num = 1;
 			result = num;
@@ -3121,15 +3121,15 @@ internal partial class Module1
 		return (byte)result != 0;
 	}
 
-	internal unsafe static std.di* ze(std.di* p0, sbyte* _Ptr, std._Container_base_aux* _Pvector)
+	internal unsafe static std.di* iterator_ctor(std.di* p0, sbyte* _Ptr, std._Container_base_aux* _Pvector)
 	{
-		zb((std.bl*)p0, _Ptr, _Pvector);
+		const_iterator_ctor((std.bl*)p0, _Ptr, _Pvector);
 		return p0;
 	}
 
-	internal unsafe static std.di* zf(std.di* p0, int _Off)
+	internal unsafe static std.di* iterator_add_assign(std.di* p0, int _Off)
 	{
-		aah((std.bl*)p0, _Off);
+		const_iterator_add_assign((std.bl*)p0, _Off);
 		std.di* result = p0;
 		return result;
 	}
@@ -3243,9 +3243,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bt* zv(std.bt* p0, int _Off)
+	internal unsafe static std.bt* iterator_add_assign(std.bt* p0, int _Off)
 	{
-		aaj((std.bh*)p0, _Off);
+		const_iterator_add_assign((std.bh*)p0, _Off);
 		std.bt* result = p0;
 		return result;
 	}
@@ -3267,15 +3267,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.cb* zx(std.cb* p0, int _Off)
+	internal unsafe static std.cb* iterator_add_assign(std.cb* p0, int _Off)
 	{
-		aak((std.bb*)p0, _Off);
+		const_iterator_add_assign((std.bb*)p0, _Off);
 		std.cb* result = p0;
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool zy(std.bb* p0, std.bb* _Right)
+	internal unsafe static bool const_iterator_equal(std.bb* p0, std.bb* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -3306,25 +3306,25 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bx* aac(std.bx* p0, int _Off)
+	internal unsafe static std.bx* iterator_add_assign(std.bx* p0, int _Off)
 	{
-		aam((std.bj*)p0, _Off);
+		const_iterator_add_assign((std.bj*)p0, _Off);
 		std.bx* result = p0;
 		return result;
 	}
 
-	internal unsafe static std.bv* aad(std.bv* p0, int _Off)
+	internal unsafe static std.bv* iterator_add_assign(std.bv* p0, int _Off)
 	{
-		aan((std.bi*)p0, _Off);
+		const_iterator_add_assign((std.bi*)p0, _Off);
 		std.bv* result = p0;
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool aae(std.bi* p0, std.bi* _Right)
+	internal unsafe static bool const_iterator_not_equal(std.bi* p0, std.bi* _Right)
 	{
 		int result;
-		if (!aao(p0, _Right))
+		if (!const_iterator_equal(p0, _Right))
 		{
 			int num = 1;
 			result = num;
@@ -3336,15 +3336,15 @@ internal partial class Module1
 		return (byte)result != 0;
 	}
 
-	internal unsafe static std.ca* aaf(std.ca* p0, int _Off)
+	internal unsafe static std.ca* iterator_add_assign(std.ca* p0, int _Off)
 	{
-		aap((std.bk*)p0, _Off);
+		const_iterator_add_assign((std.bk*)p0, _Off);
 		std.ca* result = p0;
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool aag(std.bk* p0, std.bk* _Right)
+	internal unsafe static bool const_iterator_equal(std.bk* p0, std.bk* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -3367,7 +3367,7 @@ internal partial class Module1
 	/// Offsets are checked so the result stays within the container's first and end pointers. The
 	/// end position itself is allowed.
 	/// </summary>
-	internal unsafe static std.bl* aah(std.bl* p0, int _Off)
+	internal unsafe static std.bl* const_iterator_add_assign(std.bl* p0, int _Off)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -3383,7 +3383,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool aai(std.bl* p0, std.bl* _Right)
+	internal unsafe static bool const_iterator_equal(std.bl* p0, std.bl* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -3405,7 +3405,7 @@ internal partial class Module1
 	/// <summary>
 	/// Moves by _Off whole strings. That is 28 bytes each, so _Off = 2 moves 56 bytes.
 	/// </summary>
-	internal unsafe static std.bh* aaj(std.bh* p0, int _Off)
+	internal unsafe static std.bh* const_iterator_add_assign(std.bh* p0, int _Off)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -3420,7 +3420,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bb* aak(std.bb* p0, int _Off)
+	internal unsafe static std.bb* const_iterator_add_assign(std.bb* p0, int _Off)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -3452,7 +3452,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bj* aam(std.bj* p0, int _Off)
+	internal unsafe static std.bj* const_iterator_add_assign(std.bj* p0, int _Off)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -3467,7 +3467,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static std.bi* aan(std.bi* p0, int _Off)
+	internal unsafe static std.bi* const_iterator_add_assign(std.bi* p0, int _Off)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -3483,7 +3483,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool aao(std.bi* p0, std.bi* _Right)
+	internal unsafe static bool const_iterator_equal(std.bi* p0, std.bi* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
@@ -3502,7 +3502,7 @@ internal partial class Module1
 		return (byte)result != 0;
 	}
 
-	internal unsafe static std.bk* aap(std.bk* p0, int _Off)
+	internal unsafe static std.bk* const_iterator_add_assign(std.bk* p0, int _Off)
 	{
 		if (!nr((std._Iterator_base_aux*)p0))
 		{
@@ -4492,7 +4492,7 @@ internal partial class Module1
 		return (DAGraph.Statistic*)(*(int*)((nint)_It + 4));
 	}
 
-	internal unsafe static int akf(std.bk* p0, std.bk* _Right)
+	internal unsafe static int const_iterator_difference(std.bk* p0, std.bk* _Right)
 	{
 		if (!nr((std._Iterator_base_aux*)p0) || !nq((std._Iterator_base_aux*)p0, (std._Iterator_base_aux*)_Right))
 		{
