@@ -3998,7 +3998,7 @@ internal partial class Module1
 			{
 				break;
 			}
-			ain(_First, _Last);
+			iter_swap(_First, _Last);
 			_First = (std.r*)((nint)_First + 28);
 		}
 	}
@@ -4022,7 +4022,7 @@ internal partial class Module1
 			{
 				break;
 			}
-			aiq(_First, _Last);
+			iter_swap(_First, _Last);
 			_First = (DAGraph.Units*)((nint)_First + 84);
 		}
 	}
@@ -4046,7 +4046,7 @@ internal partial class Module1
 			{
 				break;
 			}
-			ait(_First, _Last);
+			iter_swap(_First, _Last);
 			_First = (std.br*)((nint)_First + 24);
 		}
 	}
@@ -4070,7 +4070,7 @@ internal partial class Module1
 			{
 				break;
 			}
-			aiw(_First, _Last);
+			iter_swap(_First, _Last);
 			_First = (DAGraph.Statistic*)((nint)_First + 24);
 		}
 	}
@@ -4283,7 +4283,7 @@ internal partial class Module1
 		{
 			_Last = (std.r*)((nint)_Last - 28);
 			_Dest = (std.r*)((nint)_Dest - 28);
-			ain(_Dest, _Last);
+			iter_swap(_Dest, _Last);
 		}
 		return _Dest;
 	}
@@ -4299,7 +4299,7 @@ internal partial class Module1
 		{
 			_Last = (std.br*)((nint)_Last - 24);
 			_Dest = (std.br*)((nint)_Dest - 24);
-			ait(_Dest, _Last);
+			iter_swap(_Dest, _Last);
 		}
 		return _Dest;
 	}
@@ -4325,9 +4325,9 @@ internal partial class Module1
 		return ptr;
 	}
 
-	internal unsafe static void ain(std.r* _Left, std.r* _Right)
+	internal unsafe static void iter_swap(std.r* _Left, std.r* _Right)
 	{
-		ajv(_Left, _Right);
+		swap(_Left, _Right);
 	}
 
 	internal unsafe static void aip(std.r* _Ptr)
@@ -4335,9 +4335,9 @@ internal partial class Module1
 		aiz(_Ptr, 0u);
 	}
 
-	internal unsafe static void aiq(DAGraph.Units* _Left, DAGraph.Units* _Right)
+	internal unsafe static void iter_swap(DAGraph.Units* _Left, DAGraph.Units* _Right)
 	{
-		ajw(_Left, _Right);
+		swap(_Left, _Right);
 	}
 
 	internal unsafe static void ais(DAGraph.Units* _Ptr)
@@ -4345,9 +4345,9 @@ internal partial class Module1
 		aja(_Ptr, 0u);
 	}
 
-	internal unsafe static void ait(std.br* _Left, std.br* _Right)
+	internal unsafe static void iter_swap(std.br* _Left, std.br* _Right)
 	{
-		ajx(_Left, _Right);
+		swap(_Left, _Right);
 	}
 
 	internal unsafe static void aiv(std.br* _Ptr)
@@ -4355,9 +4355,9 @@ internal partial class Module1
 		ajb(_Ptr, 0u);
 	}
 
-	internal unsafe static void aiw(DAGraph.Statistic* _Left, DAGraph.Statistic* _Right)
+	internal unsafe static void iter_swap(DAGraph.Statistic* _Left, DAGraph.Statistic* _Right)
 	{
-		ajy(_Left, _Right);
+		swap(_Left, _Right);
 	}
 
 	internal unsafe static void aiy(DAGraph.Statistic* _Ptr)
@@ -4457,12 +4457,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void ajv(std.r* _Left, std.r* _Right)
+	internal unsafe static void swap(std.r* _Left, std.r* _Right)
 	{
 		string_swap(_Left, _Right);
 	}
 
-	internal unsafe static void ajx(std.br* _Left, std.br* _Right)
+	internal unsafe static void swap(std.br* _Left, std.br* _Right)
 	{
 		vector_swap(_Left, _Right);
 	}

@@ -149,8 +149,8 @@ internal partial class Module1
 	[MethodImpl(N)] internal unsafe static extern void air(DAGraph.Units* _Ptr, DAGraph.Units* _Val);
 	[MethodImpl(N)] internal unsafe static extern void aiu(std.br* _Ptr, std.br* _Val);
 	[MethodImpl(N)] internal unsafe static extern void aix(DAGraph.Statistic* _Ptr, DAGraph.Statistic* _Val);
-	[MethodImpl(N)] internal unsafe static extern void ajw(DAGraph.Units* _Left, DAGraph.Units* _Right);
-	[MethodImpl(N)] internal unsafe static extern void ajy(DAGraph.Statistic* _Left, DAGraph.Statistic* _Right);
+	[MethodImpl(N)] internal unsafe static extern void swap(DAGraph.Units* _Left, DAGraph.Units* _Right);
+	[MethodImpl(N)] internal unsafe static extern void swap(DAGraph.Statistic* _Left, DAGraph.Statistic* _Right);
 	[MethodImpl(N)] internal unsafe static extern void vector_swap(std.br* _Left, std.br* _Right);
 }
 
