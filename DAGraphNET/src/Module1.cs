@@ -17,22 +17,22 @@ internal partial class Module1
 	internal static int domainUnloaded;
 
 	[FixedAddressValueType]
-	internal static c.Progress.State en;
+	internal static CrtImplementationDetails.Progress.State en;
 
 	[FixedAddressValueType]
 	internal static bool ep;
 
 	[FixedAddressValueType]
-	internal static c.Progress.State es;
+	internal static CrtImplementationDetails.Progress.State es;
 
 	[FixedAddressValueType]
 	internal static int eu;
 
 	[FixedAddressValueType]
-	internal static c.Progress.State ex;
+	internal static CrtImplementationDetails.Progress.State ex;
 
 	[FixedAddressValueType]
-	internal static c.Progress.State fa;
+	internal static CrtImplementationDetails.Progress.State fa;
 
 	[FixedAddressValueType]
 	internal static uint __exit_list_size_app_domain;
@@ -571,32 +571,32 @@ internal partial class Module1
 
 	internal static void ls()
 	{
-		ex = c.Progress.State.InitialUnknown;
+		ex = CrtImplementationDetails.Progress.State.InitialUnknown;
 	}
 
 	internal static void lt()
 	{
-		es = c.Progress.State.InitialUnknown;
+		es = CrtImplementationDetails.Progress.State.InitialUnknown;
 	}
 
 	internal static void lu()
 	{
-		fa = c.Progress.State.InitialUnknown;
+		fa = CrtImplementationDetails.Progress.State.InitialUnknown;
 	}
 
 	internal static void lv()
 	{
-		en = c.Progress.State.InitialUnknown;
+		en = CrtImplementationDetails.Progress.State.InitialUnknown;
 	}
 
-	internal static unsafe void InitializeDefaultAppDomain(c.LanguageSupport* thiz)
+	internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* thiz)
 	{
 		gcroot_assign((gcroot*)thiz, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		lo();
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void RegisterUnloadEvents(c.LanguageSupport* thiz)
+	internal static unsafe void RegisterUnloadEvents(CrtImplementationDetails.LanguageSupport* thiz)
 	{
 		gcroot_assign((gcroot*)thiz, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(DomainUnload);
@@ -646,7 +646,7 @@ internal partial class Module1
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void Cleanup(c.LanguageSupport* thiz, Exception innerException)
+	internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* thiz, Exception innerException)
 	{
 		// Cleanup undoes the increment from Initialize. Failures during cleanup are reported together
 		// with the original exception.
@@ -675,7 +675,7 @@ internal partial class Module1
 	/// </summary>
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void Initialize(c.LanguageSupport* thiz)
+	internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* thiz)
 	{
 		bool flag = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
@@ -713,13 +713,13 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe c.LanguageSupport* LanguageSupport_ctor(c.LanguageSupport* thiz)
+	internal static unsafe CrtImplementationDetails.LanguageSupport* LanguageSupport_ctor(CrtImplementationDetails.LanguageSupport* thiz)
 	{
 		gcroot_ctor((gcroot*)thiz);
 		return thiz;
 	}
 
-	internal static unsafe void LanguageSupport_dtor(c.LanguageSupport* thiz)
+	internal static unsafe void LanguageSupport_dtor(CrtImplementationDetails.LanguageSupport* thiz)
 	{
 		gcroot_dtor((gcroot*)thiz);
 	}
@@ -874,7 +874,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static ModuleHandle ThisModuleHandle()
 	{
-		return typeof(c.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 
 	[DebuggerStepThrough]

@@ -54,7 +54,7 @@ internal partial class Module1
 	[MethodImpl(N)] internal static extern bool ll();
 	[MethodImpl(N)] internal static extern bool lm();
 	[MethodImpl(N)] internal static extern void lo();
-	[MethodImpl(N)] internal unsafe static extern void mc(c.LanguageSupport* thiz);
+	[MethodImpl(N)] internal unsafe static extern void mc(CrtImplementationDetails.LanguageSupport* thiz);
 	[MethodImpl(N)] internal static extern void mf();
 	[MethodImpl(N)] internal static extern void mz(object o);
 	[MethodImpl(N)] internal static extern object na();
@@ -154,7 +154,7 @@ internal partial class Module1
 	[MethodImpl(N)] internal unsafe static extern void vector_swap(std.br* _Left, std.br* _Right);
 }
 
-namespace c
+namespace CrtImplementationDetails
 {
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	internal struct LanguageSupport { }
